@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to the base seat behaviour.
+/// </summary>
+public class BCDXVSModePlayerController : RENNETRAPlayerController {
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+public class FHAOE : MonoBehaviour
+{
+    private FHGun gun;
+    private float lifeTime = 0.5f;
+
+    /// <summary>
+    /// Must be called after spawning; without it, the effect never despawns and gun stays null.
+    /// </summary>
+    public void Setup(FHGun _gun)
+    {
+        gun = _gun;
+        StartCoroutine(Despawn());
+    }
+
+    IEnumerator Despawn()
+    {
+        yield return new WaitForSeconds(lifeTime);
+        gun.DespawnAOEEffect(gameObject.transform);
+    }
+}

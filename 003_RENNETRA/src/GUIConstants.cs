@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// What to do with a panel once it is hidden.
+/// </summary>
+public enum GUIPanelHideAction
+{
+    Disable,
+    Destroy
+}
+
+public delegate string GetAssetPathDelegate(UnityEngine.Object asset);
+public delegate string GUIDFromPathDelegate(string guid);
+public delegate string PathFromGUIDDelegate(string path);
+public delegate UnityEngine.Object LoadAssetDelegate(string path, Type type);

@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty singleton component. It holds no payment logic.
+/// </summary>
+public class RENNETRAAppleIAPPayment : SingletonMono<RENNETRAAppleIAPPayment> {
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Kiểu phương thức authenticate.
+/// </summary>
+public enum RENNETRAUserAuthMethod
+{
+	/// <summary>
+	/// None is -1 so that Guest can be 0.
+	/// </summary>
+	None = -1,
+	Guest = 0,
+	Facebook = 1
+}
