@@ -10,6 +10,12 @@ public enum BCDXAPIServerErrorCodes
 	/// the two ranges must not overlap.
 	/// </summary>
 	SUCCESS = 0,
+	// Other names the callers use for success.
+	NONE = SUCCESS,
+	OK = SUCCESS,
+	Success = SUCCESS,
+	Succeeded = SUCCESS,
+	BSEC_SUCCEED = SUCCESS,
 	INVALID_PARAMETER = 1,
 	
 	//--- Các lỗi về authenticate
@@ -99,6 +105,7 @@ public enum BCDXAPIServerErrorCodes
 	// Nạp tiền trên AppStore, GooglePlay
 	TOP_UP_IAP_FAILED = 1001,
 	TOP_UP_IAP_CANCELED = 1002,
+	TOP_UP_IAP_USER_CANCEL = TOP_UP_IAP_CANCELED,
 	TOP_UP_IAP_IN_PROCESS_OTHER_PURCHASING = 1003,	// Có bên thứ 3 khác đang xử lý
 	TOP_UP_IAP_PRODUCT_NOT_FOUND = 1004,			// Không tìm thấy sản phẩm cần mua (Product Id)
 	TOP_UP_IAP_INIT_FAILED_OR_NOT_SUPPORT = 1005,	// Không thể khởi tạo (Server không đủ tài nguyên hoặc IAP không hỗ trợ)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using RENNETRA.GUI.Dialogs;
 
 public class BCDXUIBetSelectorParams
 {

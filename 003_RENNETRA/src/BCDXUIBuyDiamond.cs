@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using NetClientSFS;
-using RENNETRA.Utilities.Popups;
-using RENNETRA.Utilities.Extensions;
 
 /// <summary>
 /// Diamond balance widget that opens the shop when clicked.

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using NetClientSFS;
-using RENNETRA.Utilities.Popups;
-using RENNETRA.Utilities.Extensions;
 
 /// <summary>
 /// Trial gold widget: shows the profile's TrialGold and opens the shop on the BuyGold tab.

@@ -96,7 +96,7 @@ public class BCDXUIReport : BCDXUIBaseDialogHandler
             new Dictionary<string, object>() 
                 { { "title", subject.value }, 
                   { "content", content.value },
-                  { "device_info", RENNETRASystemHelper.GetDeviceInfo() } }, 
+                  { "device_info", SystemHelper.GetDeviceInfo() } }, 
 
             (code, data) =>
             {

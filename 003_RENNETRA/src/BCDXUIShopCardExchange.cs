@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using RENNETRA;
-using RENNETRA.Utils;
 
 /// <summary>
 /// Form for cashing out a pack as a phone card of the chosen provider.
@@ -131,7 +130,7 @@ public class BCDXUIShopCardExchange : MonoBehaviour
 			{
 				{ "provider", (int)cardType },
 				{ "exchange_item", pack.itemId },
-				{ "device_info", RENNETRASystemHelper.GetDeviceInfo() }
+				{ "device_info", SystemHelper.GetDeviceInfo() }
 			}, 
 			(errorCode, data) => 
 			{

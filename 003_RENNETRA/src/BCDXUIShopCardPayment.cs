@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using SimpleJSON;
 using RENNETRA;
-using RENNETRA.Utils;
 using RENNETRA.Services.Facebooks;
 
 /// <summary>

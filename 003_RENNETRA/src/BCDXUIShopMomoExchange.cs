@@ -88,7 +88,7 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
                 {
                     { "phone_number", (object)SingletonMono<RENNETRAUserData>.instance.PhoneNumber },
                     { "exchange_item", (object)pack.itemId },
-                    { "device_info", (object)RENNETRASystemHelper.GetDeviceInfo()}
+                    { "device_info", (object)SystemHelper.GetDeviceInfo()}
                 }, (BCDXAPIServerErrorCodes code, JSONNode data) =>
                 {
                     if (code != BCDXAPIServerErrorCodes.OK)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using GCore.Serialization;
-using RENNETRA.GUI.Dialogs;
 using DG.Tweening;
 
 public class BCDXUIVSModeResultParams

@@ -195,8 +195,8 @@ public class BCDXVSModeController : RENNETRAGameController
 	{
 		isBattleBegin = true;
 		RENNETRAGuiManager.HidePanel(SingletonMono<RENNETRAGuiManager>.instance.guiBetSelector);
-		beginTime = rs.BeginTime;
-		endTime = rs.EndTime;
+		beginTime = (float)rs.BeginTime;
+		endTime = (float)rs.EndTime;
 		// Both times are seconds remaining, measured against server network time rather than local
 		// time.
 		countdownTime = beginTime - (float)client.NetworkTime;
@@ -307,7 +307,7 @@ public class BCDXVSModeController : RENNETRAGameController
 						});
 					}
 					return true;
-				}, string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAString.V_USER_EXITING_BET), currentBetValue), string.Empty, RENNETRAMessageBoxButtons.YesNo);
+				}, string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE_CONFIRM), currentBetValue), string.Empty, RENNETRAMessageBoxButtons.YesNo);
 				return;
 			}
 		}

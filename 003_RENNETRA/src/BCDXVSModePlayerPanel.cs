@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using RENNETRA.Utilities;
-using RENNETRA.Utilities.Extensions;
 
 /// <summary>
 /// VS mode seat panel showing the user's balance in the diamond label.

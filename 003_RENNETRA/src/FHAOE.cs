@@ -3,13 +3,13 @@ using System.Collections;
 
 public class FHAOE : MonoBehaviour
 {
-    private FHGun gun;
+    private RENNETRAGun gun;
     private float lifeTime = 0.5f;
 
     /// <summary>
     /// Must be called after spawning; without it, the effect never despawns and gun stays null.
     /// </summary>
-    public void Setup(FHGun _gun)
+    public void Setup(RENNETRAGun _gun)
     {
         gun = _gun;
         StartCoroutine(Despawn());

@@ -3,4 +3,4 @@ using UnityEngine;
 /// <summary>
 /// Hàm Callback khi toggle visible cho player panel.
 /// </summary>
-public delegate void FHPlayerPanelToggleCallback(FHPlayerMultiController player,bool isShowed);
+public delegate void FHPlayerPanelToggleCallback(RENNETRAPlayerController player,bool isShowed);

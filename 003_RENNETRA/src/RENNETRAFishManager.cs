@@ -1,4 +1,5 @@
 using UnityEngine;
+using PathologicalGames;
 using System.Collections.Generic;
 using RENNETRA;
 using System;

@@ -24,7 +24,7 @@ public class RENNETRALoading_SplashToMM : RENNETRALoading
     {
         // Must match the number of steps the dialog drives, or the progress shown will not line up
         // with the steps.
-        numberLoadingSteps = 12;
+        numberLoadingSteps = 11;
         // # Some reset
         hasBootstrapLoadingStarted = false;
         hasAppConfigDownloadingStarted = false;
@@ -238,7 +238,7 @@ public class RENNETRALoading_SplashToMM : RENNETRALoading
             this.hasLoginStarted = true;
             if (SingletonMono<RENNETRAUserAuthenticator>.instance.HasPreviousLoggedInProfile())
             {
-                manager.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(TextID.LOADING_AUTH);
+                manager.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.LOADING_LOGGING_IN);
                 // The flag is set on both success and failure, so a failed silent login still lets
                 // loading finish and fall through to the login scene.
                 SingletonMono<RENNETRAUserAuthenticator>.instance.Authenticate(delegate(System.Exception ex)

@@ -4,9 +4,7 @@ using RENNETRA.Services.Facebooks;
 using DG.Tweening;
 using UnityEngine;
 using System.Collections;
-using RENNETRA.Services.Facebooks.Utilities;
 using SimpleJSON;
-using NetClientSFS;
 using System.Collections.Generic;
 
 /// <summary>
@@ -194,7 +192,7 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
 			RENNETRAUtils.RequestRefreshProfile();
 		}
 
-		SingletonMono<RENNETRATextRunManager>.instance.GetAllMessages();
+		SingletonMono<RENNETRAUserMessage>.instance.GetAllMessages();
 		SingletonMono<RENNETRABetInviter>.instance.CheckAutoPlay();
 	}
 

@@ -1,6 +1,7 @@
 using RENNETRA.Utilities;
 using DG.Tweening;
 using UnityEngine;
+using PathologicalGames;
 using System;
 
 /// <summary>

@@ -10,5 +10,6 @@ public enum RENNETRAUserAuthMethod
 	/// </summary>
 	None = -1,
 	Guest = 0,
-	Facebook = 1
+	Facebook = 1,
+	UserName = 2
 }

@@ -6,6 +6,7 @@ using Facebook.Unity;
 using RENNETRA.Services;
 using RENNETRA.Services.Facebooks;
 using UnityEngine.Events;
+using RENNETRA.Common;
 
 /// <summary>
 /// Owns the active profile, token refresh and the login to the SmartFox game server.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using SimpleJSON;
-using Neptune.Services;
 
 /// Handle checking when a player is banned
 public class RENNETRAUserBanManager: SingletonMono<RENNETRAUserBanManager>

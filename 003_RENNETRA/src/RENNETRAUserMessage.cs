@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Neptune.Services;
 using System.Collections.Generic;
 using SimpleJSON;
 

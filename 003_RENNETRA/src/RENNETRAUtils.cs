@@ -5,7 +5,7 @@ using System.Text;
 using System.Globalization;
 
 /// Utils class
-public class RENNETRAUtils
+public static class RENNETRAUtils
 {
     /// Open app store to the application
     public static void OpenAppStore(string appIdentifier)
@@ -119,7 +119,7 @@ public class RENNETRAUtils
     }
 
     /// Run an action after doing something
-    public static void WaitToDoAction(MonoBehaviour runner, float waitSeconds, Action action)
+    public static void WaitToDoAction(this MonoBehaviour runner, float waitSeconds, Action action)
     {
         // The wait runs on runner; if runner's object is disabled or destroyed first, the action
         // never runs.

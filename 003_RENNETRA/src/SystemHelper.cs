@@ -27,4 +27,12 @@ public class SystemHelper
 		// Example: "AB-C1" becomes "abc1".
 		_deviceUniqueID = deviceID.Replace ("-", String.Empty).ToLower ();
 	}
+
+	/// <summary>
+	/// The device as the support and cash-out requests describe it: model, system and device id.
+	/// </summary>
+	public static string GetDeviceInfo()
+	{
+		return string.Format("{0}; {1}; {2}", UnityEngine.SystemInfo.deviceModel, UnityEngine.SystemInfo.operatingSystem, deviceUniqueID);
+	}
 }

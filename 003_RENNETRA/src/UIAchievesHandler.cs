@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class UIAchievesHandler : UIBaseDialogHandler {
+public class UIAchievesHandler : BCDXUIBaseDialogHandler {
 	// Use this for initialization
 	void Start () {
 	
@@ -24,6 +24,6 @@ public class UIAchievesHandler : UIBaseDialogHandler {
 	}
 	
 	public void OnBtnOK() {
-        GuiManager.HidePanel(GuiManager.instance.guiAchievesHandler);
+        RENNETRAGuiManager.HidePanel(RENNETRAGuiManager.instance.guiAchievesHandler);
 	}
 }

@@ -53,7 +53,7 @@ public class UIAdMob : MonoBehaviour {
 			isNeedShowing = true;
 			isBannerShowed = false;
 			
-			if (FHHttpClient.isInternetReachable && !isBannerShowed) {
+			if (BCDXHTTPClient.isInternetReachable && !isBannerShowed) {
 				Debug.LogError("[AdMob] Show banner!");
                 // A banner that does not exist yet is only created here; it is not revealed in
                 // this call.

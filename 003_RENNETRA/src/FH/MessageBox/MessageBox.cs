@@ -38,5 +38,5 @@ namespace FH.MessageBox
         Button3 = 2
     }
 
-    public delegate bool MessageCallback(DialogResult result);
+    public delegate bool MessageCallback(RENNETRADialogResult result);
 }

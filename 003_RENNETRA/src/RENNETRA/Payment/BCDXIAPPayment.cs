@@ -103,7 +103,7 @@ namespace RENNETRA.Payment {
 
             // The dialog is shown on every failed initialization, whether or not anyone is
             // awaiting the promise.
-            BCDXGUIMessageDialog.Show((RENNETRADialogResult result) => { return true; }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRALocalizationKey.MESSAGE_DEVICE_IAP_NOT_SUPPORT), string.Empty, RENNETRAMessageBoxButtons.OK);
+            BCDXGUIMessageDialog.Show((RENNETRADialogResult result) => { return true; }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.IAB_NOT_SUPPORT), string.Empty, RENNETRAMessageBoxButtons.OK);
 
             if (_initializePromise != null) {
                 _initializePromise.Reject(new RENNETRAServiceException(BCDXAPIServerErrorCodes.TOP_UP_IAP_INIT_FAILED_OR_NOT_SUPPORT));

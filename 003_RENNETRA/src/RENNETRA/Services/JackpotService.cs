@@ -13,7 +13,7 @@ namespace RENNETRA.Services
         {
             SingletonMono<BCDXHTTPClient>.instance.SendRequest(HttpMethod.GET, BCDXHTTPClient.GetAPIURL("/api/megaprize/"), null, delegate (int code, JSONNode data)
             {
-                if (code == APIServerErrorCode.SUCCESS)
+                if (code == (int)BCDXAPIServerErrorCodes.SUCCESS)
                 {
                     MegaPrize prize = new MegaPrize();
                     // AsInt gives 0 when the prize field is missing or not a number.

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace RENNETRA.UI
 {
-    public class InvitableFriendItem: UIBase
+    public class InvitableFriendItem: ComplexMonobehaviour
     {
         private UITexture _avatarTexture;
         private GameObject _selectedMark;

@@ -12,7 +12,7 @@ namespace RENNETRA.UI
     /// Pages through invitable friends using three reusable page objects that swap roles after each
     /// slide, so only 3 * PAGE_SIZE item views ever exist.
     /// </summary>
-    public class InvitableFriendsList : UIBase
+    public class InvitableFriendsList : ComplexMonobehaviour
     {
         private const float ANIMATION_DURATION = 0.5f;
         private const int PAGE_WIDTH = 750;

@@ -66,7 +66,7 @@ namespace RENNETRA.Services.Facebooks
         public void GetFriends()
         {
             string query = "/me/friends?fields=id,first_name,picture.width(128).height(128)&limit=100";
-            FB.API(query, HttpMethod.GET, this.GetFriendsCallback);
+            FB.API(query, Facebook.Unity.HttpMethod.GET, this.GetFriendsCallback);
         }
 
         void GetFriendsCallback(IGraphResult result)
@@ -150,7 +150,7 @@ namespace RENNETRA.Services.Facebooks
 
             Action requestAction = () =>
             {
-                FB.API(queryStr, HttpMethod.GET, (result) =>
+                FB.API(queryStr, Facebook.Unity.HttpMethod.GET, (result) =>
                 {
                     Debug.Log("GetInvitableFriendsCallback");
                     if (result.Error != null)

@@ -34,8 +34,8 @@ namespace RENNETRA.Services.Facebooks
             List<string> friendIds = null;
             string msg, title;
             string data = string.Empty;
-            msg = ManualSingletonMono<RENNETRALocalization>.instance.GetString(TextID.FACEBOOK_INVITE);
-            title = ManualSingletonMono<RENNETRALocalization>.instance.GetString(TextID.FACEBOOK_INVITE_TITLE);
+            msg = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.GAME_REQUEST_MESSAGE);
+            title = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.GAME_REQUEST_TITLE);
             friendIds = friends;
             InviteGameRequestData inviteData = new InviteGameRequestData();
             inviteData.referral = info.referrerCode;
@@ -67,7 +67,7 @@ namespace RENNETRA.Services.Facebooks
         public void ReadAllInviteGameRequests(Action<Exception, List<InviteGameRequest>> complete)
         {
             string query = "/me/apprequests";
-            FB.API(query, HttpMethod.GET, delegate (IGraphResult result)
+            FB.API(query, Facebook.Unity.HttpMethod.GET, delegate (IGraphResult result)
             {
                 Debug.Log("ReadAllGameRequestsCallback");
                 if (result.Error != null)

@@ -33,7 +33,7 @@ namespace RENNETRA.Services.Facebooks
                             {
                                 // Tells a user cancel apart from a plugin error so callers can
                                 // react to each.
-                                int errorCode = fbResult != null && fbResult.Cancelled ? APIServerErrorCode.USER_CANCEL_FB_AUTH : APIServerErrorCode.FACEBOOK_PLUGIN_ERROR;
+                                int errorCode = fbResult != null && fbResult.Cancelled ? (int)BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_CANCELED : (int)BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_FAILED;
                                 complete(new RENNETRAServiceException((BCDXAPIServerErrorCodes)errorCode), null);
                             }
                             return;
@@ -107,7 +107,7 @@ namespace RENNETRA.Services.Facebooks
         public void GetPlayerInfo()
         {
             string query = "/me?fields=id,first_name,picture.width(120).height(120)";
-            FB.API(query, HttpMethod.GET, this.GetPlayerInfoCallback);
+            FB.API(query, Facebook.Unity.HttpMethod.GET, this.GetPlayerInfoCallback);
         }
 
         /// <summary>

@@ -47,14 +47,14 @@ namespace RENNETRA.Services.Facebooks
                 BCDXGUIMessageDialog.Show(delegate(RENNETRADialogResult r)
                     {
                         return true;
-                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetFormattedString(TextID.COMMON_FACEBOOK_ERROR, error.Message), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetFormattedString(RENNETRAStringConst.FB_ACTION_FAILED, error.Message), string.Empty, RENNETRAMessageBoxButtons.OK);
             }
             else if (fbResult == FacebookApiResult.Cancel)
             {
                 BCDXGUIMessageDialog.Show(delegate (RENNETRADialogResult r)
                     {
                         return true;
-                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(TextID.COMMON_FACEBOOK_CANCEL), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.FB_ACTION_CANCEL), string.Empty, RENNETRAMessageBoxButtons.OK);
             }
             else if(successMessageId != 0)
             {
@@ -71,7 +71,7 @@ namespace RENNETRA.Services.Facebooks
         /// </summary>
         protected static void LoadFriendImgFromID(string userID, Action<Texture> callback)
         {
-            FB.API(GetPictureQuery(userID, 128, 128), HttpMethod.GET, result =>
+            FB.API(GetPictureQuery(userID, 128, 128), Facebook.Unity.HttpMethod.GET, result =>
             {
                 if (result.Error != null)
                 {

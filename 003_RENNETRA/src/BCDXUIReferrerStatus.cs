@@ -1,0 +1,2 @@
+// PLACEHOLDER: to be written (see issue). Members throw until then.
+public class BCDXUIReferrerStatus : UnityEngine.MonoBehaviour { public void Setup(BCDXUIReferrer c) { throw new System.NotImplementedException(); } }

@@ -1,0 +1,2 @@
+// PLACEHOLDER: to be written (see issue). Members throw until then.
+public class BCDXUIShopTab : UnityEngine.MonoBehaviour { public int dataIndex; public void SetEnable(bool e) { throw new System.NotImplementedException(); } public void SetState(RENNETRAShopTabType t, bool s) { throw new System.NotImplementedException(); } public void SetIcon(string s) { throw new System.NotImplementedException(); } }

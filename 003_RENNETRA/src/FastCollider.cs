@@ -1,0 +1,2 @@
+// PLACEHOLDER: to be written (see issue). Members throw until then.
+public class FastCollider : UnityEngine.MonoBehaviour { public bool IsLineSegmentIntersect(UnityEngine.Vector3 d, UnityEngine.Vector3 a, UnityEngine.Vector3 b, out UnityEngine.Vector3 hit) { throw new System.NotImplementedException(); } public bool IsSphereOverlapped(UnityEngine.Vector3 c, float r) { throw new System.NotImplementedException(); } }

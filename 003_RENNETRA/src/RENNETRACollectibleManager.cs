@@ -1,0 +1,2 @@
+// PLACEHOLDER: to be written (see issue). Members throw until then.
+public class RENNETRACollectibleManager : UnityEngine.MonoBehaviour { public static RENNETRACollectibleManager instance; public void SpawnWorldDiamond(UnityEngine.Vector3 p, RENNETRAPlayerPanel t, int a, UnityEngine.Vector3 d, bool me) { throw new System.NotImplementedException(); } public void Collect(UnityEngine.Transform t) { throw new System.NotImplementedException(); } }

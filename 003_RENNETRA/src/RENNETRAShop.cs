@@ -1,0 +1,2 @@
+// PLACEHOLDER: to be written (see issue). Members throw until then.
+public class RENNETRAShop : SingletonMono<RENNETRAShop> { public static RENNETRAConfigShop config; public static RENNETRAConfigShopPack configPack; public BCDXUIShop uiController { get; set; } public int CashOutLimit; public void Show() { throw new System.NotImplementedException(); } public void Show(RENNETRAShopTabType tab) { throw new System.NotImplementedException(); } }

@@ -1,0 +1,1 @@
+public class SoundableObject : UnityEngine.MonoBehaviour { } // PLACEHOLDER

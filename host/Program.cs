@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace RENNETRA.Host
+{
+	/// <summary>
+	/// The program's start, doing Unity's part: registers the scenes, loads the splash scene and
+	/// runs the engine loop in real time, taking typed commands between frames.
+	/// </summary>
+	public static class Program
+	{
+		private const float FrameSeconds = 1f / 30f;
+
+		public static void Main(string[] args)
+		{
+			BlockingCollection<string> lines = new BlockingCollection<string>();
+			new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+				{
+					lines.Add(line);
+				}
+				lines.Add("quit");
+			}) { IsBackground = true }.Start();
+
+			Stopwatch clock = Stopwatch.StartNew();
+			double lastFrame = 0;
+			Commands.RunFor = seconds =>
+			{
+				double end = clock.Elapsed.TotalSeconds + seconds;
+				do
+				{
+					Thread.Sleep(TimeSpan.FromSeconds(FrameSeconds));
+					double now = clock.Elapsed.TotalSeconds;
+					EngineLoop.Tick((float)(now - lastFrame));
+					lastFrame = now;
+				} while (clock.Elapsed.TotalSeconds < end && !Application.HasQuit);
+			};
+
+			Console.WriteLine(Commands.Help);
+			Scenes.Register();
+			SceneManager.LoadScene(RENNETRAScene.Splash);
+			while (!Application.HasQuit)
+			{
+				string command;
+				if (!lines.TryTake(out command))
+				{
+					Commands.RunFor(FrameSeconds);
+					continue;
+				}
+				Console.WriteLine("> " + command);
+				if (command.Trim() == "quit")
+				{
+					break;
+				}
+				string output = Commands.Run(command);
+				if (output.Length > 0)
+				{
+					Console.WriteLine(output.TrimEnd());
+				}
+			}
+			EngineLoop.Quit();
+		}
+	}
+}
