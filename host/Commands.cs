@@ -12,7 +12,7 @@ namespace RENNETRA.Host
 	/// </summary>
 	public static class Commands
 	{
-		public const string Help = "commands: click NAME [UNDER] | type NAME TEXT | touch X Y | show FIELD | dump | wait SECONDS | quit";
+		public const string Help = "commands: click NAME [UNDER] | type NAME [TEXT] | touch X Y | show FIELD | dump | wait SECONDS | quit";
 
 		/// <summary>
 		/// Runs the engine loop for the given seconds; set by whoever runs the loop.
@@ -40,12 +40,12 @@ namespace RENNETRA.Host
 					UICamera.Click(target);
 					return "clicked " + Path(target.transform);
 				case "type":
-					GameObject field = words.Length > 2 ? Find(words[1]) : null;
+					GameObject field = words.Length > 1 ? Find(words[1], true) ?? Find(words[1]) : null;
 					if (field == null)
 					{
 						return "no active input " + (words.Length > 1 ? words[1] : string.Empty);
 					}
-					field.GetComponent<UIInput>().value = words[2];
+					field.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
 					return "typed into " + Path(field.transform);
 				case "touch":
 					string[] xy = line.Trim().Split(' ');
@@ -66,6 +66,12 @@ namespace RENNETRA.Host
 					object value = panel.GetValue(RENNETRAGuiManager.instance);
 					if (value is GameObject)
 						RENNETRAGuiManager.ShowPanel((GameObject)value);
+					else if (value is BCDXUIUserDisplayName)
+						RENNETRAGuiManager.ShowPanel((BCDXUIUserDisplayName)value, new BCDXUIUserDisplayNameParams
+						{
+							name = RENNETRAUserAuthenticator.instance.DisplayName,
+							finishedCallback = name => RENNETRAGuiManager.HidePanel(RENNETRAGuiManager.instance.guiUserDisplayName)
+						});
 					else
 						RENNETRAGuiManager.ShowPanel((BCDXUIBaseDialogHandler)value);
 					return "shown " + words[1];
@@ -77,12 +83,12 @@ namespace RENNETRA.Host
 		}
 
 		/// <summary>
-		/// The newest active object of that name.
+		/// The newest active object of that name (with an input on it, when asked).
 		/// </summary>
-		public static GameObject Find(string name)
+		public static GameObject Find(string name, bool input = false)
 		{
-			return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy)
-				.Select(t => t.gameObject).LastOrDefault();
+			return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy
+				&& (!input || t.GetComponents<UIInput>().Length > 0)).Select(t => t.gameObject).LastOrDefault();
 		}
 
 		/// <summary>
@@ -115,7 +121,7 @@ namespace RENNETRA.Host
 			UILabel label = node.GetComponents<UILabel>().FirstOrDefault();
 			if (label != null && !string.IsNullOrEmpty(label.text))
 			{
-				text.Append(" \"").Append(label.text).Append('"');
+				text.Append(" \"").Append(label.text.Replace("\n", " / ")).Append('"');
 			}
 			UISprite sprite = node.GetComponents<UISprite>().FirstOrDefault();
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))

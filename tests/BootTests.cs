@@ -17,7 +17,7 @@ namespace RENNETRA.Tests
 			RENNETRASystem system = SingletonMono<RENNETRASystem>.instance;
 			Assert.Equal(Game.Server.Sfs.Port, system.GameServerPort);
 			Assert.Equal(new[] { 1, 2, 5, 10 }, RENNETRADefines.BET_RATES);
-			Assert.Equal(RENNETRAConfigManager.configFish.Records.Count, 5);
+			Assert.Equal(5, RENNETRAConfigManager.configFish.Records.Count);
 			Assert.Equal(2, RENNETRAConfigManager.configFish.GetFishByID(1).price);
 			Assert.NotEmpty(SingletonMono<RENNETRAConfigManager>.instance.ConfigGameWorld.routeGroups);
 			Assert.False(SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated());

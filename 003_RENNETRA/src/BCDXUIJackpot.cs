@@ -26,7 +26,7 @@ public class BCDXUIJackpot : MonoBehaviour
 				int oldValue = Mathf.Max (p.prize - diffValue, 0);
 				// Jumps without animation to a value below the real prize so the following
 				// animated set visibly rolls upward.
-				spinningBar.SetValue (p.prize - oldValue, false);
+				spinningBar.SetValue (oldValue, false);
 				spinningBar.SetValue (p.prize);
 			});
 			// The int overload of Random.Range excludes the maximum, so the wait is 5, 6 or 7

@@ -39,7 +39,7 @@ public class BCDXUIReferralItem : MonoBehaviour {
 			SetDefaultAvatar ();
 		} else {
 			BCDXUIReferralItemData lastData = data;
-			SingletonMono<DownloadImageManager>.instance.LoadImage (data.playerInfo.avatar, (error, tex) => {
+			LeanLoader.load (data.playerInfo.avatar, new LLOptions ().setOnLoad (tex => {
 				// Ignores images that arrive after the row was set up with other data.
 				if (this.data != lastData) {
 					return;
@@ -50,7 +50,7 @@ public class BCDXUIReferralItem : MonoBehaviour {
 				}
 				EnableAvatar ();
 				avatar.mainTexture = tex;
-			});
+			}).setUseFile (true).setUseCache (true).setCacheLife (604800));
 		}
 	}
 

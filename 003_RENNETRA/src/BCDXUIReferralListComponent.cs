@@ -1,2 +1,51 @@
-// PLACEHOLDER: to be written (see issue). Members throw until then.
-public partial class BCDXUIReferralList : UnityEngine.MonoBehaviour { public void Setup(BCDXUIReferrer c) { throw new System.NotImplementedException(); } }
+using UnityEngine;
+using SimpleJSON;
+using System.Collections.Generic;
+
+/// <summary>
+/// List tab: the rewards my referred players brought me, one row per server row. Rows are clones of
+/// the hidden "@@ItemTemplate" child, reused on the next visit.
+/// </summary>
+public class BCDXUIReferralList : ComplexMonobehaviour
+{
+	private GameObject template;
+	private readonly List<BCDXUIReferralItem> items = new List<BCDXUIReferralItem>();
+
+	public override void Init()
+	{
+		template = FindChild<BCDXUIReferralItem>("@@ItemTemplate").gameObject;
+		template.SetActive(false);
+	}
+
+	public void Setup(BCDXUIReferrer controller)
+	{
+		gameObject.SetActive(true);
+		controller.EnableWaiting(true);
+		// The server hands the waiting rewards to me as it answers, so the HUD badge drops on close.
+		SingletonMono<BCDXHTTPClient>.instance.SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, "/api/referral-list/", null, (code, data) =>
+		{
+			controller.EnableWaiting(false);
+			if (code != BCDXAPIServerErrorCodes.Succeeded)
+			{
+				BCDXGUIMessageDialog.Show((result) => true, BCDXAPIServerHelpers.ToLocalizedString(code), string.Empty, RENNETRAMessageBoxButtons.OK);
+				return;
+			}
+			JSONArray rows = data.AsArray;
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (i == items.Count)
+				{
+					GameObject row = (GameObject)Instantiate(template);
+					row.name = "Row" + i;
+					row.transform.SetParent(template.transform.parent, false);
+					items.Add(row.GetComponent<BCDXUIReferralItem>());
+				}
+				items[i].Setup(new BCDXUIReferralItemData(rows[i]));
+			}
+			for (int i = rows.Count; i < items.Count; i++)
+			{
+				items[i].gameObject.SetActive(false);
+			}
+		});
+	}
+}

@@ -28,7 +28,7 @@ public class BCDXUIReferrerStatusItem : MonoBehaviour
         var lastData = data;
         // The data captured here is checked in the callback so a recycled row ignores images for
         // an earlier player.
-        SingletonMono<DownloadImageManager>.instance.LoadImage(data.playerInfo.avatar, (error, tex) =>
+        LeanLoader.load(data.playerInfo.avatar, new LLOptions().setOnLoad(tex =>
         {
             if (this.data != lastData)
             {
@@ -41,7 +41,7 @@ public class BCDXUIReferrerStatusItem : MonoBehaviour
             }
             EnableAvatar();
             avatar.mainTexture = tex;
-        });
+        }).setUseFile(true).setUseCache(true).setCacheLife(604800));
         
     }
 

@@ -571,9 +571,8 @@ public class NetClientSFS : MonoBehaviour
 		{
 			Debug.LogWarning("Login successful!");
 			status = Status.LoggedIn;
-			// Countdown set to the full interval, so the first sync goes out about
-			// SYNC_TIME_INTERVAL seconds after login.
-			syncTimeCountdown = SYNC_TIME_INTERVAL;
+			// The first sync goes out at once, so that the clock is right before a season begins.
+			syncTimeCountdown = 0;
 			
 			var onCompleted = this.onCompleted;
 			this.onCompleted = null;

@@ -1,2 +1,9 @@
-// PLACEHOLDER: to be written (see issue). Members throw until then.
-public class RENNETRABackground : SingletonMono<RENNETRABackground> { public UnityEngine.Transform background; }
+using UnityEngine;
+
+/// <summary>
+/// The sea floor of a game scene; the screen manager fits the zoomed view to its width.
+/// </summary>
+public class RENNETRABackground : SingletonMono<RENNETRABackground>
+{
+	public Transform background;
+}

@@ -164,7 +164,7 @@ public class RENNETRAFishClient : MonoBehaviour
     /// <summary>
     /// isStop makes later UpdateEx calls do nothing until the next Setup.
     /// </summary>
-    private void Despawn() {
+    public void Despawn() {
         if (fishID == 17)
             BCDXUIMegaprize.instance.Hide(JackpotType.Large);
         isStop = true;

@@ -96,9 +96,8 @@ public class RENNETRAFishManager : SingletonMono<RENNETRAFishManager>
     }
 
     public void DespawnAll() {
-        for (int i = 0; i < activeFishes.Count; ++i)
-            Despawn(activeFishes[i]);
-        // The pool-wide despawn and Clear catch anything the loop left behind.
+        for (int i = activeFishes.Count - 1; i >= 0; --i)
+            activeFishes[i].Despawn();
         fishPool.DespawnAll();
         activeFishes.Clear();
     }

@@ -125,7 +125,7 @@ public class RENNETRARouteManager
                         item.SpawnTime = scheduleRoute.time + group.appearTimes [j];
                         item.Enabled = fishState [item.Id];
                         item.Polyline = route.polyLines [j];
-                        item.FishId = route.fishId;
+                        item.FishId = group.fishId;
                         fishDataList.Add (item);
                     }
                 } else {

@@ -46,9 +46,9 @@ public class RENNETRAUserMessage: SingletonMono<RENNETRAUserMessage>
     void ProcessAllMessages(JSONNode data)
     {
         JSONArray messages = data.AsArray;
-        if (messages != null) {
-            // The queue is replaced, not appended to, on each successful fetch.
-            this.processMessageList.Clear();
+        // A fetch that arrives while earlier messages are still being shown is left out, so no
+        // message is shown twice; otherwise the queue is filled anew.
+        if (messages != null && this.processMessageList.Count == 0) {
 
                     Debug.Log(data);
                     for (int i = 0; i < messages.Count; i++) {

@@ -118,15 +118,16 @@ namespace RENNETRA.Server
 					return false;
 				}
 			}
-			if (FishPrices.Count > 0 && !FishPrices.ContainsKey(route.fishId))
-			{
-				return false;
-			}
+			int fishId = route.fishId;
 			if (route.isGroup)
 			{
-				return FishGroups.TryGetValue(route.fishGroupId, out RENNETRAFishGroupData g) && g.appearTimes != null && g.appearTimes.Count >= route.polyLines.Count;
+				if (!FishGroups.TryGetValue(route.fishGroupId, out RENNETRAFishGroupData g) || g.appearTimes == null || g.appearTimes.Count < route.polyLines.Count)
+				{
+					return false;
+				}
+				fishId = g.fishId;
 			}
-			return true;
+			return FishPrices.Count == 0 || FishPrices.ContainsKey(fishId);
 		}
 
 		/// <summary>
@@ -264,7 +265,7 @@ namespace RENNETRA.Server
 						RENNETRAFishGroupData fishGroup = world.FishGroups[route.fishGroupId];
 						for (int j = 0; j < route.polyLines.Count; j++)
 						{
-							Add(time + fishGroup.appearTimes[j], route.fishId, route.polyLines[j]);
+							Add(time + fishGroup.appearTimes[j], fishGroup.fishId, route.polyLines[j]);
 						}
 					}
 					else

@@ -20,6 +20,7 @@ namespace RENNETRA.Server
 
 		public Random Random = new Random();
 		public AppConfig Config = new AppConfig();
+		public Api.BootSettings Boot = new Api.BootSettings();
 
 		// Where the game server is (the bootstrap reply); set by StandInServer.Start.
 		public string GameServerHost = "127.0.0.1";
@@ -80,6 +81,10 @@ namespace RENNETRA.Server
 				Created = DateTime.UtcNow
 			};
 			Accounts[username] = account;
+			foreach (var message in WelcomeMessages)
+			{
+				AddMessage(account, message.type, message.text);
+			}
 			return account;
 		}
 

@@ -116,7 +116,7 @@ namespace RENNETRA.Server.Api
 			return ApiReply.Ok(ProfileData(req.State, req.Auth()));
 		}
 
-		/// <summary>The profile reply's data; other areas may add keys (e.g. "referrer") here.</summary>
+		/// <summary>The profile reply's data; other areas may add keys here.</summary>
 		public static Dictionary<string, object> ProfileData(State s, Account account)
 		{
 			return new Dictionary<string, object>
@@ -128,7 +128,7 @@ namespace RENNETRA.Server.Api
 				{ "avatar", null },
 				{ "diamond", account.Diamond },
 				{ "trial_gold", account.TrialGold },
-				{ "referrer", null }
+				{ "referrer", account.Referrer == null ? null : ReferralApi.Player(account.Referrer) }
 			};
 		}
 

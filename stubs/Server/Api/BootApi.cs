@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 namespace RENNETRA.Server.Api
 {
+	/// <summary>How the bootstrap reply sets this build up: available update, switches.</summary>
+	public class BootSettings
+	{
+		public string UpdateVersion = "", UpdateLink = "", SingleModeLink = "";
+		public bool ForceUpdate, Censoring, Lcpm = true;
+	}
+
 	public static class BootApi
 	{
 		public static void Register(Router r)
@@ -23,10 +30,10 @@ namespace RENNETRA.Server.Api
 				{ "website", site },
 				{ "fanpage", site + "fanpage" },
 				{ "support_phone", "0900000000" },
-				{ "update", new Dictionary<string, object> { { "version", "" }, { "link", "" }, { "force", false } } },
-				{ "single_mode_link", "" },
-				{ "censoring", false },
-				{ "lcpm", true },
+				{ "update", new Dictionary<string, object> { { "version", s.Boot.UpdateVersion }, { "link", s.Boot.UpdateLink }, { "force", s.Boot.ForceUpdate } } },
+				{ "single_mode_link", s.Boot.SingleModeLink },
+				{ "censoring", s.Boot.Censoring },
+				{ "lcpm", s.Boot.Lcpm },
 				{ "is_bot", false }
 			});
 		}

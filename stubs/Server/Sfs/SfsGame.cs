@@ -1,5 +1,5 @@
 // Stand-in for the SmartFox game server: the free/trial game commands (time sync, begin/end game,
-// shots, kills, seat/weapon/bet changes, profile refresh) and the seasons of a room.
+// shots, kills, the jackpot fish, seat/weapon/bet changes, profile refresh) and the seasons of a room.
 using System;
 using System.Collections.Generic;
 
@@ -7,6 +7,7 @@ namespace RENNETRA.Server.Sfs
 {
 	public partial class SfsServer
 	{
+		private const int JackpotFishId = 17, JackpotReset = 1000000;
 		private int nextSeasonId = 1;
 
 		private void RegisterGameCommands()
@@ -140,9 +141,32 @@ namespace RENNETRA.Server.Sfs
 						.Double("T", killTime)
 						.Shorts(uid, new[] { (short)fish.Index })
 						.Shorts(uid + "p", new[] { (short)payout }));
+					Log(user.Name + " killed fish " + fish.Index + " (id " + fish.FishId + ") for " + payout);
+					if (fish.FishId == JackpotFishId)
+					{
+						WinJackpot(user);
+					}
 				}
 			}
 			PushVars(user);
+		}
+
+		/// <summary>The killer of the jackpot fish wins the jackpot: EWMP {U name, V and RV the prize, R the
+		/// new jackpot} to every player; the jackpot starts again from JackpotReset.</summary>
+		private void WinJackpot(SfsUser user)
+		{
+			int prize = state.Jackpot;
+			state.Jackpot = JackpotReset;
+			if (!user.IsBot)
+			{
+				user.Account.JackpotWon += prize;
+			}
+			var win = new SfsObj().Utf("U", user.DisplayName ?? user.Name).Int("V", prize).Int("RV", prize).Int("R", state.Jackpot);
+			foreach (SfsUser u in Users.Values)
+			{
+				SendExt(u, "EWMP", win);
+			}
+			Log(user.Name + " won the jackpot " + prize);
 		}
 
 		/// <summary>RCP {P}: take a free seat of the room.</summary>

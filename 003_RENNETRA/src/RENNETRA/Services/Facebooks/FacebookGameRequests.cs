@@ -41,13 +41,13 @@ namespace RENNETRA.Services.Facebooks
             inviteData.referral = info.referrerCode;
             data = JsonUtility.ToJson(inviteData);
             FB.AppRequest(
-                 title,
+                 msg,
                  friendIds,
                  null,
                  null,
                  null,
                  data,
-                 msg,
+                 title,
                  delegate (IAppRequestResult result)
                  {
                      Exception error = null;

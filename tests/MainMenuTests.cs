@@ -1,0 +1,330 @@
+using System.Linq;
+using RENNETRA.Server;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace RENNETRA.Tests
+{
+	/// <summary>
+	/// The main menu and its dialogs: balances and switches, ban check, messages, ranking, help,
+	/// display name, profile widget, kick, jackpot, bet invitations, trial gold, network status.
+	/// </summary>
+	public class MainMenuTests
+	{
+		private static string Text(int id)
+		{
+			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
+		}
+
+		private static bool Active(string name)
+		{
+			return Game.Find(name) != null;
+		}
+
+		private static void Configure(System.Action<State> change)
+		{
+			lock (Game.Server.State.Lock)
+			{
+				change(Game.Server.State);
+			}
+		}
+
+		private static void ResetServer()
+		{
+			Configure(s =>
+			{
+				s.Config = new AppConfig();
+				s.Boot = new Server.Api.BootSettings();
+				s.BannedNames.Clear();
+				s.WelcomeMessages.Clear();
+			});
+		}
+
+		[Fact]
+		public void MenuShowsBalancesAndOnlyTheButtonsTheSwitchesAllow()
+		{
+			Game.StartAsGuest();
+			Game.RunFor(1f);
+			Assert.Equal("1,000", Game.Label("diamondLabel"));
+			Assert.True(Active("@BtnVSMode") && Active("@CaExc") && Active("@TransDmd") && Active("@BtnTrialMode"));
+
+			Configure(s =>
+			{
+				s.Config.Feature["BetMode"] = false;
+				s.Config.Feature["CardCashOut"] = false;
+				s.Config.Feature["TrialMode"] = false;
+				s.Boot.UpdateVersion = "9.9.9";
+			});
+			try
+			{
+				Game.StartAsGuest();
+				Game.RunFor(1f);
+				Assert.False(Active("@BtnVSMode") || Active("@CaExc") || Active("@BtnTrialMode"));
+				Assert.True(Active("@TransDmd"));
+				Assert.Contains("9.9.9", Game.Label("@UpdateVersionLabel"));
+			}
+			finally
+			{
+				ResetServer();
+			}
+		}
+
+		[Fact]
+		public void ForcedUpdateBlocksTheMenuAndOpensTheLink()
+		{
+			Configure(s =>
+			{
+				s.Boot.UpdateVersion = "9.9.9";
+				s.Boot.UpdateLink = "http://127.0.0.1/update";
+				s.Boot.ForceUpdate = true;
+			});
+			try
+			{
+				Game.StartAsGuest();
+				Assert.Equal(Text(1020), Game.Message());
+				Game.Click("BtnOk");
+				Game.RunFor(0.2f);
+				Assert.Equal("http://127.0.0.1/update", Application.LastOpenedURL);
+				Assert.Equal(Text(1020), Game.Message());
+			}
+			finally
+			{
+				ResetServer();
+			}
+		}
+
+		[Fact]
+		public void BannedAccountReportsAndTheGameExits()
+		{
+			Facebook.Unity.FB.StandInUserId = "100777";
+			Configure(s => s.BannedNames.Add("fb:100777"));
+			try
+			{
+				Game.Start();
+				Facebook.Unity.FB.StandInUserId = "100777";
+				Game.WaitForScene(RENNETRAScene.Login);
+				Game.Click("@BtnLoginFacebook");
+				Game.WaitForScene(RENNETRAScene.MainMenu);
+				Game.RunUntil(() => Game.Message() != null && Game.Message().EndsWith(Text(1097)), what: "the ban dialog");
+				Game.Click("BtnYes");
+				Game.RunFor(0.2f);
+				Commands("type subject short");
+				Game.Click("BtnSend", "guiReport");
+				Game.RunFor(0.2f);
+				Assert.Equal(Text(1112), Game.Message());
+				Game.Click("BtnOk");
+				Commands("type subject Why am I locked");
+				Commands("type content I only played fair games");
+				Game.Click("BtnSend", "guiReport");
+				Game.RunUntil(() => Game.Message() == Text(1095), what: "the report sent");
+				Assert.Single(Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Reports);
+				Game.Click("BtnOk");
+				Game.RunFor(0.2f);
+				Assert.True(Application.HasQuit);
+			}
+			finally
+			{
+				Facebook.Unity.FB.StandInUserId = "100001";
+				ResetServer();
+			}
+		}
+
+		private static void Commands(string line)
+		{
+			Host.Commands.Run(line);
+		}
+
+		[Fact]
+		public void MessagesShowOneByOneLowBalanceFirstAndAreAcknowledged()
+		{
+			Configure(s =>
+			{
+				s.WelcomeMessages.Add((0, "Welcome"));
+				s.WelcomeMessages.Add(((int)BCDXAPIMessageType.LOW_BALANCE_REBUY, "Top up"));
+			});
+			try
+			{
+				Game.StartAsGuest();
+				Game.RunUntil(() => Game.Message() != null, what: "a message");
+				Game.RunFor(1.5f);
+				Assert.Single(Object.FindObjectsOfType<BCDXGUIMessageDialog>());
+				Assert.Equal("Top up", Game.Message());
+				Game.Click("BtnOk");
+				Game.RunUntil(() => Game.Message() == "Welcome", what: "the second message");
+				Game.Click("BtnOk");
+				Game.RunUntil(() => Game.Message() == null, what: "no more messages");
+				Game.RunFor(0.3f);
+				Assert.Empty(Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Messages);
+			}
+			finally
+			{
+				ResetServer();
+			}
+		}
+
+		[Fact]
+		public void RankingListsTopPlayersWithMedalsAndTheAnonymousName()
+		{
+			Game.StartAsGuest();
+			Configure(s =>
+			{
+				foreach (var (name, won, avatar) in new[] { ("Ann", 900, "http://127.0.0.1:9/a.png"), ("Bob", 700, null), ("Cid", 500, null), ("Dan", 300, null) })
+				{
+					Account a = s.CreateAccount("rank_");
+					a.DisplayName = name;
+					a.JackpotWon = won + 1000000;
+					a.Avatar = avatar;
+				}
+			});
+			try
+			{
+				Game.Click("@BtnRanking");
+				Game.RunUntil(() => Game.Find("list") != null, what: "the ranking list");
+				BCDXUIRankingItem[] rows = Game.Find("list").GetComponentsInChildren<BCDXUIRankingItem>().Where(r => r.gameObject.activeSelf).ToArray();
+				Assert.Equal(Text(1080), Game.Label("title"));
+				Assert.Equal("[FFC828FF]Ann", rows[0].name.text);
+				Assert.Equal("iconMedal1", rows[0].rankingIcon.spriteName);
+				Assert.Equal("[FFC828FF]" + Text(1082), rows[1].name.text);
+				Assert.False(rows[3].rankingIcon.enabled);
+			}
+			finally
+			{
+				Configure(s =>
+				{
+					foreach (Account a in s.Accounts.Values)
+						a.JackpotWon = 0;
+				});
+			}
+		}
+
+		[Fact]
+		public void HelpShowsFishPricesAndTheDisplayNameNeedsAName()
+		{
+			Game.StartAsGuest();
+			Commands("show guiHelp");
+			Game.RunFor(0.1f);
+			Assert.Equal("+" + RENNETRAConfigManager.configFish.GetFishByID(3).price, Game.Label("@FishPrice3"));
+
+			Commands("show guiUserDisplayName");
+			Commands("type input");
+			Game.Click("BtnSubmit", "guiUserDisplayName");
+			Game.RunFor(0.2f);
+			Assert.Equal(Text(1015), Game.Label("validationStatus"));
+			Commands("type input Captain Fish");
+			Game.Click("BtnSubmit", "guiUserDisplayName");
+			Game.RunUntil(() => Game.Find("guiUserDisplayName") == null, what: "the panel closing");
+			Assert.Equal("Captain Fish", Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).DisplayName);
+		}
+
+		[Fact]
+		public void ProfileWidgetLinksFacebookAndUnlinksBackToLogin()
+		{
+			Game.StartAsGuest();
+			Game.Click("BtnFacebook", "@ProfilesContent");
+			Game.RunUntil(() => SingletonMono<RENNETRAUserAuthenticator>.instance.ActiveMethod == RENNETRAUserAuthMethod.Facebook
+				&& SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated(), what: "the Facebook login");
+			Game.Click("BtnFacebook", "@ProfilesContent");
+			Game.RunFor(0.2f);
+			Assert.Equal(Text(1181), Game.Message());
+			Game.Click("BtnYes");
+			Game.WaitForScene(RENNETRAScene.Login);
+			Assert.Null(SingletonMono<RENNETRAUserAuthenticator>.instance.FindProfile(RENNETRAUserAuthMethod.Facebook));
+		}
+
+		[Fact]
+		public void SecondLoginElsewhereKicksWithTheAlertAndExits()
+		{
+			Game.StartAsGuest();
+			Game.RunFor(0.5f);
+			Assert.Equal("iconConnectionGood", Game.Find("@NetworkStatus").GetComponentInChildren<UISprite>().spriteName);
+			OtherPlayer elsewhere = new OtherPlayer(SingletonMono<RENNETRAUserAuthenticator>.instance.AccessToken);
+			Game.RunUntil(() => Game.Message() == Text(1079), what: "the kick alert");
+			Assert.Equal("iconConnectionBad", Game.Find("@NetworkStatus").GetComponentInChildren<UISprite>().spriteName);
+			Game.Click("BtnOk");
+			Game.RunFor(0.2f);
+			Assert.True(Application.HasQuit);
+			elsewhere.Disconnect();
+		}
+
+		[Fact]
+		public void JackpotCounterRollsToTheServersPrize()
+		{
+			Configure(s => s.Jackpot = 2345678);
+			Game.StartAsGuest();
+			BCDXUISpinningBar bar = Game.Find("@JackpotContent").GetComponentInChildren<BCDXUISpinningBar>();
+			Game.RunUntil(() => Shown(bar) == "2345678", what: "the jackpot value");
+		}
+
+		private static string Shown(BCDXUISpinningBar bar)
+		{
+			return string.Concat(bar.GetComponentsInChildren<BCDXUISpinningDigit>().Where(d => d.gameObject.activeSelf)
+				.Select(d => d.GetComponentsInChildren<UILabel>()[0].text[0]));
+		}
+
+		[Fact]
+		public void AcceptedBetInvitationStartsVSModeWithItsStake()
+		{
+			Game.StartAsGuest();
+			Account other = null;
+			Configure(s =>
+			{
+				other = s.CreateAccount("guest_");
+				s.IssueTokens(other);
+			});
+			OtherPlayer waiting = new OtherPlayer(other.AccessToken);
+			ISFSObject stake = SFSObject.NewInstance();
+			stake.PutInt("A", 20);
+			waiting.Send("RFB", stake);
+			Game.RunUntil(() => SingletonMono<RENNETRABetInviter>.instance.CurrentInviteBetRate == 20, what: "the invitation");
+			Game.Click("@BetInvitation");
+			Game.RunFor(0.2f);
+			Assert.Contains("20", Game.Label("message"));
+			Game.Click("BtnOk", "guiBetInviter");
+			Assert.Equal(20, SingletonMono<RENNETRABetInviter>.instance.AcceptedBetRate);
+			Game.RunUntil(() => Game.Scene == RENNETRAScene.VSMode, what: "VS mode");
+			waiting.Disconnect();
+		}
+
+		[Fact]
+		public void TrialButtonCollectsTheGiftSchedulesTheReminderOrRefuses()
+		{
+			Game.StartAsGuest();
+			Game.Click("@BtnTrialMode");
+			Game.RunUntil(() => Game.Message() != null, what: "the gift message");
+			Assert.Equal(string.Format(Text(1162), 1000), Game.Message());
+			Game.Click("BtnOk");
+			Game.RunUntil(() => Game.Scene == RENNETRAScene.FreeMode, what: "trial mode");
+			Assert.Equal(RENNETRAGameMode.Trial, SingletonMono<RENNETRASystem>.instance.CurrentGameMode);
+			string username = SingletonMono<RENNETRAUserAuthenticator>.instance.UserName;
+			Assert.Equal(1000, Game.Account(username).TrialGold);
+
+			SceneManagerLoad(RENNETRAScene.MainMenu);
+			Game.Click("@BtnTrialMode");
+			Game.RunUntil(() => Game.Scene == RENNETRAScene.FreeMode, what: "trial mode again");
+			Assert.Contains(NotificationBinding.Scheduled, n => n.Id == 1001);
+			Assert.Equal(1000, Game.Account(username).TrialGold);
+
+			Configure(s => s.Config.Feature["TrialMode"] = false);
+			try
+			{
+				SceneManagerLoad(RENNETRAScene.MainMenu);
+				Game.Click("@BtnTrialMode");
+				Game.RunUntil(() => Game.Message() != null, what: "the refusal");
+				Assert.Equal(Text(RENNETRAStringConst.FEATURE_DISABLED), Game.Message());
+				Assert.Equal(RENNETRAScene.MainMenu, Game.Scene);
+			}
+			finally
+			{
+				ResetServer();
+			}
+		}
+
+		private static void SceneManagerLoad(string scene)
+		{
+			UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+			Game.WaitForScene(scene);
+		}
+	}
+}
