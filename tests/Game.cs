@@ -23,18 +23,18 @@ namespace RENNETRA.Tests
 	public static class Game
 	{
 		public static readonly StandInServer Server = new StandInServer();
+		public static readonly int HttpPort = FreePort(), SfsPort = FreePort();
 		private static readonly string root = Path.Combine(Path.GetTempPath(), "rennetra-tests-" + Process.GetCurrentProcess().Id);
 
 		static Game()
 		{
-			int httpPort = FreePort(), sfsPort = FreePort();
 			string resources = Path.Combine(root, "Resources");
 			CopyDirectory(Path.Combine(AppContext.BaseDirectory, "Resources"), resources);
 			string manifest = Path.Combine(resources, "RENNETRA", "AppManifest.json");
-			File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("http://127.0.0.1:18090", "http://127.0.0.1:" + httpPort));
+			File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("http://127.0.0.1:18090", "http://127.0.0.1:" + HttpPort));
 			UnityEngine.Resources.RootPath = resources;
 			Server.Verbose = false;
-			Server.Start(httpPort, sfsPort, resources);
+			Server.Start(HttpPort, SfsPort, resources);
 			Scenes.Register();
 			Commands.RunFor = RunFor;
 		}
@@ -143,6 +143,29 @@ namespace RENNETRA.Tests
 		{
 			GameObject box = Find("BCDXGUIMessageDialog");
 			return box == null ? null : box.GetComponent<BCDXGUIMessageDialog>().FindChild<UILabel>("@Message").text;
+		}
+
+		/// <summary>
+		/// Changes the server stand-in's state for one test; ResetServer sets the defaults back.
+		/// </summary>
+		public static void Configure(Action<State> change)
+		{
+			lock (Server.State.Lock)
+			{
+				change(Server.State);
+			}
+		}
+
+		public static void ResetServer()
+		{
+			Configure(s =>
+			{
+				s.Config = new AppConfig();
+				s.Boot = new Server.Api.BootSettings();
+				s.BannedNames.Clear();
+				s.WelcomeMessages.Clear();
+				s.Files.Clear();
+			});
 		}
 
 		public static RENNETRA.Server.Account Account(string username)

@@ -59,5 +59,43 @@ namespace RENNETRA.Tests
 			Assert.Equal(RENNETRAScene.Login, Game.Scene);
 			Assert.Null(SingletonMono<RENNETRAUserAuthenticator>.instance.FindProfile(RENNETRAUserAuthMethod.Facebook));
 		}
+
+		[Fact]
+		public void WithGuestsOffTheManifestHidesPlayNowAndRefusesIt()
+		{
+			string manifest = System.IO.Path.Combine(UnityEngine.Resources.RootPath, "RENNETRA", "AppManifest.json");
+			string original = System.IO.File.ReadAllText(manifest);
+			System.Reflection.FieldInfo cached = typeof(RENNETRA.Build.ThisAppManifest).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			System.IO.File.WriteAllText(manifest, original.Replace("\"enableGuestAccount\":true", "\"enableGuestAccount\":false"));
+			cached.SetValue(null, null);
+			try
+			{
+				Game.Start();
+				Game.WaitForScene(RENNETRAScene.Login);
+				Assert.Null(Game.Find("@BtnPlayNow"));
+				UnityEngine.Object.FindObjectOfType<RENNETRALoginPanel>().OnPlayNow();
+				Game.RunFor(1f);
+				Assert.Equal(RENNETRAScene.Login, Game.Scene);
+				Assert.Null(SingletonMono<RENNETRAUserAuthenticator>.instance.FindProfile(RENNETRAUserAuthMethod.Guest));
+			}
+			finally
+			{
+				System.IO.File.WriteAllText(manifest, original);
+				cached.SetValue(null, null);
+			}
+		}
+
+		[Fact]
+		public void GameServerClockFollowsTheServerAndALostConnectionTellsItsReason()
+		{
+			Game.StartAsGuest();
+			RENNETRAGameClient client = RENNETRAGameClient.instance;
+			Game.RunUntil(() => System.Math.Abs(client.NetworkTime - Game.Server.State.Now) < 0.3, what: "the clock sync");
+
+			Game.Server.Kick(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName, "idle");
+			Game.RunUntil(() => SingletonMono<RENNETRASystem>.instance.LastDisconnectReason == "Timeout", what: "the lost connection");
+			Assert.Equal(NetClientSFS.Status.Disconnected, client.Status);
+			Assert.Null(client.MySelf);
+		}
 	}
 }

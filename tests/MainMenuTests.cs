@@ -25,21 +25,12 @@ namespace RENNETRA.Tests
 
 		private static void Configure(System.Action<State> change)
 		{
-			lock (Game.Server.State.Lock)
-			{
-				change(Game.Server.State);
-			}
+			Game.Configure(change);
 		}
 
 		private static void ResetServer()
 		{
-			Configure(s =>
-			{
-				s.Config = new AppConfig();
-				s.Boot = new Server.Api.BootSettings();
-				s.BannedNames.Clear();
-				s.WelcomeMessages.Clear();
-			});
+			Game.ResetServer();
 		}
 
 		[Fact]

@@ -24,6 +24,11 @@ public class BCDXGUIMessageDialog : ComplexMonobehaviour
 
 	public static void Show(RENNETRAMessageCallback callback, string message, string title = "", RENNETRAMessageBoxButtons buttons = RENNETRAMessageBoxButtons.OK)
 	{
+		Open(callback, message, title, buttons);
+	}
+
+	private static BCDXGUIMessageDialog Open(RENNETRAMessageCallback callback, string message, string title, RENNETRAMessageBoxButtons buttons)
+	{
 		BCDXGUIMessageDialog dialog = new GameObject("BCDXGUIMessageDialog").AddComponent<BCDXGUIMessageDialog>();
 		dialog.callback = callback;
 		dialog.titleLabel.text = title;
@@ -34,18 +39,20 @@ public class BCDXGUIMessageDialog : ComplexMonobehaviour
 		}
 		openDialogs.Add(dialog);
 		Debug.Log("[MessageDialog] " + title + ": " + message);
+		return dialog;
 	}
 
 	/// <summary>
-	/// For the loading screen: one OK button that runs onOk.
+	/// For the loading screen: one OK button that runs onOk. The box stays up when loading goes on
+	/// to the next scene.
 	/// </summary>
 	public static void ShowInLoading(Action onOk, string message)
 	{
-		Show(result =>
+		DontDestroyOnLoad(Open(result =>
 		{
 			onOk();
 			return true;
-		}, message);
+		}, message, "", RENNETRAMessageBoxButtons.OK).gameObject);
 	}
 
 	/// <summary>

@@ -21,6 +21,8 @@ namespace RENNETRA.Server
 		public Random Random = new Random();
 		public AppConfig Config = new AppConfig();
 		public Api.BootSettings Boot = new Api.BootSettings();
+		/// <summary>Data files served under /files/ in place of the client's own.</summary>
+		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 
 		// Where the game server is (the bootstrap reply); set by StandInServer.Start.
 		public string GameServerHost = "127.0.0.1";
@@ -169,7 +171,10 @@ namespace RENNETRA.Server
 	/// <summary>What GET /api/app-config/{app_code}/ answers.</summary>
 	public class AppConfig
 	{
-		public string BaseUrl = "";
+		/// <summary>Where the data files are downloaded from; null = this server's /files/.</summary>
+		public string BaseUrl;
+		/// <summary>File names of the downloadable tables; null = not sent, the bundled ones load.</summary>
+		public string ConfigFish, ConfigGun;
 		public int[] BetRates = { 1, 2, 5, 10 };
 		public int[] TrialBetRates = { 1 };
 		public double BetCommissionRate = 0.05;
