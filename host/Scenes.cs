@@ -75,7 +75,8 @@ namespace RENNETRA.Host
 					gui.guiShop.transform.Find(button);
 				}
 			});
-			SceneManager.RegisterScene(RENNETRAScene.FreeMode, () => GameScene<RENNETRAGameController, RENNETRAFreeModePlayerController, RENNETRAFreeModePlayerPanel>(4));
+			SceneManager.RegisterScene(RENNETRAScene.FreeMode, () => GameScene<RENNETRAGameController, RENNETRAFreeModePlayerController, RENNETRAFreeModePlayerPanel>(4,
+				"rootContainer/@MyButtons/DecBtn", "rootContainer/@MyButtons/IncBtn", "rootContainer/@MyButtons/BetDecBtn", "rootContainer/@MyButtons/BetIncBtn"));
 			SceneManager.RegisterScene(RENNETRAScene.VSMode, () => GameScene<BCDXVSModeController, BCDXVSModePlayerController, BCDXVSModePlayerPanel>(2));
 		}
 
@@ -111,9 +112,9 @@ namespace RENNETRA.Host
 		/// <summary>
 		/// A game scene: the camera looking down on the sea (x/z plane), the managers, the jackpot
 		/// banner and marquee, and the controller with its back button, seats (the far ones turned
-		/// round) and panels.
+		/// round) and panels with their buttons.
 		/// </summary>
-		private static void GameScene<TGame, TSeat, TPanel>(int seats) where TGame : RENNETRAGameController where TSeat : RENNETRAPlayerController where TPanel : RENNETRAPlayerPanel
+		private static void GameScene<TGame, TSeat, TPanel>(int seats, params string[] panelButtons) where TGame : RENNETRAGameController where TSeat : RENNETRAPlayerController where TPanel : RENNETRAPlayerPanel
 		{
 			new GameObject("GuiManager").AddComponent<RENNETRAGuiManager>();
 			GameObject camera = new GameObject("Main Camera");
@@ -141,6 +142,10 @@ namespace RENNETRA.Host
 				seat.AddComponent<BoxCollider>();
 				controllers.Add(seat.AddComponent<TSeat>());
 				panels.Add(new GameObject("@Panel" + i).AddComponent<TPanel>());
+				foreach (string button in panelButtons)
+				{
+					panels[i].transform.Find(button);
+				}
 			}
 			// Scene-assigned (serialized) fields, as Unity sets them when it loads the scene.
 			typeof(RENNETRAGameController).GetField("playerControllers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, controllers);

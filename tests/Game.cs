@@ -44,7 +44,7 @@ namespace RENNETRA.Tests
 		/// </summary>
 		public static void Start()
 		{
-			EngineLoop.Reset();
+			Quit();
 			Facebook.Unity.FB.StandInReset();
 			NewDevice();
 			SceneManager.LoadScene(RENNETRAScene.Splash);
@@ -55,8 +55,18 @@ namespace RENNETRA.Tests
 		/// </summary>
 		public static void Restart()
 		{
-			EngineLoop.Reset();
+			Quit();
 			SceneManager.LoadScene(RENNETRAScene.Splash);
+		}
+
+		/// <summary>
+		/// The earlier run of the game quits (its game-server connection closes) and the engine is
+		/// emptied.
+		/// </summary>
+		private static void Quit()
+		{
+			EngineLoop.Quit();
+			EngineLoop.Reset();
 		}
 
 		public static void NewDevice()

@@ -59,7 +59,7 @@ public class BCDXUIBetSelector : BCDXUIBaseDialogHandler
 		// Items are built once, on the first show, and reused. Their count follows
 		// VS_MODE_BET_ITEMS.
 		if (this.betItems.Count == 0) {
-			UnityEngine.Object prefab = Resources.Load ("RENNETRA/GUI/UIBetSelectorItem", typeof(GameObject));
+			UnityEngine.Object prefab = Resources.Load ("RENNETRA/GUI/UIBetSelectorItem");
 			for (int i = 0; i < RENNETRADefines.VS_MODE_BET_ITEMS.Length; i++) {
 				GameObject go = (GameObject)Instantiate (prefab);
 				go.name = "Bet" + i;

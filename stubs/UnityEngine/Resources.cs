@@ -90,7 +90,8 @@ namespace UnityEngine
                 if (text != null) return new TextAsset(File.ReadAllBytes(text), assetName);
                 if (image != null) return LoadTexture(image, assetName);
                 if (audio != null) return AudioClip.FromFile(File.ReadAllBytes(audio), assetName);
-                return null;
+                // No file: the missing asset stands for a prefab, as the game's untyped loads expect.
+                return BlankPrefab(assetName);
             }
             return null;
         }

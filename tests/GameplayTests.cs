@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using RENNETRA.Host;
+using RENNETRA.Server;
+using RENNETRA.Server.Sfs;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using Xunit;
+
+namespace RENNETRA.Tests
+{
+	/// <summary>
+	/// Free and trial play: the season's fish, shots, kills and coins, guns, bets and seats, the other
+	/// players, the jackpot fish, and leaving.
+	/// </summary>
+	public class GameplayTests
+	{
+		private static string Me
+		{
+			get { return SingletonMono<RENNETRAUserAuthenticator>.instance.UserName; }
+		}
+
+		/// <summary>My player on the game server, read under its lock.</summary>
+		private static T Server<T>(Func<SfsUser, T> read)
+		{
+			lock (Game.Server.State.Lock)
+			{
+				return read(Game.Server.Sfs.FindUser(Game.Server.State.Accounts[Me]));
+			}
+		}
+
+		private static void Configure(Action<State> change)
+		{
+			lock (Game.Server.State.Lock)
+			{
+				change(Game.Server.State);
+			}
+		}
+
+		private static RENNETRAPlayerController Seat(int i)
+		{
+			return Game.Find("Seat" + i) == null ? null : Game.Find("Seat" + i).GetComponent<RENNETRAPlayerController>();
+		}
+
+		private static List<RENNETRAFishClient> Fishes
+		{
+			get { return SingletonMono<RENNETRAFishManager>.instance.GetActiveFishes(); }
+		}
+
+		private static string Coins(int coins)
+		{
+			return RENNETRAUtils.GetFormattedMoneyText(coins, false);
+		}
+
+		private static void EnterFreeMode()
+		{
+			Game.StartAsGuest();
+			Game.Click("@BtnFreeMode");
+			Game.WaitForScene(RENNETRAScene.FreeMode);
+			Game.RunUntil(() => Seat(0) != null && Seat(0).CurrentGun != null, what: "my seat");
+		}
+
+		/// <summary>A touch in the middle of the sea once a fish swims where the server lets it be shot.</summary>
+		private static void ShootAtAFish()
+		{
+			Game.RunUntil(() => Fishes.Exists(f => Mathf.Abs(f.transform.position.x) < 9 && Mathf.Abs(f.transform.position.z) < 5), 20f, "a fish on screen");
+			Commands.Run("touch 640 360");
+		}
+
+		private static OtherPlayer JoinAnotherPlayer(out Account other)
+		{
+			Account account = null;
+			Configure(s =>
+			{
+				account = s.CreateAccount("guest_");
+				s.IssueTokens(account);
+			});
+			other = account;
+			OtherPlayer player = new OtherPlayer(account.AccessToken);
+			player.Send("RBG", new SFSObject());
+			return player;
+		}
+
+		private static SFSObject Shot()
+		{
+			SFSObject shot = new SFSObject();
+			shot.PutShort("A", 15708);
+			return shot;
+		}
+
+		[Fact]
+		public void FreeModeStartsASeasonWhoseFishSwimAlongTheServersRoutes()
+		{
+			EnterFreeMode();
+			Game.RunUntil(() => Fishes.Count > 0, what: "fish");
+
+			RENNETRAFishClient fish = Fishes[0];
+			Vector3 before = fish.transform.position;
+			Game.RunFor(0.3f);
+			Assert.NotEqual(before, fish.transform.position);
+			Season season = Server(u => u.Room.Season);
+			foreach (RENNETRAFishClient f in Fishes)
+			{
+				Assert.Equal(season.Fish[f.FishUID].FishId, f.FishID);
+			}
+			Assert.Equal("1,000", Game.Label("@Coins"));
+			Assert.Equal("x1", Game.Label("@Bet"));
+		}
+
+		[Fact]
+		public void ATouchFiresAShotChargedOnTheServerAndIsRefusedWithoutCoins()
+		{
+			Configure(s => s.KillFactor = 0);
+			try
+			{
+				EnterFreeMode();
+				Commands.Run("touch 640 500");
+				Game.RunUntil(() => Game.Find("Bullet01001") != null, what: "the bullet");
+				Game.RunUntil(() => Game.Label("@Coins") == "999", what: "the shot's charge");
+				Assert.Equal(999, Game.Account(Me).Diamond);
+
+				Configure(s =>
+				{
+					s.Accounts[Me].Diamond = 0;
+					s.Changed(s.Accounts[Me]);
+				});
+				Game.RunUntil(() => Game.Label("@Coins") == "0", what: "no coins");
+				Commands.Run("touch 640 500");
+				Assert.Equal(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.OUT_OF_DIAMOND), Game.Find("@OutOfDiamond").GetComponent<RENNETRAEffect_OutOfDiamond>().label.text);
+				Assert.Equal(0, Game.Account(Me).Diamond);
+			}
+			finally
+			{
+				Configure(s => s.KillFactor = 0.9);
+			}
+		}
+
+		[Fact]
+		public void AKillPlaysTheDeathAndTheDiamondsFlyToMyPanel()
+		{
+			Configure(s => s.KillFactor = 100);
+			try
+			{
+				EnterFreeMode();
+				ShootAtAFish();
+				Game.RunUntil(() => Fishes.Exists(f => f.state == RENNETRAFishState.Dying), what: "a dying fish");
+				RENNETRAEffect_TextDiamond text = UnityEngine.Object.FindObjectOfType<RENNETRAEffect_TextDiamond>();
+				Assert.StartsWith("+", text.label.text);
+				int coins = Game.Account(Me).Diamond;
+				Assert.True(coins > 999);
+				Game.RunUntil(() => Game.Label("@Coins") == Coins(coins), what: "the coins counting up");
+			}
+			finally
+			{
+				Configure(s => s.KillFactor = 0.9);
+			}
+		}
+
+		[Fact]
+		public void GunBetAndSeatChangesGoThroughTheServer()
+		{
+			EnterFreeMode();
+			Game.Click("IncBtn");
+			Game.RunUntil(() => Seat(0).CurrentGun.id == 2, what: "gun 2");
+			Assert.Equal(2, Server(u => u.Wpn));
+
+			Game.Click("BetIncBtn");
+			Game.RunUntil(() => Game.Label("@Bet") == "x2", what: "bet x2");
+			Assert.Equal(2, Server(u => u.Bet));
+
+			Game.Click("BtnSitHere", "@Panel2");
+			Game.RunUntil(() => Seat(2) != null && Seat(2).User != null && Seat(2).User.IsItMe, what: "seat 2");
+			Assert.Equal(2, Server(u => u.Pos));
+			Assert.Null(Seat(0));
+			Assert.False(SingletonMono<RENNETRAScreenManager>.instance.IsOriginalRotation);
+		}
+
+		[Fact]
+		public void AnotherPlayersSeatAppearsShootsAndLeaves()
+		{
+			EnterFreeMode();
+			Account other;
+			OtherPlayer player = JoinAnotherPlayer(out other);
+			Game.RunUntil(() => Seat(1) != null && Seat(1).User != null, what: "the other seat");
+			RENNETRAFreeModePlayerPanel panel = Game.Find("@Panel1").GetComponent<RENNETRAFreeModePlayerPanel>();
+			Assert.Equal(other.DisplayName, panel.FindChild<UILabel>("@Name").text);
+
+			player.Send("RS", Shot());
+			Game.RunUntil(() => panel.FindChild<UILabel>("@Coins").text == "999", what: "the other's shot");
+
+			player.Disconnect();
+			Game.RunUntil(() => Seat(1) == null, what: "the seat to empty");
+			Assert.NotNull(panel.FindChild("BtnSitHere"));
+		}
+
+		[Fact]
+		public void TrialModePlaysOnTrialGoldAtTheTrialBetRates()
+		{
+			Game.StartAsGuest();
+			Configure(s => s.Accounts[Me].TrialGold = 50);
+			Game.Click("@BtnTrialMode");
+			Game.RunUntil(() => Game.Message() != null, what: "the daily trial gold");
+			Game.Click("BtnOk", "BCDXGUIMessageDialog");
+			Game.WaitForScene(RENNETRAScene.FreeMode);
+			Game.RunUntil(() => Seat(0) != null && Seat(0).CurrentGun != null, what: "my seat");
+			int gold = Game.Account(Me).TrialGold;
+			Game.RunUntil(() => Game.Label("@Coins") == Coins(gold), what: "trial gold");
+			Assert.Equal(RoomKind.Trial, Server(u => u.Room.Kind));
+
+			Game.Click("BetIncBtn");
+			Game.RunFor(0.5f);
+			Assert.Equal(RENNETRADefines.BET_RATES_TRIAL[0], Server(u => u.Bet));
+
+			Commands.Run("touch 640 500");
+			Game.RunUntil(() => Game.Account(Me).TrialGold != gold, what: "a shot on trial gold");
+			Assert.Equal(1000, Game.Account(Me).Diamond);
+		}
+
+		/// <summary>
+		/// The shipped world has no jackpot fish (id 17): both sides get one route carrying it.
+		/// </summary>
+		[Fact]
+		public void TheJackpotFishShowsTheBannerAndItsKillersWinIsAnnounced()
+		{
+			Game.StartAsGuest();
+			var route = new RENNETRARouteData { id = 99, fishId = 17, polyLines = new List<DORTAVIOPolyLineData> { new DORTAVIOPolyLineData { nodes = new List<RENNETRAVector2>() } } };
+			for (int i = 0; i <= 140; i++)
+			{
+				route.polyLines[0].nodes.Add(new RENNETRAVector2 { x = -14 + i * 0.2f, y = 0 });
+			}
+			SingletonMono<RENNETRAConfigManager>.instance.ConfigGameWorld.routeGroups.Find(g => g.routeGroupName == "RG01").routes.Add(route);
+			RENNETRAConfigManager.configFish.Records.Add(new RENNETRAConfigFishRecord { id = 17, name = "Fish17", price = 100 });
+			Dictionary<int, RENNETRARouteData> routes = null;
+			Configure(s =>
+			{
+				routes = Game.Server.World.RouteGroups["RG01"];
+				Game.Server.World.RouteGroups["RG01"] = new Dictionary<int, RENNETRARouteData> { { 99, route } };
+				Game.Server.World.FishPrices[17] = 100;
+				s.KillFactor = 100;
+			});
+			try
+			{
+				Game.Click("@BtnFreeMode");
+				Game.WaitForScene(RENNETRAScene.FreeMode);
+				Game.RunUntil(() => Game.Find("@LargePanel") != null, what: "the jackpot banner");
+				ShootAtAFish();
+				Game.RunUntil(() => Game.Find("guiMegaprizeWinner") != null, what: "the winner's popup");
+
+				Account other;
+				OtherPlayer player = JoinAnotherPlayer(out other);
+				UILabel marquee = BCDXUITextRun.instance.label;
+				Game.RunUntil(() =>
+				{
+					player.Send("RS", Shot());
+					return marquee.gameObject.activeSelf;
+				}, 30f, "the marquee");
+				Assert.Contains(other.DisplayName, marquee.text);
+				player.Disconnect();
+			}
+			finally
+			{
+				Configure(s =>
+				{
+					Game.Server.World.RouteGroups["RG01"] = routes;
+					Game.Server.World.FishPrices.Remove(17);
+					s.KillFactor = 0.9;
+				});
+				RENNETRAConfigManager.configFish.Records.RemoveAll(f => f.id == 17);
+			}
+		}
+
+		[Fact]
+		public void TheBackButtonAsksThenLeavesTheRoomForTheMainMenu()
+		{
+			EnterFreeMode();
+			Game.Click("@BtnBack");
+			Game.RunUntil(() => Game.Message() != null, what: "the question");
+			Assert.Equal(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.EXIT_CONFIRM_CONTENT), Game.Message());
+			Game.Click("BtnYes", "BCDXGUIMessageDialog");
+			Game.WaitForScene(RENNETRAScene.MainMenu);
+			Assert.Null(Server(u => u.Room));
+		}
+	}
+}
