@@ -10,11 +10,6 @@ namespace RENNETRA.Tests
 	/// </summary>
 	public class BootTests
 	{
-		private static string Text(int id)
-		{
-			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
-		}
-
 		[Fact]
 		public void FreshDeviceBootsToLoginWithServerSettingsAndData()
 		{
@@ -57,7 +52,7 @@ namespace RENNETRA.Tests
 					s.Files["ConfigFish_v3.txt"] = Encoding.UTF8.GetBytes("1,Fish01\n");
 				});
 				Game.Restart();
-				Game.RunUntil(() => Game.Message() == Text(1066), what: "the broken-data message");
+				Game.RunUntil(() => Game.Message() == Game.Text(1066), what: "the broken-data message");
 				Assert.False(RENNETRAFileUtil.ExistsPersistent("RENNETRA/Config/ConfigFish_v2.txt"));
 				Game.Click("BtnOk");
 				Game.RunFor(0.2f);
@@ -107,7 +102,7 @@ namespace RENNETRA.Tests
 			{
 				Game.Start();
 				Game.RunUntil(() => Game.Message() != null, what: "the retry message");
-				Assert.Equal(Text(1018), Game.Message());
+				Assert.Equal(Game.Text(1018), Game.Message());
 			}
 			finally
 			{

@@ -178,6 +178,38 @@ namespace RENNETRA.Tests
 			});
 		}
 
+		public static string Text(int id)
+		{
+			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
+		}
+
+		/// <summary>
+		/// The signed-in player's username.
+		/// </summary>
+		public static string Me
+		{
+			get { return SingletonMono<RENNETRAUserAuthenticator>.instance.UserName; }
+		}
+
+		/// <summary>
+		/// My player on the game server, read under its lock.
+		/// </summary>
+		public static T Player<T>(Func<RENNETRA.Server.Sfs.SfsUser, T> read)
+		{
+			lock (Server.State.Lock)
+			{
+				return read(Server.Sfs.FindUser(Server.State.Accounts[Me]));
+			}
+		}
+
+		/// <summary>
+		/// A typed command, as the host takes it.
+		/// </summary>
+		public static string Command(string line)
+		{
+			return Commands.Run(line);
+		}
+
 		public static RENNETRA.Server.Account Account(string username)
 		{
 			lock (Server.State.Lock)

@@ -15,28 +15,6 @@ namespace RENNETRA.Tests
 	/// </summary>
 	public class GameplayTests
 	{
-		private static string Me
-		{
-			get { return SingletonMono<RENNETRAUserAuthenticator>.instance.UserName; }
-		}
-
-		/// <summary>My player on the game server, read under its lock.</summary>
-		private static T Server<T>(Func<SfsUser, T> read)
-		{
-			lock (Game.Server.State.Lock)
-			{
-				return read(Game.Server.Sfs.FindUser(Game.Server.State.Accounts[Me]));
-			}
-		}
-
-		private static void Configure(Action<State> change)
-		{
-			lock (Game.Server.State.Lock)
-			{
-				change(Game.Server.State);
-			}
-		}
-
 		private static RENNETRAPlayerController Seat(int i)
 		{
 			return Game.Find("Seat" + i) == null ? null : Game.Find("Seat" + i).GetComponent<RENNETRAPlayerController>();
@@ -70,7 +48,7 @@ namespace RENNETRA.Tests
 		private static OtherPlayer JoinAnotherPlayer(out Account other)
 		{
 			Account account = null;
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				account = s.CreateAccount("guest_");
 				s.IssueTokens(account);
@@ -98,7 +76,7 @@ namespace RENNETRA.Tests
 			Vector3 before = fish.transform.position;
 			Game.RunFor(0.3f);
 			Assert.NotEqual(before, fish.transform.position);
-			Season season = Server(u => u.Room.Season);
+			Season season = Game.Player(u => u.Room.Season);
 			foreach (RENNETRAFishClient f in Fishes)
 			{
 				Assert.Equal(season.Fish[f.FishUID].FishId, f.FishID);
@@ -110,35 +88,35 @@ namespace RENNETRA.Tests
 		[Fact]
 		public void ATouchFiresAShotChargedOnTheServerAndIsRefusedWithoutCoins()
 		{
-			Configure(s => s.KillFactor = 0);
+			Game.Configure(s => s.KillFactor = 0);
 			try
 			{
 				EnterFreeMode();
 				Commands.Run("touch 640 500");
 				Game.RunUntil(() => Game.Find("Bullet01001") != null, what: "the bullet");
 				Game.RunUntil(() => Game.Label("@Coins") == "999", what: "the shot's charge");
-				Assert.Equal(999, Game.Account(Me).Diamond);
+				Assert.Equal(999, Game.Account(Game.Me).Diamond);
 
-				Configure(s =>
+				Game.Configure(s =>
 				{
-					s.Accounts[Me].Diamond = 0;
-					s.Changed(s.Accounts[Me]);
+					s.Accounts[Game.Me].Diamond = 0;
+					s.Changed(s.Accounts[Game.Me]);
 				});
 				Game.RunUntil(() => Game.Label("@Coins") == "0", what: "no coins");
 				Commands.Run("touch 640 500");
 				Assert.Equal(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.OUT_OF_DIAMOND), Game.Find("@OutOfDiamond").GetComponent<RENNETRAEffect_OutOfDiamond>().label.text);
-				Assert.Equal(0, Game.Account(Me).Diamond);
+				Assert.Equal(0, Game.Account(Game.Me).Diamond);
 			}
 			finally
 			{
-				Configure(s => s.KillFactor = 0.9);
+				Game.Configure(s => s.KillFactor = 0.9);
 			}
 		}
 
 		[Fact]
 		public void AKillPlaysTheDeathAndTheDiamondsFlyToMyPanel()
 		{
-			Configure(s => s.KillFactor = 100);
+			Game.Configure(s => s.KillFactor = 100);
 			try
 			{
 				EnterFreeMode();
@@ -146,13 +124,13 @@ namespace RENNETRA.Tests
 				Game.RunUntil(() => Fishes.Exists(f => f.state == RENNETRAFishState.Dying), what: "a dying fish");
 				RENNETRAEffect_TextDiamond text = UnityEngine.Object.FindObjectOfType<RENNETRAEffect_TextDiamond>();
 				Assert.StartsWith("+", text.label.text);
-				int coins = Game.Account(Me).Diamond;
+				int coins = Game.Account(Game.Me).Diamond;
 				Assert.True(coins > 999);
 				Game.RunUntil(() => Game.Label("@Coins") == Coins(coins), what: "the coins counting up");
 			}
 			finally
 			{
-				Configure(s => s.KillFactor = 0.9);
+				Game.Configure(s => s.KillFactor = 0.9);
 			}
 		}
 
@@ -162,15 +140,15 @@ namespace RENNETRA.Tests
 			EnterFreeMode();
 			Game.Click("IncBtn");
 			Game.RunUntil(() => Seat(0).CurrentGun.id == 2, what: "gun 2");
-			Assert.Equal(2, Server(u => u.Wpn));
+			Assert.Equal(2, Game.Player(u => u.Wpn));
 
 			Game.Click("BetIncBtn");
 			Game.RunUntil(() => Game.Label("@Bet") == "x2", what: "bet x2");
-			Assert.Equal(2, Server(u => u.Bet));
+			Assert.Equal(2, Game.Player(u => u.Bet));
 
 			Game.Click("BtnSitHere", "@Panel2");
 			Game.RunUntil(() => Seat(2) != null && Seat(2).User != null && Seat(2).User.IsItMe, what: "seat 2");
-			Assert.Equal(2, Server(u => u.Pos));
+			Assert.Equal(2, Game.Player(u => u.Pos));
 			Assert.Null(Seat(0));
 			Assert.False(SingletonMono<RENNETRAScreenManager>.instance.IsOriginalRotation);
 		}
@@ -197,23 +175,23 @@ namespace RENNETRA.Tests
 		public void TrialModePlaysOnTrialGoldAtTheTrialBetRates()
 		{
 			Game.StartAsGuest();
-			Configure(s => s.Accounts[Me].TrialGold = 50);
+			Game.Configure(s => s.Accounts[Game.Me].TrialGold = 50);
 			Game.Click("@BtnTrialMode");
 			Game.RunUntil(() => Game.Message() != null, what: "the daily trial gold");
 			Game.Click("BtnOk", "BCDXGUIMessageDialog");
 			Game.WaitForScene(RENNETRAScene.FreeMode);
 			Game.RunUntil(() => Seat(0) != null && Seat(0).CurrentGun != null, what: "my seat");
-			int gold = Game.Account(Me).TrialGold;
+			int gold = Game.Account(Game.Me).TrialGold;
 			Game.RunUntil(() => Game.Label("@Coins") == Coins(gold), what: "trial gold");
-			Assert.Equal(RoomKind.Trial, Server(u => u.Room.Kind));
+			Assert.Equal(RoomKind.Trial, Game.Player(u => u.Room.Kind));
 
 			Game.Click("BetIncBtn");
 			Game.RunFor(0.5f);
-			Assert.Equal(RENNETRADefines.BET_RATES_TRIAL[0], Server(u => u.Bet));
+			Assert.Equal(RENNETRADefines.BET_RATES_TRIAL[0], Game.Player(u => u.Bet));
 
 			Commands.Run("touch 640 500");
-			Game.RunUntil(() => Game.Account(Me).TrialGold != gold, what: "a shot on trial gold");
-			Assert.Equal(1000, Game.Account(Me).Diamond);
+			Game.RunUntil(() => Game.Account(Game.Me).TrialGold != gold, what: "a shot on trial gold");
+			Assert.Equal(1000, Game.Account(Game.Me).Diamond);
 		}
 
 		/// <summary>
@@ -231,7 +209,7 @@ namespace RENNETRA.Tests
 			SingletonMono<RENNETRAConfigManager>.instance.ConfigGameWorld.routeGroups.Find(g => g.routeGroupName == "RG01").routes.Add(route);
 			RENNETRAConfigManager.configFish.Records.Add(new RENNETRAConfigFishRecord { id = 17, name = "Fish17", price = 100 });
 			Dictionary<int, RENNETRARouteData> routes = null;
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				routes = Game.Server.World.RouteGroups["RG01"];
 				Game.Server.World.RouteGroups["RG01"] = new Dictionary<int, RENNETRARouteData> { { 99, route } };
@@ -259,7 +237,7 @@ namespace RENNETRA.Tests
 			}
 			finally
 			{
-				Configure(s =>
+				Game.Configure(s =>
 				{
 					Game.Server.World.RouteGroups["RG01"] = routes;
 					Game.Server.World.FishPrices.Remove(17);
@@ -278,7 +256,7 @@ namespace RENNETRA.Tests
 			Assert.Equal(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.EXIT_CONFIRM_CONTENT), Game.Message());
 			Game.Click("BtnYes", "BCDXGUIMessageDialog");
 			Game.WaitForScene(RENNETRAScene.MainMenu);
-			Assert.Null(Server(u => u.Room));
+			Assert.Null(Game.Player(u => u.Room));
 		}
 	}
 }

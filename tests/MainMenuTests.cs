@@ -13,24 +13,9 @@ namespace RENNETRA.Tests
 	/// </summary>
 	public class MainMenuTests
 	{
-		private static string Text(int id)
-		{
-			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
-		}
-
 		private static bool Active(string name)
 		{
 			return Game.Find(name) != null;
-		}
-
-		private static void Configure(System.Action<State> change)
-		{
-			Game.Configure(change);
-		}
-
-		private static void ResetServer()
-		{
-			Game.ResetServer();
 		}
 
 		[Fact]
@@ -41,7 +26,7 @@ namespace RENNETRA.Tests
 			Assert.Equal("1,000", Game.Label("diamondLabel"));
 			Assert.True(Active("@BtnVSMode") && Active("@CaExc") && Active("@TransDmd") && Active("@BtnTrialMode"));
 
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				s.Config.Feature["BetMode"] = false;
 				s.Config.Feature["CardCashOut"] = false;
@@ -58,14 +43,14 @@ namespace RENNETRA.Tests
 			}
 			finally
 			{
-				ResetServer();
+				Game.ResetServer();
 			}
 		}
 
 		[Fact]
 		public void ForcedUpdateBlocksTheMenuAndOpensTheLink()
 		{
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				s.Boot.UpdateVersion = "9.9.9";
 				s.Boot.UpdateLink = "http://127.0.0.1/update";
@@ -74,15 +59,15 @@ namespace RENNETRA.Tests
 			try
 			{
 				Game.StartAsGuest();
-				Assert.Equal(Text(1020), Game.Message());
+				Assert.Equal(Game.Text(1020), Game.Message());
 				Game.Click("BtnOk");
 				Game.RunFor(0.2f);
 				Assert.Equal("http://127.0.0.1/update", Application.LastOpenedURL);
-				Assert.Equal(Text(1020), Game.Message());
+				Assert.Equal(Game.Text(1020), Game.Message());
 			}
 			finally
 			{
-				ResetServer();
+				Game.ResetServer();
 			}
 		}
 
@@ -90,7 +75,7 @@ namespace RENNETRA.Tests
 		public void BannedAccountReportsAndTheGameExits()
 		{
 			Facebook.Unity.FB.StandInUserId = "100777";
-			Configure(s => s.BannedNames.Add("fb:100777"));
+			Game.Configure(s => s.BannedNames.Add("fb:100777"));
 			try
 			{
 				Game.Start();
@@ -98,18 +83,18 @@ namespace RENNETRA.Tests
 				Game.WaitForScene(RENNETRAScene.Login);
 				Game.Click("@BtnLoginFacebook");
 				Game.WaitForScene(RENNETRAScene.MainMenu);
-				Game.RunUntil(() => Game.Message() != null && Game.Message().EndsWith(Text(1097)), what: "the ban dialog");
+				Game.RunUntil(() => Game.Message() != null && Game.Message().EndsWith(Game.Text(1097)), what: "the ban dialog");
 				Game.Click("BtnYes");
 				Game.RunFor(0.2f);
-				Commands("type subject short");
+				Game.Command("type subject short");
 				Game.Click("BtnSend", "guiReport");
 				Game.RunFor(0.2f);
-				Assert.Equal(Text(1112), Game.Message());
+				Assert.Equal(Game.Text(1112), Game.Message());
 				Game.Click("BtnOk");
-				Commands("type subject Why am I locked");
-				Commands("type content I only played fair games");
+				Game.Command("type subject Why am I locked");
+				Game.Command("type content I only played fair games");
 				Game.Click("BtnSend", "guiReport");
-				Game.RunUntil(() => Game.Message() == Text(1095), what: "the report sent");
+				Game.RunUntil(() => Game.Message() == Game.Text(1095), what: "the report sent");
 				Assert.Single(Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Reports);
 				Game.Click("BtnOk");
 				Game.RunFor(0.2f);
@@ -118,19 +103,14 @@ namespace RENNETRA.Tests
 			finally
 			{
 				Facebook.Unity.FB.StandInUserId = "100001";
-				ResetServer();
+				Game.ResetServer();
 			}
-		}
-
-		private static void Commands(string line)
-		{
-			Host.Commands.Run(line);
 		}
 
 		[Fact]
 		public void MessagesShowOneByOneLowBalanceFirstAndAreAcknowledged()
 		{
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				s.WelcomeMessages.Add((0, "Welcome"));
 				s.WelcomeMessages.Add(((int)BCDXAPIMessageType.LOW_BALANCE_REBUY, "Top up"));
@@ -151,7 +131,7 @@ namespace RENNETRA.Tests
 			}
 			finally
 			{
-				ResetServer();
+				Game.ResetServer();
 			}
 		}
 
@@ -159,7 +139,7 @@ namespace RENNETRA.Tests
 		public void RankingListsTopPlayersWithMedalsAndTheAnonymousName()
 		{
 			Game.StartAsGuest();
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				foreach (var (name, won, avatar) in new[] { ("Ann", 900, "http://127.0.0.1:9/a.png"), ("Bob", 700, null), ("Cid", 500, null), ("Dan", 300, null) })
 				{
@@ -174,15 +154,15 @@ namespace RENNETRA.Tests
 				Game.Click("@BtnRanking");
 				Game.RunUntil(() => Game.Find("list") != null, what: "the ranking list");
 				BCDXUIRankingItem[] rows = Game.Find("list").GetComponentsInChildren<BCDXUIRankingItem>().Where(r => r.gameObject.activeSelf).ToArray();
-				Assert.Equal(Text(1080), Game.Label("title"));
+				Assert.Equal(Game.Text(1080), Game.Label("title"));
 				Assert.Equal("[FFC828FF]Ann", rows[0].name.text);
 				Assert.Equal("iconMedal1", rows[0].rankingIcon.spriteName);
-				Assert.Equal("[FFC828FF]" + Text(1082), rows[1].name.text);
+				Assert.Equal("[FFC828FF]" + Game.Text(1082), rows[1].name.text);
 				Assert.False(rows[3].rankingIcon.enabled);
 			}
 			finally
 			{
-				Configure(s =>
+				Game.Configure(s =>
 				{
 					foreach (Account a in s.Accounts.Values)
 						a.JackpotWon = 0;
@@ -194,16 +174,16 @@ namespace RENNETRA.Tests
 		public void HelpShowsFishPricesAndTheDisplayNameNeedsAName()
 		{
 			Game.StartAsGuest();
-			Commands("show guiHelp");
+			Game.Command("show guiHelp");
 			Game.RunFor(0.1f);
 			Assert.Equal("+" + RENNETRAConfigManager.configFish.GetFishByID(3).price, Game.Label("@FishPrice3"));
 
-			Commands("show guiUserDisplayName");
-			Commands("type input");
+			Game.Command("show guiUserDisplayName");
+			Game.Command("type input");
 			Game.Click("BtnSubmit", "guiUserDisplayName");
 			Game.RunFor(0.2f);
-			Assert.Equal(Text(1015), Game.Label("validationStatus"));
-			Commands("type input Captain Fish");
+			Assert.Equal(Game.Text(1015), Game.Label("validationStatus"));
+			Game.Command("type input Captain Fish");
 			Game.Click("BtnSubmit", "guiUserDisplayName");
 			Game.RunUntil(() => Game.Find("guiUserDisplayName") == null, what: "the panel closing");
 			Assert.Equal("Captain Fish", Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).DisplayName);
@@ -218,7 +198,7 @@ namespace RENNETRA.Tests
 				&& SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated(), what: "the Facebook login");
 			Game.Click("BtnFacebook", "@ProfilesContent");
 			Game.RunFor(0.2f);
-			Assert.Equal(Text(1181), Game.Message());
+			Assert.Equal(Game.Text(1181), Game.Message());
 			Game.Click("BtnYes");
 			Game.WaitForScene(RENNETRAScene.Login);
 			Assert.Null(SingletonMono<RENNETRAUserAuthenticator>.instance.FindProfile(RENNETRAUserAuthMethod.Facebook));
@@ -231,7 +211,7 @@ namespace RENNETRA.Tests
 			Game.RunFor(0.5f);
 			Assert.Equal("iconConnectionGood", Game.Find("@NetworkStatus").GetComponentInChildren<UISprite>().spriteName);
 			OtherPlayer elsewhere = new OtherPlayer(SingletonMono<RENNETRAUserAuthenticator>.instance.AccessToken);
-			Game.RunUntil(() => Game.Message() == Text(1079), what: "the kick alert");
+			Game.RunUntil(() => Game.Message() == Game.Text(1079), what: "the kick alert");
 			Assert.Equal("iconConnectionBad", Game.Find("@NetworkStatus").GetComponentInChildren<UISprite>().spriteName);
 			Game.Click("BtnOk");
 			Game.RunFor(0.2f);
@@ -242,7 +222,7 @@ namespace RENNETRA.Tests
 		[Fact]
 		public void JackpotCounterRollsToTheServersPrize()
 		{
-			Configure(s => s.Jackpot = 2345678);
+			Game.Configure(s => s.Jackpot = 2345678);
 			Game.StartAsGuest();
 			BCDXUISpinningBar bar = Game.Find("@JackpotContent").GetComponentInChildren<BCDXUISpinningBar>();
 			Game.RunUntil(() => Shown(bar) == "2345678", what: "the jackpot value");
@@ -259,7 +239,7 @@ namespace RENNETRA.Tests
 		{
 			Game.StartAsGuest();
 			Account other = null;
-			Configure(s =>
+			Game.Configure(s =>
 			{
 				other = s.CreateAccount("guest_");
 				s.IssueTokens(other);
@@ -284,7 +264,7 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			Game.Click("@BtnTrialMode");
 			Game.RunUntil(() => Game.Message() != null, what: "the gift message");
-			Assert.Equal(string.Format(Text(1162), 1000), Game.Message());
+			Assert.Equal(string.Format(Game.Text(1162), 1000), Game.Message());
 			Game.Click("BtnOk");
 			Game.RunUntil(() => Game.Scene == RENNETRAScene.FreeMode, what: "trial mode");
 			Assert.Equal(RENNETRAGameMode.Trial, SingletonMono<RENNETRASystem>.instance.CurrentGameMode);
@@ -297,18 +277,18 @@ namespace RENNETRA.Tests
 			Assert.Contains(NotificationBinding.Scheduled, n => n.Id == 1001);
 			Assert.Equal(1000, Game.Account(username).TrialGold);
 
-			Configure(s => s.Config.Feature["TrialMode"] = false);
+			Game.Configure(s => s.Config.Feature["TrialMode"] = false);
 			try
 			{
 				SceneManagerLoad(RENNETRAScene.MainMenu);
 				Game.Click("@BtnTrialMode");
 				Game.RunUntil(() => Game.Message() != null, what: "the refusal");
-				Assert.Equal(Text(RENNETRAStringConst.FEATURE_DISABLED), Game.Message());
+				Assert.Equal(Game.Text(RENNETRAStringConst.FEATURE_DISABLED), Game.Message());
 				Assert.Equal(RENNETRAScene.MainMenu, Game.Scene);
 			}
 			finally
 			{
-				ResetServer();
+				Game.ResetServer();
 			}
 		}
 

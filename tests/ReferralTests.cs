@@ -15,11 +15,6 @@ namespace RENNETRA.Tests
 	{
 		private static int fbUsers;
 
-		private static string Text(int id)
-		{
-			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
-		}
-
 		/// <summary>A Facebook player new to the server; from the login scene to the main menu.</summary>
 		private static Account LoginWithFacebook(Action beforeLogin = null)
 		{
@@ -64,13 +59,8 @@ namespace RENNETRA.Tests
 
 		private static void Register(string code)
 		{
-			Commands("type codeInput " + code);
+			Game.Command("type codeInput " + code);
 			Game.Click("OK");
-		}
-
-		private static void Commands(string line)
-		{
-			RENNETRA.Host.Commands.Run(line);
 		}
 
 		[Fact]
@@ -96,7 +86,7 @@ namespace RENNETRA.Tests
 			Game.RunUntil(() => Game.Find("BtnReferrer") != null, what: "the referrer button");
 			Assert.Equal("btnGrey", BCDXUIReferrerHUD.instance.background.spriteName);
 			Game.Click("BtnReferrer");
-			Assert.Equal(Text(1155), Game.Message());
+			Assert.Equal(Game.Text(1155), Game.Message());
 
 			lock (Game.Server.State.Lock)
 			{
@@ -126,7 +116,7 @@ namespace RENNETRA.Tests
 			Assert.NotNull(Game.Find("codeInputContainer"));
 
 			Register("AB12");
-			Assert.Equal(Text(1131), Game.Message());
+			Assert.Equal(Game.Text(1131), Game.Message());
 			Game.Click("BtnOk");
 
 			Register(referrer.ReferralCode.ToLowerInvariant());
@@ -136,9 +126,9 @@ namespace RENNETRA.Tests
 
 			Game.Click("BtnChangeCode");
 			Register(other.ReferralCode);
-			Assert.Equal(Text(1145), Game.Message());
+			Assert.Equal(Game.Text(1145), Game.Message());
 			Game.Click("BtnOk");
-			Game.RunUntil(() => Game.Message() == Text(1133), what: "the refusal");
+			Game.RunUntil(() => Game.Message() == Game.Text(1133), what: "the refusal");
 			Assert.Same(referrer, me.Referrer);
 		}
 
@@ -151,12 +141,12 @@ namespace RENNETRA.Tests
 
 			Register(me.ReferralCode);
 			Game.RunUntil(() => Game.Message() != null, what: "the refusal");
-			Assert.Equal(Text(1132), Game.Message());
+			Assert.Equal(Game.Text(1132), Game.Message());
 			Game.Click("BtnOk");
 
 			Register(mine.ReferralCode);
 			Game.RunUntil(() => Game.Message() != null, what: "the refusal");
-			Assert.Equal(Text(1137), Game.Message());
+			Assert.Equal(Game.Text(1137), Game.Message());
 			Assert.Null(me.Referrer);
 		}
 
@@ -185,8 +175,8 @@ namespace RENNETRA.Tests
 			Game.Click("Tab3");
 			BCDXUIReferrer dialog = RENNETRAGuiManager.instance.guiReferrer;
 			Game.RunUntil(() => dialog.help.message.gameObject.activeSelf, what: "the help text");
-			Assert.Equal(string.Format(Text(1143), "1", "10", "2 - 4", "5", "5 - 9", "3", "10", "1"), dialog.help.message.text);
-			Assert.Equal(Text(1154), dialog.title.text);
+			Assert.Equal(string.Format(Game.Text(1143), "1", "10", "2 - 4", "5", "5 - 9", "3", "10", "1"), dialog.help.message.text);
+			Assert.Equal(Game.Text(1154), dialog.title.text);
 		}
 
 		[Fact]
@@ -207,13 +197,13 @@ namespace RENNETRA.Tests
 			Game.Click("@BtnInvite");
 			Game.RunUntil(() => Game.Message() != null, what: "the result");
 
-			Assert.Equal(Text(1168), Game.Message());
+			Assert.Equal(Game.Text(1168), Game.Message());
 			StandInAppRequest sent = Assert.Single(FB.StandInSentRequests);
 			Assert.Equal(23, sent.To.Count);
 			Assert.DoesNotContain(untick.User.Id, sent.To);
 			Assert.Equal("{\"referral\":\"" + me.ReferralCode + "\"}", sent.Data);
-			Assert.Equal(Text(RENNETRAStringConst.GAME_REQUEST_MESSAGE), sent.Message);
-			Assert.Equal(Text(RENNETRAStringConst.GAME_REQUEST_TITLE), sent.Title);
+			Assert.Equal(Game.Text(RENNETRAStringConst.GAME_REQUEST_MESSAGE), sent.Message);
+			Assert.Equal(Game.Text(RENNETRAStringConst.GAME_REQUEST_TITLE), sent.Title);
 		}
 
 		[Fact]

@@ -13,22 +13,9 @@ namespace RENNETRA.Tests
 	/// </summary>
 	public class ShopTests
 	{
-		private static string Text(int id)
-		{
-			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
-		}
-
 		private static int Diamonds()
 		{
 			return Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Diamond;
-		}
-
-		private static void Configure(Action<State> change)
-		{
-			lock (Game.Server.State.Lock)
-			{
-				change(Game.Server.State);
-			}
 		}
 
 		/// <summary>
@@ -63,8 +50,8 @@ namespace RENNETRA.Tests
 		{
 			Game.StartAsGuest();
 			Open("@DiamondContent");
-			Assert.Equal(Text(1047), Game.Label("@TitleLabel"));
-			Assert.Equal(Text(1053), Game.Label("@HintLabel"));
+			Assert.Equal(Game.Text(1047), Game.Label("@TitleLabel"));
+			Assert.Equal(Game.Text(1053), Game.Label("@HintLabel"));
 			Assert.Equal("+50", Game.Label("@Bonus"));
 			Game.Click("Tab1", "guiShop");
 			Assert.Equal("+25", Game.Label("@Bonus"));
@@ -72,20 +59,20 @@ namespace RENNETRA.Tests
 
 			Game.Click("BtnClose", "guiShop");
 			Open("@BtnCaOut");
-			Assert.Equal(Text(1048), Game.Label("@TitleLabel"));
-			Assert.Equal(string.Format(Text(1051), "500,000"), Game.Label("@HintLabel"));
+			Assert.Equal(Game.Text(1048), Game.Label("@TitleLabel"));
+			Assert.Equal(string.Format(Game.Text(1051), "500,000"), Game.Label("@HintLabel"));
 			Game.Click("BtnClose", "guiShop");
 			Open("@BtnTransferDiamond");
-			Assert.Equal(Text(1148), Game.Label("@TitleLabel"));
+			Assert.Equal(Game.Text(1148), Game.Label("@TitleLabel"));
 			Game.Click("BtnClose", "guiShop");
 			Open("@BtnAddGold");
-			Assert.Equal(Text(1159), Game.Label("@TitleLabel"));
+			Assert.Equal(Game.Text(1159), Game.Label("@TitleLabel"));
 		}
 
 		[Fact]
 		public void MomoTabIsHiddenWhileItsSwitchIsOff()
 		{
-			Configure(s => s.Config.Feature["MoMoCashOut"] = false);
+			Game.Configure(s => s.Config.Feature["MoMoCashOut"] = false);
 			try
 			{
 				Game.StartAsGuest();
@@ -95,7 +82,7 @@ namespace RENNETRA.Tests
 			}
 			finally
 			{
-				Configure(s => s.Config.Feature["MoMoCashOut"] = true);
+				Game.Configure(s => s.Config.Feature["MoMoCashOut"] = true);
 			}
 		}
 
@@ -105,7 +92,7 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			Open("@DiamondContent");
 			Game.Click("Pack0");
-			Assert.StartsWith(Text(1040), Answer());
+			Assert.StartsWith(Game.Text(1040), Answer());
 			Assert.Equal(1000, Diamonds());
 		}
 
@@ -117,7 +104,7 @@ namespace RENNETRA.Tests
 			int confirmed = StandInStore.ConfirmedTransactions.Count;
 			StandInStore.DeliverNextPurchaseForTest("token-" + Guid.NewGuid().ToString("N"));
 			Game.Click("Pack0");
-			Assert.Equal(Text(1040), Answer());
+			Assert.Equal(Game.Text(1040), Answer());
 			Assert.Equal(confirmed + 1, StandInStore.ConfirmedTransactions.Count);
 			Assert.Equal(1000, Diamonds());
 		}
@@ -133,7 +120,7 @@ namespace RENNETRA.Tests
 			Type("codeInput", "abc123456789");
 			Game.Click("Vt");
 			Game.Click("OK");
-			Assert.Equal(Text(1041), Answer());
+			Assert.Equal(Game.Text(1041), Answer());
 			Assert.Equal(1000, Diamonds());
 		}
 
@@ -145,7 +132,7 @@ namespace RENNETRA.Tests
 			Game.Click("Pack0");
 			Game.Click("Vn");
 			Game.Click("OK");
-			Assert.Equal(Text(1032), Answer());
+			Assert.Equal(Game.Text(1032), Answer());
 			Game.RunUntil(() => Game.Find("serial") != null, what: "the history row");
 			Assert.Equal(RENNETRAUtils.GetFormattedMoneyText(10000, true), Game.Label("amount"));
 			Assert.Equal("cl_vn", Game.Find("provider").GetComponent<UISprite>().spriteName);
@@ -155,19 +142,19 @@ namespace RENNETRA.Tests
 		[Fact]
 		public void CashOutOverTheDailyLimitShowsTheLimit()
 		{
-			Configure(s => s.DailyCashOutLimit = 5000);
+			Game.Configure(s => s.DailyCashOutLimit = 5000);
 			try
 			{
 				Game.StartAsGuest();
 				Open("@BtnCaOut");
 				Game.Click("Pack0");
 				Game.Click("OK");
-				Assert.Equal(string.Format(Text(1045), "5,000"), Answer());
+				Assert.Equal(string.Format(Game.Text(1045), "5,000"), Answer());
 				Assert.Equal(1000, Diamonds());
 			}
 			finally
 			{
-				Configure(s => s.DailyCashOutLimit = 500000);
+				Game.Configure(s => s.DailyCashOutLimit = 500000);
 			}
 		}
 
@@ -180,12 +167,12 @@ namespace RENNETRA.Tests
 			Game.Click("Pack0");
 			Type("editPhoneNumber", "12345");
 			Game.Click("BtnOK");
-			Assert.Equal(Text(1105), Answer());
+			Assert.Equal(Game.Text(1105), Answer());
 			Assert.Equal(1000, Diamonds());
 
 			Type("editPhoneNumber", "0912345678");
 			Game.Click("BtnOK");
-			Assert.Equal(Text(1104), Answer());
+			Assert.Equal(Game.Text(1104), Answer());
 			Game.RunUntil(() => Game.Find("serial") != null, what: "the history row");
 			Assert.Equal("091 234 5678", Game.Label("code"));
 			Assert.Equal(400, Diamonds());
@@ -197,8 +184,8 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			Open("@BtnTransferDiamond");
 			Game.Click("Pack0");
-			Assert.Equal(Text(1113), Answer("BtnYes"));
-			Assert.Equal(Text(1114), Answer());
+			Assert.Equal(Game.Text(1113), Answer("BtnYes"));
+			Assert.Equal(Game.Text(1114), Answer());
 			Game.RunUntil(() => Game.Find("code") != null, what: "the code history");
 			string code = Game.Label("code");
 			Assert.Equal(900, Diamonds());
@@ -208,23 +195,23 @@ namespace RENNETRA.Tests
 			Game.Click("Tab1", "guiShop");
 			Type("codeInput", code.ToLowerInvariant());
 			Game.Click("OK");
-			Assert.Equal(string.Format(Text(1116), 100), Answer());
+			Assert.Equal(string.Format(Game.Text(1116), 100), Answer());
 			Assert.Equal(1100, Diamonds());
 			Game.Click("OK");
-			Assert.Equal(Text(RENNETRAStringConst.TRANSFER_CODE_USED), Answer());
+			Assert.Equal(Game.Text(RENNETRAStringConst.TRANSFER_CODE_USED), Answer());
 		}
 
 		[Fact]
 		public void GiftCodeAddsDiamondsOnce()
 		{
-			Configure(s => s.Coupons["SHOPTEST"] = 50);
+			Game.Configure(s => s.Coupons["SHOPTEST"] = 50);
 			Game.StartAsGuest();
 			for (int i = 0; i < 2; i++)
 			{
 				Commands.Run("show guiGiftCode");
 				Type("input", "shoptest");
 				Game.Click("BtnSubmit", "guiGiftCode");
-				Assert.Equal(Text(i == 0 ? RENNETRAStringConst.COUPON_SUCCESS : RENNETRAStringConst.COUPON_FAILED), Answer());
+				Assert.Equal(Game.Text(i == 0 ? RENNETRAStringConst.COUPON_SUCCESS : RENNETRAStringConst.COUPON_FAILED), Answer());
 			}
 			Assert.Equal(1050, Diamonds());
 		}

@@ -13,24 +13,6 @@ namespace RENNETRA.Tests
 	/// </summary>
 	public class VSModeTests
 	{
-		private static string Me
-		{
-			get { return SingletonMono<RENNETRAUserAuthenticator>.instance.UserName; }
-		}
-
-		private static string Text(int id)
-		{
-			return ManualSingletonMono<RENNETRALocalization>.instance.GetString(id);
-		}
-
-		private static T Server<T>(Func<SfsUser, T> read)
-		{
-			lock (Game.Server.State.Lock)
-			{
-				return read(Game.Server.Sfs.FindUser(Game.Server.State.Accounts[Me]));
-			}
-		}
-
 		/// <summary>Runs the test with quick battles, then puts the server's rules back.</summary>
 		private static void WithRules(double botDelay, double duration, double killFactor, Action test)
 		{
@@ -84,20 +66,20 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			lock (Game.Server.State.Lock)
 			{
-				Game.Server.State.Accounts[Me].Diamond = 30;
+				Game.Server.State.Accounts[Game.Me].Diamond = 30;
 			}
 			EnterVSMode();
 			for (int i = 0; i < RENNETRADefines.VS_MODE_BET_ITEMS.Length; i++)
 			{
 				Assert.Equal(RENNETRADefines.VS_MODE_BET_ITEMS[i].ToString(), Item(i).FindChild<UILabel>("@Value").text);
 			}
-			Assert.Equal(string.Format(Text(RENNETRAStringConst.VS_MODE_COMMISSION_RATE), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100), Game.Label("help"));
+			Assert.Equal(string.Format(Game.Text(RENNETRAStringConst.VS_MODE_COMMISSION_RATE), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100), Game.Label("help"));
 			Game.RunUntil(() => RENNETRAGameClient.instance.MySelf.Coins == 30, what: "the coins");
 
 			Game.Click("Bet2");
 			Game.RunFor(0.5f);
-			Assert.Equal(Text(RENNETRAStringConst.VS_MODE_NOT_ENOUGH_DIAMONDS), Game.Label("help"));
-			Assert.Null(Server(u => u.Room));
+			Assert.Equal(Game.Text(RENNETRAStringConst.VS_MODE_NOT_ENOUGH_DIAMONDS), Game.Label("help"));
+			Assert.Null(Game.Player(u => u.Room));
 			Assert.False(Locked(0));
 		}
 
@@ -109,15 +91,15 @@ namespace RENNETRA.Tests
 				Game.StartAsGuest();
 				EnterVSMode();
 				Game.Click("Bet0");
-				Game.RunUntil(() => Server(u => u.Room != null && u.Room.Amount == 10), what: "the waiting room");
+				Game.RunUntil(() => Game.Player(u => u.Room != null && u.Room.Amount == 10), what: "the waiting room");
 				Assert.True(Locked(1) && Locked(2) && Locked(3));
 				Assert.False(Locked(0));
-				Assert.Equal(Text(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE), Game.Label("cancelLabel"));
-				Assert.Equal(string.Format(Text(RENNETRAStringConst.VS_MODE_WINNER_PRIZE), 10 * (1f - 2 * RENNETRADefines.VS_MODE_COMMISSION_RATE)), Game.Label("help"));
+				Assert.Equal(Game.Text(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE), Game.Label("cancelLabel"));
+				Assert.Equal(string.Format(Game.Text(RENNETRAStringConst.VS_MODE_WINNER_PRIZE), 10 * (1f - 2 * RENNETRADefines.VS_MODE_COMMISSION_RATE)), Game.Label("help"));
 
 				Game.Click("Bet0");
 				Game.RunUntil(() => !Locked(1) && !Locked(0), what: "the bets to unlock");
-				Assert.Null(Server(u => u.Room));
+				Assert.Null(Game.Player(u => u.Room));
 			});
 		}
 
@@ -138,7 +120,7 @@ namespace RENNETRA.Tests
 				Game.RunUntil(() => Shown("guiVSModeResult"), 15, "the result");
 				Assert.True(Shown("win"));
 				Assert.Equal("+" + (int)(10 * (1 - 2 * Game.Server.State.Config.BetCommissionRate)), Game.Label("winLabel"));
-				Assert.Equal(1000 + 9, Game.Account(Me).Diamond);
+				Assert.Equal(1000 + 9, Game.Account(Game.Me).Diamond);
 
 				Game.RunFor(3);
 				Game.Click("BtnOK", "guiVSModeResult");
@@ -156,7 +138,7 @@ namespace RENNETRA.Tests
 				Game.Click("Bet1");
 				Game.RunUntil(() => Shown("guiVSModeResult"), 15, "the result");
 				Assert.True(Shown("deuce"));
-				Assert.Equal(1000, Game.Account(Me).Diamond);
+				Assert.Equal(1000, Game.Account(Game.Me).Diamond);
 			});
 		}
 
@@ -172,17 +154,17 @@ namespace RENNETRA.Tests
 				Game.Click("@BtnBack");
 				Game.RunFor(0.3f);
 				Assert.Null(Game.Message());
-				Assert.NotNull(Server(u => u.Room));
+				Assert.NotNull(Game.Player(u => u.Room));
 
 				Game.RunUntil(() => Shown("watch"), what: "the match");
 				Game.Click("@BtnBack");
 				Game.RunUntil(() => Game.Message() != null, what: "the question");
-				Assert.Equal(string.Format(Text(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE_CONFIRM), 10), Game.Message());
+				Assert.Equal(string.Format(Game.Text(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE_CONFIRM), 10), Game.Message());
 				Game.Click("BtnYes", "BCDXGUIMessageDialog");
 				Game.RunUntil(() => Shown("guiVSModeResult"), what: "the result");
 				Assert.Equal("-10", Game.Label("loseLabel"));
-				Game.RunUntil(() => Server(u => u.Room) == null, what: "leaving the room");
-				Assert.Equal(990, Game.Account(Me).Diamond);
+				Game.RunUntil(() => Game.Player(u => u.Room) == null, what: "leaving the room");
+				Assert.Equal(990, Game.Account(Game.Me).Diamond);
 			});
 		}
 
@@ -197,7 +179,7 @@ namespace RENNETRA.Tests
 				inviter.Accept(new RENNETRABetInviterOption());
 				Game.WaitForScene(RENNETRAScene.VSMode);
 				Game.RunUntil(() => Shown("countdown"), what: "the countdown");
-				Assert.Equal(20, Server(u => u.Room.Amount));
+				Assert.Equal(20, Game.Player(u => u.Room.Amount));
 				Assert.Null(Game.Find("Bet0"));
 			});
 		}

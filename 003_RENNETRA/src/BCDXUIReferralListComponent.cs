@@ -19,10 +19,20 @@ public class BCDXUIReferralList : ComplexMonobehaviour
 
 	public void Setup(BCDXUIReferrer controller)
 	{
-		gameObject.SetActive(true);
-		controller.EnableWaiting(true);
 		// The server hands the waiting rewards to me as it answers, so the HUD badge drops on close.
-		SingletonMono<BCDXHTTPClient>.instance.SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, "/api/referral-list/", null, (code, data) =>
+		Fill(this, controller, "/api/referral-list/", template, items, (item, row) => item.Setup(new BCDXUIReferralItemData(row)));
+	}
+
+	/// <summary>
+	/// Shows the tab and fills it with the server's rows at path: row i goes to items[i] (cloned
+	/// from template when missing, named "Row" + i), leftover rows are hidden; an error is shown as
+	/// its text.
+	/// </summary>
+	public static void Fill<T>(MonoBehaviour tab, BCDXUIReferrer controller, string path, GameObject template, List<T> items, System.Action<T, JSONNode> setup) where T : Component
+	{
+		tab.gameObject.SetActive(true);
+		controller.EnableWaiting(true);
+		SingletonMono<BCDXHTTPClient>.instance.SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, path, null, (code, data) =>
 		{
 			controller.EnableWaiting(false);
 			if (code != BCDXAPIServerErrorCodes.Succeeded)
@@ -38,9 +48,9 @@ public class BCDXUIReferralList : ComplexMonobehaviour
 					GameObject row = (GameObject)Instantiate(template);
 					row.name = "Row" + i;
 					row.transform.SetParent(template.transform.parent, false);
-					items.Add(row.GetComponent<BCDXUIReferralItem>());
+					items.Add(row.GetComponent<T>());
 				}
-				items[i].Setup(new BCDXUIReferralItemData(rows[i]));
+				setup(items[i], rows[i]);
 			}
 			for (int i = rows.Count; i < items.Count; i++)
 			{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 using System.Collections.Generic;
 
 /// <summary>
@@ -19,32 +18,6 @@ public class BCDXUIReferrerStatus : ComplexMonobehaviour
 
 	public void Setup(BCDXUIReferrer controller)
 	{
-		gameObject.SetActive(true);
-		controller.EnableWaiting(true);
-		SingletonMono<BCDXHTTPClient>.instance.SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, "/api/referrer-status/", null, (code, data) =>
-		{
-			controller.EnableWaiting(false);
-			if (code != BCDXAPIServerErrorCodes.Succeeded)
-			{
-				BCDXGUIMessageDialog.Show((result) => true, BCDXAPIServerHelpers.ToLocalizedString(code), string.Empty, RENNETRAMessageBoxButtons.OK);
-				return;
-			}
-			JSONArray rows = data.AsArray;
-			for (int i = 0; i < rows.Count; i++)
-			{
-				if (i == items.Count)
-				{
-					GameObject row = (GameObject)Instantiate(template);
-					row.name = "Row" + i;
-					row.transform.SetParent(template.transform.parent, false);
-					items.Add(row.GetComponent<BCDXUIReferrerStatusItem>());
-				}
-				items[i].Setup(new BCDXUIReferrerStatusItemData(rows[i]));
-			}
-			for (int i = rows.Count; i < items.Count; i++)
-			{
-				items[i].gameObject.SetActive(false);
-			}
-		});
+		BCDXUIReferralList.Fill(this, controller, "/api/referrer-status/", template, items, (item, row) => item.Setup(new BCDXUIReferrerStatusItemData(row)));
 	}
 }
