@@ -95,6 +95,30 @@ namespace RENNETRA.Tests
 		}
 
 		[Fact]
+		public void FailedGameWorldDownloadAsksToRetryAndDownloadsAgain()
+		{
+			Game.Configure(s =>
+			{
+				s.Config.BaseUrl = "http://127.0.0.1:9/files/";
+				s.Config.ConfigGameWorld = "gameworld_v4.bytes";
+			});
+			try
+			{
+				Game.Start();
+				Game.RunUntil(() => Game.Message() != null, what: "the retry message");
+				Assert.Equal(Game.Text(1018), Game.Message());
+				UnityEngine.GameObject first = Game.Find("BCDXGUIMessageDialog");
+				Game.Click("BtnOk");
+				Game.RunUntil(() => Game.Message() != null && Game.Find("BCDXGUIMessageDialog") != first, what: "the retry's failure");
+				Assert.Equal(RENNETRAScene.Splash, Game.Scene);
+			}
+			finally
+			{
+				Game.ResetServer();
+			}
+		}
+
+		[Fact]
 		public void UnreachableServerAsksToRetryAndTheBootGoesOnOnceItAnswers()
 		{
 			Game.Server.Stop();

@@ -454,6 +454,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
         Debug.Log("Get Game World Data from download");
 
         if (errorCode == 1) {
+            this.RetryGetGameWorldData();
             return;
         }
 

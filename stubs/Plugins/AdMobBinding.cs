@@ -8,11 +8,9 @@ public static class AdMobBinding
     public static bool BannerCreated { get; private set; }
     public static bool BannerHidden { get; private set; }
     public static bool BannerShown { get { return BannerCreated && !BannerHidden; } }
-    public static string AdUnitId { get; private set; }
 
     public static void CreateBanner(string adUnitId)
     {
-        AdUnitId = adUnitId;
         BannerCreated = true;
         BannerHidden = false;
     }

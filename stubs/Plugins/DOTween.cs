@@ -1,10 +1,9 @@
 // Stand-in for DOTween (namespace DG.Tweening): tweens that really run over time on the engine
 // loop. A hidden "[DOTween]" runner (DontDestroyOnLoad) is created on first use and advances every
-// tween in its Update by Time.deltaTime (Time.unscaledDeltaTime with SetUpdate(true)); when the
-// engine has destroyed it (EngineLoop.Reset), the next tween made drops the old tweens and makes
-// a new runner. Tweeners capture their start value when they start (after their delay), then
-// apply eased values; OnComplete fires when the time is up. Sequences place tweens, intervals
-// and callbacks on a timeline (Append, Join, Insert, AppendInterval, AppendCallback).
+// tween in its Update by Time.deltaTime; when the engine has destroyed it (EngineLoop.Reset), the
+// next tween made drops the old tweens and makes a new runner. Tweeners capture their start value
+// when they start (after their delay), then apply eased values; OnComplete fires when the time is
+// up. Sequences place tweens and intervals on a timeline (Append, Join, AppendInterval).
 // DOTween.Kill(obj) kills the running tweens whose target or id is obj; a GameObject also matches
 // tweens on its components, and a sequence matches when one of its tweens does. A tween whose
 // target has been destroyed, or whose getter/setter throws, is killed silently (DOTween's safe
@@ -35,7 +34,7 @@ namespace DG.Tweening
     }
 
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, WorldAxisAdd, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -49,7 +48,6 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease;
         internal bool isRelative;
-        internal bool isIndependentUpdate;
         internal bool autoKill = true;
 
         internal bool active = true;
@@ -60,7 +58,7 @@ namespace DG.Tweening
         internal float delayElapsed;
         internal float position; // time into the loops, delay excluded
 
-        internal TweenCallback onUpdate, onComplete;
+        internal TweenCallback onComplete;
 
         internal float Total { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
         /// <summary>Delay plus all loops: the span a tween takes inside a sequence.</summary>
@@ -124,8 +122,6 @@ namespace DG.Tweening
             float raw = duration <= 0f ? 1f : loopTime / duration;
             if (loopType == LoopType.Yoyo && (loopIndex & 1) == 1) raw = 1f - raw;
             Apply(EaseManager.Evaluate(ease, raw), loopIndex, loopTime);
-            if (!active) return;
-            TweenManager.Call(onUpdate);
             if (!active) return;
             if (!completed && loops >= 0 && pos >= total)
             {
@@ -292,8 +288,6 @@ namespace DG.Tweening
         {
             public float at;
             public Tween tween;
-            public TweenCallback callback;
-            public bool fired;
         }
 
         internal readonly List<Item> items = new List<Item>();
@@ -314,7 +308,6 @@ namespace DG.Tweening
                     for (int i = 0; i < items.Count; i++)
                     {
                         var it = items[i];
-                        it.fired = false;
                         if (it.tween != null) it.tween.completed = false;
                         items[i] = it;
                     }
@@ -324,16 +317,6 @@ namespace DG.Tweening
             {
                 var it = items[i];
                 float local = time - it.at;
-                if (it.callback != null)
-                {
-                    if (!it.fired && local >= 0f)
-                    {
-                        it.fired = true;
-                        items[i] = it;
-                        TweenManager.Call(it.callback);
-                    }
-                    continue;
-                }
                 var tw = it.tween;
                 if (local < 0f || !tw.active) continue;
                 if (tw.TargetDestroyed) continue;
@@ -369,18 +352,11 @@ namespace DG.Tweening
             items.Add(new Item { at = at, tween = t });
             duration = Math.Max(duration, at + t.Span);
         }
-
-        internal void InsertCallback(float at, TweenCallback cb)
-        {
-            if (cb == null) return;
-            items.Add(new Item { at = at, callback = cb });
-            duration = Math.Max(duration, at);
-        }
     }
 
     internal class DOTweenComponent : MonoBehaviour
     {
-        void Update() { TweenManager.Update(Time.deltaTime, Time.unscaledDeltaTime); }
+        void Update() { TweenManager.Update(Time.deltaTime); }
     }
 
     internal static class TweenManager
@@ -414,14 +390,14 @@ namespace DG.Tweening
 
         internal static void Remove(Tween t) { tweens.Remove(t); }
 
-        internal static void Update(float dt, float unscaledDt)
+        internal static void Update(float dt)
         {
             var list = tweens.ToArray();
             foreach (var t in list)
             {
                 if (!t.active) continue;
                 if (t.TargetDestroyed) { KillSilently(t); continue; }
-                try { t.Advance(t.isIndependentUpdate ? unscaledDt : dt); }
+                try { t.Advance(dt); }
                 catch (Exception e)
                 {
                     Debug.LogWarning("[DOTween] tween killed: " + e.Message);
@@ -560,9 +536,6 @@ namespace DG.Tweening
     {
         public static Ease defaultEaseType = Ease.OutQuad;
 
-        /// <summary>Makes the runner now (it is otherwise made with the first tween).</summary>
-        public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null) { TweenManager.EnsureRunner(); }
-
         static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, IValueOps<T> ops)
         {
             var t = new TweenerCore<T>(getter, setter, endValue, Math.Max(0f, duration), ops);
@@ -602,16 +575,6 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) t.ease = ease == Ease.Unset ? DOTween.defaultEaseType : ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null && !t.started) t.delay = Math.Max(0f, delay); return t; }
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { if (t != null && !t.started) t.isRelative = isRelative; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
-        {
-            if (t == null || t.started) return t;
-            t.loops = loops == 0 ? 1 : loops < 0 ? -1 : loops;
-            t.loopType = loopType;
-            return t;
-        }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { if (t != null) t.isIndependentUpdate = isIndependentUpdate; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { if (t != null) t.id = id; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t)
@@ -627,12 +590,6 @@ namespace DG.Tweening
             s.Insert(s.lastInsertTime, t);
             return s;
         }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            if (s == null || s.started) return s;
-            s.Insert(Math.Max(0f, atPosition), t);
-            return s;
-        }
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
             if (s == null || s.started) return s;
@@ -640,22 +597,11 @@ namespace DG.Tweening
             s.duration += Math.Max(0f, interval);
             return s;
         }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            if (s == null || s.started) return s;
-            s.InsertCallback(s.duration, callback);
-            return s;
-        }
     }
 
     public static class TweenExtensions
     {
-        public static bool IsActive(this Tween t) { return t != null && t.active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.active && t.playing; }
         public static void Kill(this Tween t, bool complete = false) { if (t != null) TweenManager.Kill(t, complete); }
-        public static void Complete(this Tween t) { if (t != null && t.active) TweenManager.Kill(t, true); }
-        public static T Play<T>(this T t) where T : Tween { if (t != null && t.active && !t.completed && t.parent == null) t.playing = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { if (t != null && t.active && t.parent == null) t.playing = false; return t; }
     }
 
     public static class ShortcutExtensions
@@ -664,31 +610,19 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         { return On(DOTween.To(() => target.position, x => target.position = x, endValue, duration), target); }
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        { return On(DOTween.To(() => target.position.x, x => { var p = target.position; p.x = x; target.position = p; }, endValue, duration), target); }
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         { return On(DOTween.To(() => target.position.y, y => { var p = target.position; p.y = y; target.position = p; }, endValue, duration), target); }
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         { return On(DOTween.To(() => target.localPosition, x => target.localPosition = x, endValue, duration), target); }
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         { return On(DOTween.To(() => target.localPosition.x, x => { var p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration), target); }
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        { return On(DOTween.To(() => target.localPosition.y, y => { var p = target.localPosition; p.y = y; target.localPosition = p; }, endValue, duration), target); }
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         { return On(DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration), target); }
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            var t = new RotateTweener(target, false, endValue, Math.Max(0f, duration), mode);
-            TweenManager.Add(t);
-            return t;
-        }
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             var t = new RotateTweener(target, true, endValue, Math.Max(0f, duration), mode);
             TweenManager.Add(t);
             return t;
         }
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-        { return On(DOTween.Punch(() => target.localScale, x => target.localScale = x, punch, duration, vibrato, elasticity), target); }
     }
 }

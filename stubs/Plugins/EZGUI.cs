@@ -11,13 +11,7 @@ using UnityEngine;
 
 public class CSpriteFrame
 {
-    public Rect uvs = new Rect(1f, 1f, 1f, 1f);
-    public Vector2 scaleFactor = new Vector2(0.5f, 0.5f);
-    public Vector2 topLeftOffset = new Vector2(-1f, 1f);
-    public Vector2 bottomRightOffset = new Vector2(1f, -1f);
-
     public CSpriteFrame() { }
-    public CSpriteFrame(CSpriteFrame f) { uvs = f.uvs; scaleFactor = f.scaleFactor; topLeftOffset = f.topLeftOffset; bottomRightOffset = f.bottomRightOffset; }
 }
 
 /// <summary>An animation's frames as the sprite plays them.</summary>
@@ -25,9 +19,7 @@ public class UVAnimation
 {
     public string name = "";
     public int loopCycles = 0;
-    public bool loopReverse;
     public float framerate = 15f;
-    public int index = -1;
 
     protected CSpriteFrame[] frames = new CSpriteFrame[0];
 
@@ -40,7 +32,6 @@ public class UVAnimation
     }
 
     public int GetFrameCount() { return frames.Length; }
-    public CSpriteFrame GetFrame(int frame) { return frame >= 0 && frame < frames.Length ? frames[frame] : null; }
     public void SetAnim(CSpriteFrame[] anim) { frames = anim ?? new CSpriteFrame[0]; }
 }
 
@@ -49,7 +40,6 @@ public class TextureAnim
 {
     public string name = "";
     public int loopCycles = 0;
-    public bool loopReverse;
     public float framerate = 15f;
     public string[] framePaths = new string[0];
     public CSpriteFrame[] spriteFrames = new CSpriteFrame[0];
@@ -59,13 +49,8 @@ public abstract class SpriteRoot : MonoBehaviour
 {
     public enum ANCHOR_METHOD
     {
-        UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT,
-        MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT,
-        BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT,
-        TEXTURE_OFFSET
     }
 
-    public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
     public Color color = Color.white;
     public int drawLayer;
 
@@ -88,15 +73,10 @@ public class SpriteBase : SpriteRoot
     protected int cyclesLeft;
     protected bool animating;
 
-    public UVAnimation GetCurAnim() { return curAnim; }
-    public int GetCurFrame() { return curFrame; }
-    public bool IsAnimating() { return animating; }
-
     public UVAnimation GetAnim(string name)
     {
         foreach (var a in animations) if (a != null && a.name == name) return a;
         var made = MakeAnim(name) ?? new UVAnimation(name, BlankFrameCount);
-        made.index = animations.Length;
         var list = new List<UVAnimation>(animations) { made };
         animations = list.ToArray();
         return made;
@@ -115,7 +95,6 @@ public class SpriteBase : SpriteRoot
         animating = true;
     }
 
-    public void PlayAnim(UVAnimation anim) { PlayAnim(anim, 0); }
     public void PlayAnim(string name, int frame) { PlayAnim(GetAnim(name), frame); }
     public void PlayAnim(string name) { PlayAnim(GetAnim(name), 0); }
 
@@ -127,8 +106,6 @@ public class SpriteBase : SpriteRoot
     }
 
     public void PlayAnim(int index) { PlayAnim(index, 0); }
-
-    public void StopAnim() { animating = false; }
 
     protected virtual void Start()
     {
@@ -163,7 +140,7 @@ public class PackedSprite : SpriteBase
         {
             if (t == null || t.name != name) continue;
             int frames = Math.Max(t.framePaths.Length, t.spriteFrames.Length);
-            var a = new UVAnimation(name, frames > 0 ? frames : BlankFrameCount) { loopCycles = t.loopCycles, loopReverse = t.loopReverse, framerate = t.framerate };
+            var a = new UVAnimation(name, frames > 0 ? frames : BlankFrameCount) { loopCycles = t.loopCycles, framerate = t.framerate };
             if (t.spriteFrames.Length > 0) a.SetAnim(t.spriteFrames);
             return a;
         }

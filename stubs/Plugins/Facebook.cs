@@ -22,7 +22,7 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, DELETE }
 
     public interface IResult
     {
@@ -33,7 +33,6 @@ namespace Facebook.Unity
     }
     public interface IGraphResult : IResult
     {
-        IList<object> ResultList { get; }
         Texture2D Texture { get; }
     }
     public interface ILoginResult : IResult
@@ -42,8 +41,6 @@ namespace Facebook.Unity
     }
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
-        IEnumerable<string> To { get; }
     }
 
     public class AccessToken
@@ -54,7 +51,6 @@ namespace Facebook.Unity
         public DateTime ExpirationTime { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
         public string UserId { get; private set; }
-        public DateTime? LastRefresh { get; private set; }
 
         public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions, DateTime? lastRefresh)
         {
@@ -62,7 +58,6 @@ namespace Facebook.Unity
             UserId = userId;
             ExpirationTime = expirationTime;
             Permissions = permissions.ToList();
-            LastRefresh = lastRefresh;
         }
     }
 
@@ -87,10 +82,8 @@ namespace Facebook.Unity
         public IDictionary<string, object> ResultDictionary { get; private set; }
         public string RawResult { get; private set; }
         public bool Cancelled { get; set; }
-        public IList<object> ResultList { get; set; }
         public Texture2D Texture { get; set; }
         public AccessToken AccessToken { get; set; }
-        public string RequestID { get; set; }
         public IEnumerable<string> To { get; set; }
 
         // The result dictionary is the JSON text read back, as the SDK gives it.
@@ -104,7 +97,6 @@ namespace Facebook.Unity
     /// <summary>Non-Unity: one app request the stand-in user sent with FB.AppRequest.</summary>
     public class StandInAppRequest
     {
-        public string RequestId;
         public string Message;
         public string Title;
         public List<string> To;
@@ -251,9 +243,9 @@ namespace Facebook.Unity
                 else
                 {
                     string id = NewRequestId();
-                    StandInSentRequests.Add(new StandInAppRequest { RequestId = id, Message = message, Title = title, To = toList, Data = data });
+                    StandInSentRequests.Add(new StandInAppRequest { Message = message, Title = title, To = toList, Data = data });
                     Log("app request " + id + " to " + string.Join(",", toList));
-                    r = new StandInResult(new Dictionary<string, object> { { "request", id }, { "to", string.Join(",", toList) } }) { RequestID = id, To = toList };
+                    r = new StandInResult(new Dictionary<string, object> { { "request", id }, { "to", string.Join(",", toList) } }) { To = toList };
                 }
                 if (callback != null) callback(r);
             });

@@ -29,9 +29,6 @@ public class EventDelegate
         return true;
     }
 
-    public void Set(Callback call) { callback = call; }
-    public void Clear() { callback = null; }
-
     public override bool Equals(object obj)
     {
         if (obj == null) return callback == null;
@@ -67,22 +64,6 @@ public class EventDelegate
         return false;
     }
 
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        var del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
-    }
-
     /// <summary>Adds the callback unless it is already in the list (then returns that entry).</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
@@ -93,32 +74,6 @@ public class EventDelegate
         var del = new EventDelegate(callback) { oneShot = oneShot };
         list.Add(del);
         return del;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
-        if (list == null || ev == null) return;
-        foreach (var d in list) if (d != null && d.Equals(ev)) return;
-        ev.oneShot = oneShot;
-        list.Add(ev);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; i++)
-            if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-        return false;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; i++)
-            if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-        return false;
     }
 }
 
@@ -182,7 +137,6 @@ public class UIInput : MonoBehaviour
     public static UIInput current;
 
     public UILabel label;
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField] string mValue = "";
@@ -220,15 +174,6 @@ public class UIInput : MonoBehaviour
             if (value) UICamera.selectedObject = gameObject;
             else if (UICamera.selectedObject == gameObject) UICamera.selectedObject = null;
         }
-    }
-
-    /// <summary>Runs onSubmit, as pressing Enter in the field does.</summary>
-    public void Submit()
-    {
-        if (current != null) return;
-        current = this;
-        try { EventDelegate.Execute(onSubmit); }
-        finally { current = null; }
     }
 
     void Start() { UpdateLabel(); }

@@ -12,11 +12,8 @@ public static class NotificationBinding
     {
         public int Id;
         public string Title;
-        public string Text;
         public DateTime FireDate;
         public long RepeatSeconds;
-        public bool Sound;
-        public Color32 Color;
     }
 
     static readonly List<Action> staged = new List<Action>();
@@ -31,7 +28,7 @@ public static class NotificationBinding
 
     public static void Schedule(int id, string title, string text, DateTime fireDate, long repeatSeconds, bool sound, Color32 color)
     {
-        var n = new StandInNotification { Id = id, Title = title, Text = text, FireDate = fireDate, RepeatSeconds = repeatSeconds, Sound = sound, Color = color };
+        var n = new StandInNotification { Id = id, Title = title, FireDate = fireDate, RepeatSeconds = repeatSeconds };
         staged.Add(() =>
         {
             Scheduled.RemoveAll(x => x.Id == id);

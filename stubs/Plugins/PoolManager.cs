@@ -31,12 +31,6 @@ namespace PathologicalGames
             }
         }
 
-        public bool ContainsKey(string poolName)
-        {
-            SpawnPool pool;
-            return TryGetValue(poolName, out pool);
-        }
-
         public bool TryGetValue(string poolName, out SpawnPool spawnPool)
         {
             if (pools.TryGetValue(poolName, out spawnPool) && spawnPool != null) return true;
@@ -95,8 +89,6 @@ namespace PathologicalGames
         void OnDestroy() { PoolManager.Pools.Remove(this); }
 
         public Transform Spawn(Transform prefab) { return Spawn(prefab, Vector3.zero, Quaternion.identity, null); }
-        public Transform Spawn(Transform prefab, Transform parent) { return Spawn(prefab, Vector3.zero, Quaternion.identity, parent); }
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) { return Spawn(prefab, pos, rot, null); }
 
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent)
         {
@@ -161,8 +153,6 @@ namespace PathologicalGames
                 else Despawn(t);
             }
         }
-
-        public bool IsSpawned(Transform instance) { return instance != null && spawned.Contains(instance); }
 
         // Calls method name on every MonoBehaviour of the instance and its active children, with
         // this pool as argument when the method takes one (BroadcastMessage as PoolManager does).

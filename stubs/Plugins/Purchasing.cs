@@ -12,10 +12,10 @@ using SimpleJSON;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
     public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum PurchaseFailureReason { ExistingPurchasePending, ProductUnavailable, UserCancelled, PaymentDeclined }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public interface IStoreListener
     {
@@ -29,7 +29,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
         void ConfirmPendingPurchase(Product product);
     }
 
@@ -54,29 +53,19 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
-    }
-
-    public class ProductMetadata
-    {
-        public string localizedPriceString { get; internal set; }
+        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; }
     }
 
     public class Product
     {
         public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; internal set; }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            // The stand-in store has no price list: the metadata says so.
-            metadata = new ProductMetadata { localizedPriceString = "" };
             availableToPurchase = true;
         }
     }
@@ -85,7 +74,6 @@ namespace UnityEngine.Purchasing
     {
         readonly List<Product> list;
         internal ProductCollection(List<Product> list) { this.list = list; }
-        public Product[] all { get { return list.ToArray(); } }
         public Product WithID(string id) { return list.FirstOrDefault(p => p.definition.id == id); }
     }
 
@@ -149,18 +137,6 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductCollection products { get { return collection; } }
-
-        public void InitiatePurchase(string productId)
-        {
-            var p = collection.WithID(productId);
-            if (p == null)
-            {
-                var unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable)) { availableToPurchase = false };
-                StandInLoop.Post(() => listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
-                return;
-            }
-            InitiatePurchase(p);
-        }
 
         public void InitiatePurchase(Product product)
         {

@@ -62,21 +62,13 @@ namespace Sfs2X
 		private string lostReason;
 
 		public SmartFox() { }
-		public SmartFox(bool debug) { Debug = debug; }
-		public SmartFox(UseWebSocket useWebSocket, bool debug) { Debug = debug; }
+		public SmartFox(bool debug) { }
+		public SmartFox(UseWebSocket useWebSocket, bool debug) { }
 
-		public bool Debug { get; set; }
 		public bool IsConnected { get; private set; }
-		public string CurrentIp { get; private set; }
-		public int CurrentPort { get; private set; }
 		public User MySelf { get; set; }
 		public Room LastJoinedRoom { get; set; }
 		public Sfs2X.Util.LagMonitor LagMonitor { get { return null; } }
-
-		public List<Room> JoinedRooms
-		{
-			get { return new List<Room>(rooms.Values); }
-		}
 
 		public void AddEventListener(string eventType, EventListenerDelegate listener)
 		{
@@ -86,19 +78,6 @@ namespace Sfs2X
 				listeners[eventType] = list;
 			}
 			list.Add(listener);
-		}
-
-		public void RemoveEventListener(string eventType, EventListenerDelegate listener)
-		{
-			if (listeners.TryGetValue(eventType, out var list))
-			{
-				list.Remove(listener);
-			}
-		}
-
-		public void RemoveAllEventListeners()
-		{
-			listeners.Clear();
 		}
 
 		public void AddLogListener(LogLevel level, EventListenerDelegate listener)
@@ -116,19 +95,12 @@ namespace Sfs2X
 				Log(LogLevel.WARN, "Connect ignored: already connected");
 				return;
 			}
-			CurrentIp = host;
-			CurrentPort = port;
 			manualDisconnect = false;
 			lostReason = null;
 			int gen = ++generation;
 			var client = new TcpClient();
 			tcp = client;
 			new Thread(() => ConnectAndRead(client, host, port, gen)) { IsBackground = true, Name = "Sfs2X reader" }.Start();
-		}
-
-		public void Connect(string host)
-		{
-			Connect(host, 9933);
 		}
 
 		/// <summary>
@@ -465,13 +437,10 @@ namespace Sfs2X.Core
 	{
 		public BaseEvent(string type)
 		{
-			Type = type;
 			Params = new Dictionary<string, object>();
 		}
 
-		public string Type { get; private set; }
 		public IDictionary<string, object> Params { get; set; }
-		public object Target { get; set; }
 	}
 
 	public class SFSEvent : BaseEvent
@@ -505,16 +474,11 @@ namespace Sfs2X.Util
 	public enum UseWebSocket
 	{
 		WS,
-		WSS,
-		WS_BIN,
-		WSS_BIN
+		WSS
 	}
 
 	public static class ClientDisconnectionReason
 	{
-		public const string IDLE = "idle";
-		public const string KICK = "kick";
-		public const string BAN = "ban";
 		public const string MANUAL = "manual";
 		public const string UNKNOWN = "unknown";
 	}
@@ -522,7 +486,6 @@ namespace Sfs2X.Util
 	/// <summary>Never enabled here: SmartFox.LagMonitor is always null.</summary>
 	public class LagMonitor
 	{
-		public int AveragePingTime { get { return 0; } }
 	}
 
 	public class ByteArray
@@ -531,7 +494,6 @@ namespace Sfs2X.Util
 		public ByteArray(byte[] bytes) { Bytes = bytes ?? new byte[0]; }
 
 		public byte[] Bytes { get; set; }
-		public int Length { get { return Bytes.Length; } }
 	}
 }
 
@@ -540,9 +502,7 @@ namespace Sfs2X.Logging
 	public enum LogLevel
 	{
 		DEBUG = 100,
-		INFO = 200,
-		WARN = 300,
-		ERROR = 400
+		WARN = 300
 	}
 }
 
@@ -563,7 +523,6 @@ namespace Sfs2X.Entities
 		public string Name { get; private set; }
 		public bool IsItMe { get; private set; }
 		public bool IsPlayer { get; set; }
-		public bool IsSpectator { get { return !IsPlayer; } }
 
 		public UserVariable GetVariable(string name)
 		{
@@ -576,11 +535,6 @@ namespace Sfs2X.Entities
 			return variables.ContainsKey(name);
 		}
 
-		public List<UserVariable> GetVariables()
-		{
-			return new List<UserVariable>(variables.Values);
-		}
-
 		public void SetVariable(UserVariable variable)
 		{
 			if (variable.IsNull())
@@ -590,14 +544,6 @@ namespace Sfs2X.Entities
 			else
 			{
 				variables[variable.Name] = variable;
-			}
-		}
-
-		public void SetVariables(ICollection<UserVariable> list)
-		{
-			foreach (UserVariable v in list)
-			{
-				SetVariable(v);
 			}
 		}
 
@@ -621,16 +567,10 @@ namespace Sfs2X.Entities
 		public string Name { get; private set; }
 		public bool IsGame { get; set; }
 		public List<User> UserList { get; private set; }
-		public int UserCount { get { return UserList.Count; } }
 
 		public User GetUserById(int id)
 		{
 			return UserList.Find(u => u.Id == id);
-		}
-
-		public bool ContainsUser(User user)
-		{
-			return UserList.Contains(user);
 		}
 
 		public void AddUser(User user)
@@ -658,12 +598,9 @@ namespace Sfs2X.Entities.Variables
 	public interface UserVariable
 	{
 		string Name { get; }
-		object Value { get; }
 		bool IsNull();
 		int GetIntValue();
 		string GetStringValue();
-		bool GetBoolValue();
-		double GetDoubleValue();
 	}
 
 	public class SFSUserVariable : UserVariable
@@ -680,8 +617,6 @@ namespace Sfs2X.Entities.Variables
 		public bool IsNull() { return Value == null; }
 		public int GetIntValue() { return Convert.ToInt32(Value); }
 		public string GetStringValue() { return Value == null ? null : Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture); }
-		public bool GetBoolValue() { return Convert.ToBoolean(Value); }
-		public double GetDoubleValue() { return Convert.ToDouble(Value); }
 
 		public override string ToString()
 		{
@@ -695,67 +630,24 @@ namespace Sfs2X.Entities.Data
 	public interface ISFSObject
 	{
 		bool ContainsKey(string key);
-		string[] GetKeys();
-		int Size();
-		bool IsNull(string key);
-		void RemoveElement(string key);
-		void PutNull(string key);
-		void PutBool(string key, bool val);
 		void PutByte(string key, byte val);
 		void PutShort(string key, short val);
 		void PutInt(string key, int val);
-		void PutLong(string key, long val);
-		void PutFloat(string key, float val);
 		void PutDouble(string key, double val);
-		void PutUtfString(string key, string val);
-		void PutByteArray(string key, ByteArray val);
-		void PutShortArray(string key, short[] val);
-		void PutIntArray(string key, int[] val);
-		void PutDoubleArray(string key, double[] val);
-		void PutUtfStringArray(string key, string[] val);
-		void PutSFSArray(string key, ISFSArray val);
-		void PutSFSObject(string key, ISFSObject val);
-		bool GetBool(string key);
-		byte GetByte(string key);
 		short GetShort(string key);
 		int GetInt(string key);
-		long GetLong(string key);
-		float GetFloat(string key);
 		double GetDouble(string key);
 		string GetUtfString(string key);
 		ByteArray GetByteArray(string key);
 		short[] GetShortArray(string key);
 		int[] GetIntArray(string key);
-		double[] GetDoubleArray(string key);
-		string[] GetUtfStringArray(string key);
 		ISFSArray GetSFSArray(string key);
-		ISFSObject GetSFSObject(string key);
 	}
 
 	public interface ISFSArray
 	{
 		int Count { get; }
-		int Size();
-		void AddBool(bool val);
-		void AddByte(byte val);
-		void AddShort(short val);
-		void AddInt(int val);
-		void AddDouble(double val);
-		void AddUtfString(string val);
-		void AddShortArray(short[] val);
-		void AddIntArray(int[] val);
-		void AddSFSArray(ISFSArray val);
-		void AddSFSObject(ISFSObject val);
-		object GetElementAt(int index);
-		bool GetBool(int index);
-		byte GetByte(int index);
-		short GetShort(int index);
-		int GetInt(int index);
-		double GetDouble(int index);
-		string GetUtfString(int index);
 		short[] GetShortArray(int index);
-		int[] GetIntArray(int index);
-		ISFSArray GetSFSArray(int index);
 		ISFSObject GetSFSObject(int index);
 	}
 
@@ -845,9 +737,6 @@ namespace Sfs2X.Entities.Data
 
 		public bool ContainsKey(string key) { return data.ContainsKey(key); }
 		public string[] GetKeys() { return new List<string>(data.Keys).ToArray(); }
-		public int Size() { return data.Count; }
-		public bool IsNull(string key) { return !data.TryGetValue(key, out SFSData d) || d.Value == null; }
-		public void RemoveElement(string key) { data.Remove(key); }
 
 		/// <summary>The boxed value under the key (null when absent).</summary>
 		public object GetValue(string key)
@@ -865,38 +754,18 @@ namespace Sfs2X.Entities.Data
 			return GetValue(key);
 		}
 
-		public void PutNull(string key) { Put(key, "n", null); }
-		public void PutBool(string key, bool val) { Put(key, "b", val); }
 		public void PutByte(string key, byte val) { Put(key, "y", val); }
 		public void PutShort(string key, short val) { Put(key, "s", val); }
 		public void PutInt(string key, int val) { Put(key, "i", val); }
-		public void PutLong(string key, long val) { Put(key, "l", val); }
-		public void PutFloat(string key, float val) { Put(key, "f", val); }
 		public void PutDouble(string key, double val) { Put(key, "d", val); }
-		public void PutUtfString(string key, string val) { Put(key, "u", val); }
-		public void PutByteArray(string key, ByteArray val) { Put(key, "Y", val); }
-		public void PutShortArray(string key, short[] val) { Put(key, "S", val); }
-		public void PutIntArray(string key, int[] val) { Put(key, "I", val); }
-		public void PutDoubleArray(string key, double[] val) { Put(key, "D", val); }
-		public void PutUtfStringArray(string key, string[] val) { Put(key, "U", val); }
-		public void PutSFSArray(string key, ISFSArray val) { Put(key, "a", val); }
-		public void PutSFSObject(string key, ISFSObject val) { Put(key, "o", val); }
-
-		public bool GetBool(string key) { object v = Get(key); return v != null && Convert.ToBoolean(v); }
-		public byte GetByte(string key) { object v = Get(key); return v == null ? (byte)0 : Convert.ToByte(v); }
 		public short GetShort(string key) { object v = Get(key); return v == null ? (short)0 : Convert.ToInt16(v); }
 		public int GetInt(string key) { object v = Get(key); return v == null ? 0 : Convert.ToInt32(v); }
-		public long GetLong(string key) { object v = Get(key); return v == null ? 0L : Convert.ToInt64(v); }
-		public float GetFloat(string key) { object v = Get(key); return v == null ? 0f : Convert.ToSingle(v); }
 		public double GetDouble(string key) { object v = Get(key); return v == null ? 0.0 : Convert.ToDouble(v); }
 		public string GetUtfString(string key) { return (string)Get(key); }
 		public ByteArray GetByteArray(string key) { return (ByteArray)Get(key); }
 		public short[] GetShortArray(string key) { return (short[])Get(key); }
 		public int[] GetIntArray(string key) { return (int[])Get(key); }
-		public double[] GetDoubleArray(string key) { return (double[])Get(key); }
-		public string[] GetUtfStringArray(string key) { return (string[])Get(key); }
 		public ISFSArray GetSFSArray(string key) { return (ISFSArray)Get(key); }
-		public ISFSObject GetSFSObject(string key) { return (ISFSObject)Get(key); }
 
 		public string ToJsonString() { return ToJson().ToJsonString(); }
 
@@ -933,35 +802,8 @@ namespace Sfs2X.Entities.Data
 	{
 		private readonly List<SFSData> data = new List<SFSData>();
 
-		public static SFSArray NewInstance() { return new SFSArray(); }
-
 		public int Count { get { return data.Count; } }
-		public int Size() { return data.Count; }
-
-		private void Add(string type, object value) { data.Add(value == null ? new SFSData("n", null) : new SFSData(type, value)); }
-
-		public void AddNull() { Add("n", null); }
-		public void AddBool(bool val) { Add("b", val); }
-		public void AddByte(byte val) { Add("y", val); }
-		public void AddShort(short val) { Add("s", val); }
-		public void AddInt(int val) { Add("i", val); }
-		public void AddDouble(double val) { Add("d", val); }
-		public void AddUtfString(string val) { Add("u", val); }
-		public void AddShortArray(short[] val) { Add("S", val); }
-		public void AddIntArray(int[] val) { Add("I", val); }
-		public void AddSFSArray(ISFSArray val) { Add("a", val); }
-		public void AddSFSObject(ISFSObject val) { Add("o", val); }
-
-		public object GetElementAt(int index) { return data[index].Value; }
-		public bool GetBool(int index) { return Convert.ToBoolean(data[index].Value); }
-		public byte GetByte(int index) { return Convert.ToByte(data[index].Value); }
-		public short GetShort(int index) { return Convert.ToInt16(data[index].Value); }
-		public int GetInt(int index) { return Convert.ToInt32(data[index].Value); }
-		public double GetDouble(int index) { return Convert.ToDouble(data[index].Value); }
-		public string GetUtfString(int index) { return (string)data[index].Value; }
 		public short[] GetShortArray(int index) { return (short[])data[index].Value; }
-		public int[] GetIntArray(int index) { return (int[])data[index].Value; }
-		public ISFSArray GetSFSArray(int index) { return (ISFSArray)data[index].Value; }
 		public ISFSObject GetSFSObject(int index) { return (ISFSObject)data[index].Value; }
 
 		internal JsonArray ToJson()
@@ -1011,9 +853,6 @@ namespace Sfs2X.Requests
 			this.zoneName = zoneName;
 		}
 
-		public LoginRequest(string userName, string password) : this(userName, password, null) { }
-		public LoginRequest(string userName) : this(userName, "", null) { }
-
 		public JsonObject ToMessage()
 		{
 			return new JsonObject { ["op"] = "login", ["zone"] = zoneName, ["user"] = userName, ["pwd"] = password ?? "" };
@@ -1042,7 +881,6 @@ namespace Sfs2X.Requests
 		}
 
 		public ExtensionRequest(string extCmd, ISFSObject parameters) : this(extCmd, parameters, null) { }
-		public ExtensionRequest(string extCmd) : this(extCmd, null, null) { }
 
 		public JsonObject ToMessage()
 		{

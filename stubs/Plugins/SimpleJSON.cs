@@ -1,8 +1,8 @@
 // Stand-in for the SimpleJSON plug-in (the older API with JSONClass/JSONData and lazy nodes):
 // a real parser and writer. Behaviour the game relies on:
 // - a missing key gives a lazy node that == null, casts to a null string, has Count 0,
-//   AsBool false, AsInt 0 and an empty AsArray/AsObject; assigning into it (or adding to that
-//   array/object) creates it in its parent;
+//   AsBool false, AsInt 0 and an empty AsArray; assigning into it (or adding to that array)
+//   creates it in its parent;
 // - unquoted literals (null, true, false, numbers) parse as text nodes that keep their text,
 //   so `null` becomes the text "null" and writes back as "\"null\"" (a string node's
 //   ToString() is the quoted string); numbers and booleans write back bare;
@@ -29,8 +29,6 @@ namespace SimpleJSON
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
         public virtual bool HasKey(string aKey) { return false; }
-
-        public virtual JSONNode Remove(string aKey) { return null; }
 
         public virtual IEnumerable<JSONNode> Childs { get { yield break; } }
 
@@ -68,18 +66,13 @@ namespace SimpleJSON
             }
             set { SetLiteral(value ? "true" : "false"); }
         }
-        // A node of another kind gives an empty, detached array/object.
+        // A node of another kind gives an empty, detached array.
         public virtual JSONArray AsArray { get { return this as JSONArray ?? new JSONArray(); } }
-        public virtual JSONClass AsObject { get { return this as JSONClass ?? new JSONClass(); } }
 
         internal virtual void SetLiteral(string text) { Value = text; }
 
         public static implicit operator JSONNode(string s) { return s == null ? null : new JSONData(s); }
         public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static implicit operator JSONNode(int n) { return new JSONData(n); }
-        public static implicit operator JSONNode(float n) { return new JSONData(n); }
-        public static implicit operator JSONNode(double n) { return new JSONData(n); }
-        public static implicit operator JSONNode(bool b) { return new JSONData(b); }
 
         // A lazy node (missing key) equals null; otherwise nodes compare by reference, and a text
         // node equals a string with the same text.
@@ -275,7 +268,6 @@ namespace SimpleJSON
     public class JSONClass : JSONNode, IEnumerable
     {
         readonly List<KeyValuePair<string, JSONNode>> items = new List<KeyValuePair<string, JSONNode>>();
-        internal JSONLazyCreator attachTo; // from a missing key's AsObject: joins the parent when filled
 
         int IndexOf(string key)
         {
@@ -294,7 +286,6 @@ namespace SimpleJSON
             }
             if (k >= 0) items[k] = new KeyValuePair<string, JSONNode>(key, value);
             else items.Add(new KeyValuePair<string, JSONNode>(key, value));
-            if (attachTo is not null) { var a = attachTo; attachTo = null; a.Set(this); }
         }
 
         public override JSONNode this[string aKey]
@@ -316,14 +307,6 @@ namespace SimpleJSON
         {
             if (string.IsNullOrEmpty(aKey)) aKey = Guid.NewGuid().ToString();
             Put(aKey, aItem);
-        }
-        public override JSONNode Remove(string aKey)
-        {
-            int k = IndexOf(aKey);
-            if (k < 0) return null;
-            var n = items[k].Value;
-            items.RemoveAt(k);
-            return n;
         }
         public override IEnumerable<JSONNode> Childs { get { return items.Select(p => p.Value).ToArray(); } }
         public IEnumerator GetEnumerator() { return items.ToList().GetEnumerator(); }
@@ -348,10 +331,6 @@ namespace SimpleJSON
         internal bool bare; // written without quotes (a number or boolean)
 
         public JSONData(string aData) { data = aData ?? ""; }
-        public JSONData(int aData) { AsInt = aData; }
-        public JSONData(float aData) { AsFloat = aData; }
-        public JSONData(double aData) { AsDouble = aData; }
-        public JSONData(bool aData) { AsBool = aData; }
 
         public override string Value { get { return data; } set { data = value ?? ""; bare = false; } }
         internal override void SetLiteral(string text) { data = text; bare = true; }
@@ -364,8 +343,8 @@ namespace SimpleJSON
     }
 
     // The node a missing key or index gives. It equals null; giving it a value puts it into
-    // its parent (as the value itself, or as a new array/object on AsArray/AsObject or on
-    // an assignment through its own indexers).
+    // its parent (as the value itself, or as a new array on AsArray, or as a new array/object
+    // on an assignment through its own indexers).
     internal class JSONLazyCreator : JSONNode
     {
         JSONNode node;
@@ -399,9 +378,8 @@ namespace SimpleJSON
         }
         public override string Value { get { return ""; } set { Set(new JSONData(value)); } }
         internal override void SetLiteral(string text) { var d = new JSONData(""); d.SetLiteral(text); Set(d); }
-        // An empty array/object that joins the parent once something is put in it.
+        // An empty array that joins the parent once something is put in it.
         public override JSONArray AsArray { get { return new JSONArray { attachTo = this }; } }
-        public override JSONClass AsObject { get { return new JSONClass { attachTo = this }; } }
         internal override void Write(StringBuilder sb) { sb.Append("\"\""); }
         public override string ToString() { return ""; }
     }

@@ -13,10 +13,8 @@ namespace TMPro
     {
         [SerializeField] string m_text = "";
         [SerializeField] Color m_fontColor = Color.white;
-        [SerializeField] TMP_FontAsset m_fontAsset;
 
         public string text { get { return m_text; } set { m_text = value ?? ""; } }
         public Color color { get { return m_fontColor; } set { m_fontColor = value; } }
-        public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
     }
 }

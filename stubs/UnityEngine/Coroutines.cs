@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine machinery: Coroutine, YieldInstruction, WaitForSeconds and the other yield instructions, AsyncOperation, and the scheduler the engine loop runs.
+// Stand-in for Unity's coroutine machinery: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, AsyncOperation, and the scheduler the engine loop runs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;          // what the routine waits for (null: the next pass)
@@ -30,82 +29,18 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    /// <summary>Unity's: a yieldable IEnumerator that keeps the coroutine waiting while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_WaitUntil = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1f;
-                return wait;
-            }
-        }
-        public override void Reset() { m_WaitUntil = -1f; }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     /// <summary>Unity's asynchronous operation: yieldable in a coroutine until isDone.</summary>
     public class AsyncOperation : YieldInstruction
     {
         bool m_IsDone;
-        float m_Progress;
-        Action<AsyncOperation> m_Completed;
 
         public bool isDone { get { return m_IsDone; } }
-        public virtual float progress { get { return m_IsDone ? 1f : m_Progress; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
 
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_IsDone) value(this); else m_Completed += value; }
-            remove { m_Completed -= value; }
-        }
-
-        internal void SetProgress(float p) { m_Progress = p; }
-
-        /// <summary>Marks the operation done (engine thread) and calls the completed handlers.</summary>
+        /// <summary>Marks the operation done (engine thread).</summary>
         internal void Complete()
         {
             if (m_IsDone) return;
             m_IsDone = true;
-            m_Progress = 1f;
-            var handlers = m_Completed;
-            m_Completed = null;
-            if (handlers != null)
-            {
-                try { handlers(this); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
         }
     }
 
@@ -126,7 +61,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = owner, m_MethodName = methodName };
             co.m_Stack.Push(routine);
             owner.m_Coroutines.Add(co);
             s_All.Add(co);

@@ -21,10 +21,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_DelayedDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static bool s_InTick;
-        static int s_MainThreadId = Environment.CurrentManagedThreadId;
-
-        /// <summary>True on the thread that runs Tick (the first thread to use the engine until Tick runs).</summary>
-        internal static bool OnMainThread { get { return Environment.CurrentManagedThreadId == s_MainThreadId; } }
         static bool s_QuitRequested;
         static bool s_QuitSent;
 
@@ -37,15 +33,11 @@ namespace UnityEngine
             public bool cancelled;
         }
 
-        /// <summary>True while Tick runs.</summary>
-        public static bool IsTicking { get { return s_InTick; } }
-
-        /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale for game time).</summary>
+        /// <summary>Runs one frame of deltaTime seconds.</summary>
         public static void Tick(float deltaTime)
         {
             if (s_InTick) throw new InvalidOperationException("EngineLoop.Tick is not re-entrant.");
             s_InTick = true;
-            s_MainThreadId = Environment.CurrentManagedThreadId;
             try
             {
                 Time.Advance(deltaTime);
@@ -91,22 +83,6 @@ namespace UnityEngine
         public static void Post(Action action)
         {
             if (action != null) s_Posted.Enqueue(action);
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every active and enabled script.</summary>
-        public static void SendApplicationPause(bool paused)
-        {
-            foreach (var mb in s_Behaviours.ToArray())
-                if (!mb.m_Destroyed && mb.m_EnabledSent)
-                    Messages.Call(mb, Messages.For(mb.GetType()).OnApplicationPause, new object[] { paused });
-        }
-
-        /// <summary>Sends OnApplicationFocus(focused) to every active and enabled script.</summary>
-        public static void SendApplicationFocus(bool focused)
-        {
-            foreach (var mb in s_Behaviours.ToArray())
-                if (!mb.m_Destroyed && mb.m_EnabledSent)
-                    Messages.Call(mb, Messages.For(mb.GetType()).OnApplicationFocus, new object[] { focused });
         }
 
         /// <summary>Ends the application as Unity does: OnApplicationQuit to every active script (once), Application.HasQuit set.</summary>
@@ -251,17 +227,6 @@ namespace UnityEngine
         {
             foreach (var go in s_GameObjects.ToArray())
                 if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_IsAsset) yield return go;
-        }
-
-        internal static int RootIndex(Transform t)
-        {
-            int i = 0;
-            foreach (var go in SceneRoots())
-            {
-                if (ReferenceEquals(go.m_Transform, t)) return i;
-                i++;
-            }
-            return 0;
         }
 
         internal static IEnumerable<Object> EnumerateSceneObjects(Type type, bool includeInactive)
@@ -496,13 +461,6 @@ namespace UnityEngine
         {
             foreach (var e in s_Invokes)
                 if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) e.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (var e in s_Invokes)
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) return true;
-            return false;
         }
     }
 }

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.GameObject: components, activation, tags/layers, messages and scene search.
+// Stand-in for UnityEngine.GameObject: components, activation, tags/layers and messages.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
 
     public sealed class GameObject : Object
     {
@@ -26,20 +24,10 @@ namespace UnityEngine
 
         internal struct Suspended { }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             Construct(name);
             m_ActiveInHierarchy = true;
-        }
-
-        public GameObject(string name, params Type[] components)
-        {
-            Construct(name);
-            m_ActiveInHierarchy = true;
-            if (components != null)
-                foreach (var t in components) AddComponent(t);
         }
 
         /// <summary>Created not yet active in the hierarchy; EngineLoop.RefreshActive sends the messages later.</summary>
@@ -76,10 +64,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return m_Tag == tag; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy { get { return m_ActiveInHierarchy; } }
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
-
-        public bool active { get { return m_ActiveInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -149,33 +133,6 @@ namespace UnityEngine
             return GetComponent(typeof(T)) is T t ? t : default(T);
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return component != null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -189,8 +146,6 @@ namespace UnityEngine
             foreach (var c in m_Components)
                 if (!c.m_Destroyed && c is T t) results.Add(t);
         }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -222,7 +177,6 @@ namespace UnityEngine
             return GetComponentInChildren(typeof(T), includeInactive) is T t ? t : default(T);
         }
 
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var list = new List<Component>();
@@ -247,7 +201,6 @@ namespace UnityEngine
             GetComponentsInChildren(includeInactive, list);
             return list.ToArray();
         }
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
@@ -267,35 +220,10 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInParent<T>() { return GetComponentInParent(typeof(T)) is T t ? t : default(T); }
-        public T GetComponentInParent<T>(bool includeInactive) { return GetComponentInParent<T>(); }
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                foreach (var c in t.m_GameObject.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            foreach (var c in GetComponentsInParent(typeof(T), includeInactive)) if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true); }
-
-        public void SendMessageUpwards(string methodName) { SendUpwards(methodName, null, false); }
-        public void SendMessageUpwards(string methodName, object value) { SendUpwards(methodName, value, true); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendUpwards(methodName, null, false); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { SendUpwards(methodName, value, true); }
 
         void SendUpwards(string methodName, object value, bool hasValue)
         {
@@ -303,71 +231,6 @@ namespace UnityEngine
                 Messages.Send(t.m_GameObject, methodName, value, hasValue);
         }
 
-        public void BroadcastMessage(string methodName) { Broadcast(m_Transform, methodName, null, false); }
-        public void BroadcastMessage(string methodName, object parameter) { Broadcast(m_Transform, methodName, parameter, true); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { Broadcast(m_Transform, methodName, null, false); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Broadcast(m_Transform, methodName, parameter, true); }
-
-        static void Broadcast(Transform t, string methodName, object value, bool hasValue)
-        {
-            Messages.Send(t.m_GameObject, methodName, value, hasValue);
-            foreach (var child in t.m_Children.ToArray()) Broadcast(child, methodName, value, hasValue);
-        }
-
         // ---- scene search ----
-
-        /// <summary>An active scene object by name, or by path "a/b" ("/a/b": a must be a root).</summary>
-        public static GameObject Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            if (name.IndexOf('/') >= 0)
-            {
-                bool rooted = name[0] == '/';
-                string[] parts = name.Trim('/').Split('/');
-                foreach (var start in rooted ? EngineLoop.SceneRoots() : EngineLoop.AllSceneObjects())
-                {
-                    GameObject hit = FindPath(start.m_Transform, parts, 0);
-                    if (hit != null) return hit;
-                }
-                return null;
-            }
-            foreach (var go in EngineLoop.AllSceneObjects())
-                if (go.m_ActiveInHierarchy && go.name == name) return go;
-            return null;
-        }
-
-        static GameObject FindPath(Transform t, string[] parts, int index)
-        {
-            if (t.m_GameObject.name != parts[index] || !t.m_GameObject.m_ActiveInHierarchy) return null;
-            if (index == parts.Length - 1) return t.m_GameObject;
-            foreach (var c in t.m_Children)
-            {
-                GameObject hit = FindPath(c, parts, index + 1);
-                if (hit != null) return hit;
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in EngineLoop.AllSceneObjects())
-                if (go.m_ActiveInHierarchy && go.m_Tag == tag) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in EngineLoop.AllSceneObjects())
-                if (go.m_ActiveInHierarchy && go.m_Tag == tag) list.Add(go);
-            return list.ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshRenderer>();
-            return go;
-        }
     }
 }

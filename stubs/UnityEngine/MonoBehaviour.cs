@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: script components with coroutines and Invoke, and the message lookup (Awake, Start, Update, SendMessage...) done by reflection as Unity does.
+// Stand-in for UnityEngine.MonoBehaviour: script components with coroutines and Invoke, and the message lookup (Awake, Start, Update, SendMessageUpwards...) done by reflection as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,9 +15,6 @@ namespace UnityEngine
         internal bool m_EnabledSent;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-        public bool runInEditMode { get; set; }
-
         // ---- coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -27,7 +24,6 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null, false); }
-        public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine(methodName, value, true); }
 
         Coroutine StartCoroutine(string methodName, object value, bool hasValue)
         {
@@ -40,15 +36,6 @@ namespace UnityEngine
             object[] args = mi.GetParameters().Length == 1 ? new[] { value } : null;
             IEnumerator routine = (IEnumerator)mi.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, CultureInfo.InvariantCulture);
             return Coroutines.Start(this, routine, methodName);
-        }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null) return;
-            foreach (var c in m_Coroutines.ToArray())
-                if (ReferenceEquals(c.m_Root, routine)) Coroutines.Stop(c);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -71,17 +58,7 @@ namespace UnityEngine
         // ---- Invoke ----
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (repeatRate <= 0.00001f && repeatRate != 0.0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-        }
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>Finds and calls Unity's messages by name on scripts (private, protected or public; inherited ones count).</summary>
@@ -90,7 +67,7 @@ namespace UnityEngine
         internal sealed class TypeMessages
         {
             public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy,
-                OnApplicationPause, OnApplicationFocus, OnApplicationQuit;
+                OnApplicationQuit;
         }
 
         static readonly Dictionary<Type, TypeMessages> s_Types = new Dictionary<Type, TypeMessages>();
@@ -115,8 +92,6 @@ namespace UnityEngine
                     LateUpdate = Find(t, "LateUpdate", 0),
                     OnDisable = Find(t, "OnDisable", 0),
                     OnDestroy = Find(t, "OnDestroy", 0),
-                    OnApplicationPause = Find(t, "OnApplicationPause", 1),
-                    OnApplicationFocus = Find(t, "OnApplicationFocus", 1),
                     OnApplicationQuit = Find(t, "OnApplicationQuit", 0),
                 };
                 s_Types[t] = m;

@@ -5,12 +5,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset { get { return m_Asset; } }
-    }
-
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
@@ -145,72 +139,6 @@ namespace UnityEngine
                     result.Add(f);
             }
             return result;
-        }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_Asset = Load(path, type) };
-            r.Complete();
-            return r;
-        }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in LoadAll(path, typeof(T))) if (o is T t) list.Add(t);
-            return list.ToArray();
-        }
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            var list = new List<Object>();
-            string dir = Path.Combine(RootPath, (path ?? "").Replace('\\', '/').Trim('/'));
-            if (!Directory.Exists(dir)) return list.ToArray();
-            var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-            {
-                if (f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
-                string rel = Path.GetRelativePath(RootPath, f).Replace('\\', '/');
-                rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-                if (!seen.Add(rel)) continue;
-                Object o = Load(rel, systemTypeInstance);
-                if (o != null) list.Add(o);
-            }
-            return list.ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
-        /// <summary>Every live object of the type: scene objects, inactive ones and prefab assets too.</summary>
-        public static Object[] FindObjectsOfTypeAll(Type type)
-        {
-            var list = new List<Object>();
-            foreach (var go in EngineLoop.s_GameObjects.ToArray())
-            {
-                if (go.m_Destroyed) continue;
-                if (type.IsAssignableFrom(typeof(GameObject))) { list.Add(go); continue; }
-                foreach (var c in go.m_Components)
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            }
-            foreach (var o in s_Cache.Values)
-                if (!Object.IsNullOrDestroyed(o) && !(o is GameObject) && type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
-            return list.ToArray();
-        }
-
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in FindObjectsOfTypeAll(typeof(T))) list.Add((T)o);
-            return list.ToArray();
         }
     }
 }
