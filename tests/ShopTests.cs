@@ -105,7 +105,7 @@ namespace RENNETRA.Tests
 			StandInStore.DeliverNextPurchaseForTest("token-" + Guid.NewGuid().ToString("N"));
 			Game.Click("Pack0");
 			Assert.Equal(Game.Text(1040), Answer());
-			Assert.Equal(confirmed + 1, StandInStore.ConfirmedTransactions.Count);
+			Game.RunUntil(() => StandInStore.ConfirmedTransactions.Count == confirmed + 1, what: "the purchase confirmed");
 			Assert.Equal(1000, Diamonds());
 		}
 
