@@ -120,6 +120,7 @@ namespace RENNETRA.Tests
 			WaitForScene(RENNETRAScene.Login);
 			Click("@BtnPlayNow");
 			WaitForScene(RENNETRAScene.MainMenu);
+			RunUntil(() => Find("@DiamondContent") != null, what: "the menu showing the profile");
 		}
 
 		/// <summary>
