@@ -556,31 +556,7 @@ namespace Facebook.MiniJSON
 
         static string ReadString(string s, ref int i)
         {
-            i++;
-            var sb = new StringBuilder();
-            while (true)
-            {
-                if (i >= s.Length) throw new FormatException();
-                char c = s[i++];
-                if (c == '"') return sb.ToString();
-                if (c != '\\') { sb.Append(c); continue; }
-                if (i >= s.Length) throw new FormatException();
-                char e = s[i++];
-                switch (e)
-                {
-                    case 'n': sb.Append('\n'); break;
-                    case 'r': sb.Append('\r'); break;
-                    case 't': sb.Append('\t'); break;
-                    case 'b': sb.Append('\b'); break;
-                    case 'f': sb.Append('\f'); break;
-                    case 'u':
-                        if (i + 4 > s.Length) throw new FormatException();
-                        sb.Append((char)int.Parse(s.Substring(i, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-                        i += 4;
-                        break;
-                    default: sb.Append(e); break;
-                }
-            }
+            return SimpleJSON.JSONNode.Parser.ReadQuoted(s, ref i);
         }
 
         public static string Serialize(object obj)

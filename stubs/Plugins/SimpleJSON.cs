@@ -128,7 +128,7 @@ namespace SimpleJSON
             }
         }
 
-        class Parser
+        internal class Parser
         {
             readonly string s;
             int i;
@@ -196,15 +196,23 @@ namespace SimpleJSON
 
             string ReadString()
             {
-                i++; // opening quote
+                return ReadQuoted(s, ref i);
+            }
+
+            /// <summary>
+            /// The string literal starting at the quote s[i], unescaped; i moves past its closing quote.
+            /// </summary>
+            internal static string ReadQuoted(string s, ref int i)
+            {
+                int at = i++; // opening quote
                 var sb = new StringBuilder();
                 while (true)
                 {
-                    if (AtEnd) throw Error("unterminated string");
+                    if (i >= s.Length) throw new FormatException("JSON Parse: unterminated string at " + at);
                     char c = s[i++];
                     if (c == '"') return sb.ToString();
                     if (c != '\\') { sb.Append(c); continue; }
-                    if (AtEnd) throw Error("unterminated string");
+                    if (i >= s.Length) throw new FormatException("JSON Parse: unterminated string at " + at);
                     char e = s[i++];
                     switch (e)
                     {
@@ -214,7 +222,7 @@ namespace SimpleJSON
                         case 'b': sb.Append('\b'); break;
                         case 'f': sb.Append('\f'); break;
                         case 'u':
-                            if (i + 4 > s.Length) throw Error("bad \\u escape");
+                            if (i + 4 > s.Length) throw new FormatException("JSON Parse: bad \\u escape at " + i);
                             sb.Append((char)int.Parse(s.Substring(i, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
                             i += 4;
                             break;
