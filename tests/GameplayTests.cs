@@ -186,8 +186,7 @@ namespace RENNETRA.Tests
 			Assert.Equal(RoomKind.Trial, Game.Player(u => u.Room.Kind));
 
 			Game.Click("BetIncBtn");
-			Game.RunFor(0.5f);
-			Assert.Equal(RENNETRADefines.BET_RATES_TRIAL[0], Game.Player(u => u.Bet));
+			Game.RunUntil(() => Game.Player(u => u.Bet) == RENNETRADefines.BET_RATES_TRIAL[0], what: "the trial bet");
 
 			Commands.Run("touch 640 500");
 			Game.RunUntil(() => Game.Account(Game.Me).TrialGold != gold, what: "a shot on trial gold");

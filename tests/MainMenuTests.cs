@@ -126,8 +126,7 @@ namespace RENNETRA.Tests
 				Game.RunUntil(() => Game.Message() == "Welcome", what: "the second message");
 				Game.Click("BtnOk");
 				Game.RunUntil(() => Game.Message() == null, what: "no more messages");
-				Game.RunFor(0.3f);
-				Assert.Empty(Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Messages);
+				Game.RunUntil(() => Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName).Messages.Count == 0, what: "the messages acknowledged");
 			}
 			finally
 			{

@@ -70,8 +70,8 @@ namespace RENNETRA.Tests
 			Referred(me);
 			Game.Restart();
 			Game.WaitForScene(RENNETRAScene.MainMenu);
+			Game.RunUntil(() => BCDXUIReferrerHUD.instance != null && BCDXUIReferrerHUD.instance.notifyContainer.activeInHierarchy, what: "the badge");
 			BCDXUIReferrerHUD hud = BCDXUIReferrerHUD.instance;
-			Game.RunUntil(() => hud.notifyContainer.activeInHierarchy, what: "the badge");
 
 			Assert.Equal("1", hud.rewardAmount.text);
 			Assert.Equal("btnBlue2", hud.background.spriteName);
