@@ -91,7 +91,7 @@ namespace RENNETRA.Tests
 				Game.StartAsGuest();
 				EnterVSMode();
 				Game.Click("Bet0");
-				Game.RunUntil(() => Game.Player(u => u.Room != null && u.Room.Amount == 10), what: "the waiting room");
+				Game.RunUntil(() => Game.Player(u => u.Room != null && u.Room.Amount == 10) && NetClientSFS.instance.SmartFox.LastJoinedRoom != null, what: "the waiting room");
 				Assert.True(Locked(1) && Locked(2) && Locked(3));
 				Assert.False(Locked(0));
 				Assert.Equal(Game.Text(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE), Game.Label("cancelLabel"));
