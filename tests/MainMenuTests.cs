@@ -140,6 +140,8 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			Game.Configure(s =>
 			{
+				foreach (Account a in s.Accounts.Values)
+					a.JackpotWon = 0;
 				foreach (var (name, won, avatar) in new[] { ("Ann", 900, "http://127.0.0.1:9/a.png"), ("Bob", 700, null), ("Cid", 500, null), ("Dan", 300, null) })
 				{
 					Account a = s.CreateAccount("rank_");
