@@ -150,25 +150,14 @@ namespace RENNETRA.Tests
 					a.Avatar = avatar;
 				}
 			});
-			try
-			{
-				Game.Click("@BtnRanking");
-				Game.RunUntil(() => Game.Find("list") != null, what: "the ranking list");
-				BCDXUIRankingItem[] rows = Game.Find("list").GetComponentsInChildren<BCDXUIRankingItem>().Where(r => r.gameObject.activeSelf).ToArray();
-				Assert.Equal(Game.Text(1080), Game.Label("title"));
-				Assert.Equal("[FFC828FF]Ann", rows[0].name.text);
-				Assert.Equal("iconMedal1", rows[0].rankingIcon.spriteName);
-				Assert.Equal("[FFC828FF]" + Game.Text(1082), rows[1].name.text);
-				Assert.False(rows[3].rankingIcon.enabled);
-			}
-			finally
-			{
-				Game.Configure(s =>
-				{
-					foreach (Account a in s.Accounts.Values)
-						a.JackpotWon = 0;
-				});
-			}
+			Game.Click("@BtnRanking");
+			Game.RunUntil(() => Game.Find("list") != null, what: "the ranking list");
+			BCDXUIRankingItem[] rows = Game.Find("list").GetComponentsInChildren<BCDXUIRankingItem>().Where(r => r.gameObject.activeSelf).ToArray();
+			Assert.Equal(Game.Text(1080), Game.Label("title"));
+			Assert.Equal("[FFC828FF]Ann", rows[0].name.text);
+			Assert.Equal("iconMedal1", rows[0].rankingIcon.spriteName);
+			Assert.Equal("[FFC828FF]" + Game.Text(1082), rows[1].name.text);
+			Assert.False(rows[3].rankingIcon.enabled);
 		}
 
 		[Fact]
