@@ -58,7 +58,16 @@ namespace RENNETRA.Host
 				{
 					break;
 				}
-				string output = Commands.Run(command);
+				string output = string.Empty;
+				try
+				{
+					output = Commands.Run(command);
+				}
+				catch (Exception e)
+				{
+					// As the engine logs an exception in a script, and goes on.
+					UnityEngine.Debug.LogException(e);
+				}
 				if (output.Length > 0)
 				{
 					Console.WriteLine(output.TrimEnd());

@@ -48,7 +48,11 @@ namespace RENNETRA.Host
 					price.transform.SetParent(gui.guiHelp.transform);
 					price.SetActive(true);
 				}
-				RENNETRAMainMenuPanel menu = new GameObject("RENNETRAMainMenuPanel").AddComponent<RENNETRAMainMenuPanel>();
+				// The cash-out and transfer buttons stand inside the blocks that the menu gates.
+				GameObject menuObject = new GameObject("RENNETRAMainMenuPanel");
+				menuObject.transform.Find("@CaExc/@BtnCaOut");
+				menuObject.transform.Find("@TransDmd/@BtnTransferDiamond");
+				RENNETRAMainMenuPanel menu = menuObject.AddComponent<RENNETRAMainMenuPanel>();
 				menu.FindChild("@DiamondContent").AddComponent<BCDXUIBuyDiamond>();
 				BCDXUIBuyGold gold = menu.FindChild("@GoldContent").AddComponent<BCDXUIBuyGold>();
 				menu.FindChild("@ProfilesContent").AddComponent<BCDXUIUserProfiles>();

@@ -97,5 +97,16 @@ namespace RENNETRA.Tests
 			Assert.Equal(NetClientSFS.Status.Disconnected, client.Status);
 			Assert.Null(client.MySelf);
 		}
+
+		[Fact]
+		public void AfterALostConnectionTheMenuLogsInToTheGameServerAgain()
+		{
+			Game.StartAsGuest();
+			Game.Click("@BtnFreeMode");
+			Game.WaitForScene(RENNETRAScene.FreeMode);
+			Game.Server.Kick(Game.Me, "idle");
+			Game.WaitForScene(RENNETRAScene.MainMenu);
+			Game.RunUntil(() => SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated(), what: "the game-server login");
+		}
 	}
 }

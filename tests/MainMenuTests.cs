@@ -180,12 +180,21 @@ namespace RENNETRA.Tests
 		}
 
 		[Fact]
-		public void ProfileWidgetLinksFacebookAndUnlinksBackToLogin()
+		public void ProfileWidgetLinksFacebookToTheGuestAndUnlinksBackToLogin()
 		{
+			Game.Configure(s => s.Accounts.Values.ToList().ForEach(a => a.FacebookId = null));
 			Game.StartAsGuest();
+			string guest = Game.Me;
+			Game.Command("show guiGiftCode");
+			Game.Command("type input GIFT100");
+			Game.Click("BtnSubmit", "guiGiftCode");
+			Game.RunUntil(() => Game.Message() != null, what: "the gift");
+			Game.Click("BtnOk");
 			Game.Click("BtnFacebook", "@ProfilesContent");
 			Game.RunUntil(() => SingletonMono<RENNETRAUserAuthenticator>.instance.ActiveMethod == RENNETRAUserAuthMethod.Facebook
 				&& SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated(), what: "the Facebook login");
+			Assert.Equal(guest, Game.Me);
+			Assert.Equal(1100, Game.Account(guest).Diamond);
 			Game.Click("BtnFacebook", "@ProfilesContent");
 			Game.RunFor(0.2f);
 			Assert.Equal(Game.Text(1181), Game.Message());

@@ -11,5 +11,8 @@ public enum RENNETRAUserAuthMethod
 	None = -1,
 	Guest = 0,
 	Facebook = 1,
-	UserName = 2
+	/// <summary>
+	/// The guest signs in by user name: its older name.
+	/// </summary>
+	UserName = Guest
 }

@@ -122,10 +122,20 @@ namespace RENNETRA.Server
 			return null;
 		}
 
-		/// <summary>Gives the account a new token pair; its earlier tokens stop working.</summary>
-		public void IssueTokens(Account account)
+		/// <summary>
+		/// Gives the account a new token pair. After a login its earlier tokens stop working; after
+		/// a refresh only the refresh token does, and the earlier access tokens stay valid.
+		/// </summary>
+		public void IssueTokens(Account account, bool refresh = false)
 		{
-			RevokeTokens(account);
+			if (refresh)
+			{
+				RefreshTokens.Remove(account.RefreshToken);
+			}
+			else
+			{
+				RevokeTokens(account);
+			}
 			account.AccessToken = NewToken();
 			account.RefreshToken = NewToken();
 			AccessTokens[account.AccessToken] = account;
@@ -134,9 +144,12 @@ namespace RENNETRA.Server
 
 		public void RevokeTokens(Account account)
 		{
-			if (account.AccessToken != null)
+			foreach (string token in new List<string>(AccessTokens.Keys))
 			{
-				AccessTokens.Remove(account.AccessToken);
+				if (AccessTokens[token] == account)
+				{
+					AccessTokens.Remove(token);
+				}
 			}
 			if (account.RefreshToken != null)
 			{

@@ -107,7 +107,7 @@ namespace RENNETRA.Server.Api
 			{
 				throw new ApiError(105, "invalid refresh token");
 			}
-			req.State.IssueTokens(account);
+			req.State.IssueTokens(account, true);
 			return ApiReply.Ok(Tokens(account));
 		}
 

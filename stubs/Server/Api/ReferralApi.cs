@@ -65,7 +65,7 @@ namespace RENNETRA.Server.Api
 			return ApiReply.Json(s.ReferralTimes.Select((t, i) => new Dictionary<string, object> { { "times", t }, { "reward_rate", s.ReferralRates[i] } }).ToList());
 		}
 
-		/// <summary>Refuses an unknown code (404), my own (171), a second referrer (172) and anyone I referred, directly or further down (174).</summary>
+		/// <summary>Refuses an unknown code (400), my own (171), a second referrer (172) and anyone I referred, directly or further down (174).</summary>
 		private static ApiReply RegisterReferrer(ApiRequest req)
 		{
 			State s = req.State;
@@ -74,7 +74,7 @@ namespace RENNETRA.Server.Api
 			Account referrer = s.Accounts.Values.FirstOrDefault(a => a.ReferralCode == code);
 			if (referrer == null)
 			{
-				throw new ApiError(404, "unknown referral code");
+				throw new ApiError(400, "unknown referral code");
 			}
 			if (referrer == me)
 			{
