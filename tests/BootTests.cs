@@ -18,7 +18,7 @@ namespace RENNETRA.Tests
 
 			RENNETRASystem system = SingletonMono<RENNETRASystem>.instance;
 			Assert.Equal(Game.Server.Sfs.Port, system.GameServerPort);
-			Assert.Equal(5, RENNETRAConfigManager.configFish.Records.Count);
+			Assert.Equal(6, RENNETRAConfigManager.configFish.Records.Count);
 			Assert.Equal(2, RENNETRAConfigManager.configFish.GetFishByID(1).price);
 			Assert.NotEmpty(SingletonMono<RENNETRAConfigManager>.instance.ConfigGameWorld.routeGroups);
 			Assert.False(SingletonMono<RENNETRAUserAuthenticator>.instance.IsGameClientAuthenticated());

@@ -194,34 +194,21 @@ namespace RENNETRA.Tests
 		}
 
 		/// <summary>
-		/// The shipped world has no jackpot fish (id 17): both sides get one route carrying it.
+		/// Every shot kills a fish on screen, so the shipped jackpot fish (17) dies once it is picked.
 		/// </summary>
 		[Fact]
 		public void TheJackpotFishShowsTheBannerAndItsKillersWinIsAnnounced()
 		{
-			Game.StartAsGuest();
-			var route = new RENNETRARouteData { id = 99, fishId = 17, polyLines = new List<DORTAVIOPolyLineData> { new DORTAVIOPolyLineData { nodes = new List<RENNETRAVector2>() } } };
-			for (int i = 0; i <= 140; i++)
-			{
-				route.polyLines[0].nodes.Add(new RENNETRAVector2 { x = -14 + i * 0.2f, y = 0 });
-			}
-			SingletonMono<RENNETRAConfigManager>.instance.ConfigGameWorld.routeGroups.Find(g => g.routeGroupName == "RG01").routes.Add(route);
-			RENNETRAConfigManager.configFish.Records.Add(new RENNETRAConfigFishRecord { id = 17, name = "Fish17", price = 100 });
-			Dictionary<int, RENNETRARouteData> routes = null;
-			Game.Configure(s =>
-			{
-				routes = Game.Server.World.RouteGroups["RG01"];
-				Game.Server.World.RouteGroups["RG01"] = new Dictionary<int, RENNETRARouteData> { { 99, route } };
-				Game.Server.World.FishPrices[17] = 100;
-				s.KillFactor = 100;
-			});
+			Game.Configure(s => s.KillFactor = 100);
 			try
 			{
-				Game.Click("@BtnFreeMode");
-				Game.WaitForScene(RENNETRAScene.FreeMode);
-				Game.RunUntil(() => Game.Find("@LargePanel") != null, what: "the jackpot banner");
-				ShootAtAFish();
-				Game.RunUntil(() => Game.Find("guiMegaprizeWinner") != null, what: "the winner's popup");
+				EnterFreeMode();
+				Game.RunUntil(() => Game.Find("@LargePanel") != null, 60f, "the jackpot banner");
+				Game.RunUntil(() =>
+				{
+					Commands.Run("touch 640 360");
+					return Game.Find("guiMegaprizeWinner") != null;
+				}, 60f, "the winner's popup");
 
 				Account other;
 				OtherPlayer player = JoinAnotherPlayer(out other);
@@ -230,19 +217,13 @@ namespace RENNETRA.Tests
 				{
 					player.Send("RS", Shot());
 					return marquee.gameObject.activeSelf;
-				}, 30f, "the marquee");
+				}, 60f, "the marquee");
 				Assert.Contains(other.DisplayName, marquee.text);
 				player.Disconnect();
 			}
 			finally
 			{
-				Game.Configure(s =>
-				{
-					Game.Server.World.RouteGroups["RG01"] = routes;
-					Game.Server.World.FishPrices.Remove(17);
-					s.KillFactor = 0.9;
-				});
-				RENNETRAConfigManager.configFish.Records.RemoveAll(f => f.id == 17);
+				Game.Configure(s => s.KillFactor = 0.9);
 			}
 		}
 
