@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RENNETRA.Host;
 using RENNETRA.Server;
 using RENNETRA.Server.Sfs;
@@ -194,21 +195,27 @@ namespace RENNETRA.Tests
 		}
 
 		/// <summary>
-		/// Every shot kills a fish on screen, so the shipped jackpot fish (17) dies once it is picked.
+		/// The server's seasons carry only the shipped routes of the jackpot fish (17), and every shot kills.
 		/// </summary>
 		[Fact]
 		public void TheJackpotFishShowsTheBannerAndItsKillersWinIsAnnounced()
 		{
-			Game.Configure(s => s.KillFactor = 100);
+			Dictionary<int, RENNETRARouteData> routes = null;
+			Game.Configure(s =>
+			{
+				routes = Game.Server.World.RouteGroups["RG01"];
+				Game.Server.World.RouteGroups["RG01"] = routes.Where(r => r.Value.fishId == 17).ToDictionary(r => r.Key, r => r.Value);
+				s.KillFactor = 100;
+			});
 			try
 			{
 				EnterFreeMode();
-				Game.RunUntil(() => Game.Find("@LargePanel") != null, 60f, "the jackpot banner");
+				Game.RunUntil(() => Game.Find("@LargePanel") != null, 20f, "the jackpot banner");
 				Game.RunUntil(() =>
 				{
 					Commands.Run("touch 640 360");
 					return Game.Find("guiMegaprizeWinner") != null;
-				}, 60f, "the winner's popup");
+				}, what: "the winner's popup");
 
 				Account other;
 				OtherPlayer player = JoinAnotherPlayer(out other);
@@ -217,13 +224,17 @@ namespace RENNETRA.Tests
 				{
 					player.Send("RS", Shot());
 					return marquee.gameObject.activeSelf;
-				}, 60f, "the marquee");
+				}, 30f, "the marquee");
 				Assert.Contains(other.DisplayName, marquee.text);
 				player.Disconnect();
 			}
 			finally
 			{
-				Game.Configure(s => s.KillFactor = 0.9);
+				Game.Configure(s =>
+				{
+					Game.Server.World.RouteGroups["RG01"] = routes;
+					s.KillFactor = 0.9;
+				});
 			}
 		}
 
