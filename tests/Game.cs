@@ -33,6 +33,7 @@ namespace RENNETRA.Tests
 			string manifest = Path.Combine(resources, "RENNETRA", "AppManifest.json");
 			File.WriteAllText(manifest, File.ReadAllText(manifest).Replace("http://127.0.0.1:18090", "http://127.0.0.1:" + HttpPort));
 			UnityEngine.Resources.RootPath = resources;
+			Facebook.Unity.FB.StandInRequestsFolder = Path.Combine(root, "fb-requests");
 			Server.Verbose = false;
 			Server.Start(HttpPort, SfsPort, resources);
 			Scenes.Register();

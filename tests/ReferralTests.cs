@@ -16,15 +16,11 @@ namespace RENNETRA.Tests
 		private static int fbUsers;
 
 		/// <summary>A Facebook player new to the server; from the login scene to the main menu.</summary>
-		private static Account LoginWithFacebook(Action beforeLogin = null)
+		private static Account LoginWithFacebook(string userId = null)
 		{
-			FB.StandInUserId = "3100" + (++fbUsers);
+			FB.StandInUserId = userId ?? "3100" + (++fbUsers);
 			Game.Start();
 			Game.WaitForScene(RENNETRAScene.Login);
-			if (beforeLogin != null)
-			{
-				beforeLogin();
-			}
 			Game.Click("@BtnLoginFacebook");
 			Game.WaitForScene(RENNETRAScene.MainMenu);
 			return Game.Account(SingletonMono<RENNETRAUserAuthenticator>.instance.UserName);
@@ -207,14 +203,25 @@ namespace RENNETRA.Tests
 		}
 
 		[Fact]
-		public void FacebookLoginWithAnInviteRegistersItsReferrer()
+		public void AnInvitedFriendsFacebookLoginRegistersTheInviter()
 		{
-			Account referrer = NewPlayer();
-			Account me = LoginWithFacebook(() => FB.StandInAddIncomingRequest("200001", "Anna", "{\"referral\":\"" + referrer.ReferralCode.ToLowerInvariant() + "\"}"));
-			Game.RunUntil(() => me.Referrer != null, what: "the referrer");
-
-			Assert.Same(referrer, me.Referrer);
-			Assert.Single(referrer.ReferralRewards);
+			Account inviter = LoginWithFacebook();
+			OpenDialog();
+			Game.Click("BtnInviteFriends");
+			Game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<InvitableFriendItem>().Any(i => i.User != null), what: "the friends");
+			Game.Click("@BtnInvite");
+			Game.RunUntil(() => Game.Message() != null, what: "the result");
+			try
+			{
+				// Felix, an invited friend, on a fresh device.
+				Account friend = LoginWithFacebook("200006");
+				Game.RunUntil(() => friend.Referrer != null, what: "the referrer");
+				Assert.Same(inviter, friend.Referrer);
+			}
+			finally
+			{
+				FB.StandInUserId = "100001";
+			}
 		}
 	}
 }

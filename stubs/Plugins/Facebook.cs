@@ -1,11 +1,15 @@
 // Stand-in for the Facebook SDK for Unity (namespaces Facebook.Unity and Facebook.MiniJSON): a
 // plain sign-in service stand-in. FB.Init calls back on the engine loop; a login signs in the
-// stand-in user (FB.StandInUserId, default "100001") with a token "FBTOKEN-<id>-<8 hex>" and the
-// permissions asked for, kept like the SDK's cached session in a file under
-// Application.persistentDataPath so FB.Init finds it again after a restart; Graph calls answer
-// from a small stand-in friend list (/me, /{id}, /me/friends, /me/invitable_friends with paging,
-// /me/apprequests, /{id}/picture); AppRequest answers with a request id and records the request.
-// All callbacks run on the engine loop. Non-Unity members (tests) start with "StandIn".
+// stand-in user (FB.StandInUserId: env RENNETRA_FB_USER, default "100001") with a token
+// "FBTOKEN-<id>-<8 hex>" and the permissions asked for, kept like the SDK's cached session in a file
+// under Application.persistentDataPath so FB.Init finds it again after a restart. The stand-in users
+// are 100001 and a small friend list; a user's friends are the other stand-in users, and pictures
+// have no URL (blank). Graph calls answer /me, /{id}, /me/friends, /me/invitable_friends with
+// paging, /me/apprequests and /{id}/picture. AppRequest answers with a request id and delivers the
+// request to each recipient as a file in a folder that all devices share (FB.StandInRequestsFolder:
+// env RENNETRA_FB_REQUESTS_DIR, default rennetra-fb-requests under the system's temp folder), where
+// the recipient's /me/apprequests reads it. All callbacks run on the engine loop. Non-Unity members
+// (tests) start with "StandIn".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +26,7 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IResult
     {
@@ -109,7 +113,9 @@ namespace Facebook.Unity
     public static class FB
     {
         // ---- Non-Unity settings and records (for tests) ----
-        public static string StandInUserId = "100001";
+        public static string StandInUserId = Environment.GetEnvironmentVariable("RENNETRA_FB_USER") ?? DefaultUserId;
+        public static string StandInRequestsFolder = Environment.GetEnvironmentVariable("RENNETRA_FB_REQUESTS_DIR")
+            ?? Path.Combine(Path.GetTempPath(), "rennetra-fb-requests");
         public static string StandInUserName = "Stand-in Player";
         public static string StandInAppId = "000000000000000";
         /// <summary>Outcome of the next LogInWithReadPermissions; back to Success after use.</summary>
@@ -117,26 +123,13 @@ namespace Facebook.Unity
         /// <summary>App requests sent with FB.AppRequest, in order.</summary>
         public static readonly List<StandInAppRequest> StandInSentRequests = new List<StandInAppRequest>();
 
-        class Incoming { public string id, fromId, fromName, message, data, appId; public DateTime created; }
-        static readonly List<Incoming> incoming = new List<Incoming>();
-
-        /// <summary>Puts a request sent to the stand-in user into /me/apprequests; returns its id.
-        /// appId null means this app (FB.AppId).</summary>
-        public static string StandInAddIncomingRequest(string fromId, string fromName, string data, string message = "", string appId = null)
-        {
-            var r = new Incoming { id = NewRequestId(), fromId = fromId, fromName = fromName, message = message ?? "", data = data, appId = appId, created = DateTime.UtcNow };
-            incoming.Add(r);
-            return r.id + "_" + StandInUserId;
-        }
-
-        /// <summary>Forgets the session (in memory, not its file), requests and settings.</summary>
+        /// <summary>Forgets the session (in memory, not its file), sent requests and settings.</summary>
         public static void StandInReset()
         {
             IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
             StandInNextLogin = StandInLoginOutcome.Success;
             StandInSentRequests.Clear();
-            incoming.Clear();
         }
 
         // ---- SDK ----
@@ -244,6 +237,19 @@ namespace Facebook.Unity
                 {
                     string id = NewRequestId();
                     StandInSentRequests.Add(new StandInAppRequest { Message = message, Title = title, To = toList, Data = data });
+                    var from = User(StandInUserId, new List<string> { "name" });
+                    foreach (string recipient in toList)
+                    {
+                        Directory.CreateDirectory(Path.Combine(StandInRequestsFolder, recipient));
+                        File.WriteAllText(Path.Combine(StandInRequestsFolder, recipient, id + ".json"), Json.Serialize(new Dictionary<string, object> {
+                            { "id", id + "_" + recipient },
+                            { "application", new Dictionary<string, object> { { "name", "Stand-in App" }, { "id", AppId } } },
+                            { "created_time", DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "+00:00" },
+                            { "data", data },
+                            { "from", from },
+                            { "message", message },
+                            { "to", new Dictionary<string, object> { { "id", recipient } } } }));
+                    }
                     Log("app request " + id + " to " + string.Join(",", toList));
                     r = new StandInResult(new Dictionary<string, object> { { "request", id }, { "to", string.Join(",", toList) } }) { To = toList };
                 }
@@ -257,21 +263,21 @@ namespace Facebook.Unity
             "Kira", "Leo", "Maya", "Nico", "Olga", "Paul", "Quinn", "Rosa", "Sam", "Tara",
             "Umar", "Vera", "Will", "Xenia", "Yuri", "Zoe", "Adam", "Bella", "Chris", "Dana",
             "Emil", "Fiona", "Gabe", "Hana", "Ivan" };
-        const int PlayingFriends = 5; // the first five use the app; the others are invitable
+        const string DefaultUserId = "100001";
+        const int PlayingFriends = 5; // 100001 and the first five friends use the app; the others are invitable
         const int DefaultPageSize = 25;
 
         static string FriendId(int i) { return (200001 + i).ToString(); }
 
+        static IEnumerable<string> Users() { return new[] { DefaultUserId }.Concat(Enumerable.Range(0, FirstNames.Length).Select(FriendId)); }
+
         static Dictionary<string, object> User(string id, List<string> fields)
         {
             string first, last = "Stand-in";
-            if (id == StandInUserId) { var parts = StandInUserName.Split(' '); first = parts[0]; last = parts.Length > 1 ? parts[parts.Length - 1] : ""; }
-            else
-            {
-                int k = Array.IndexOf(Enumerable.Range(0, FirstNames.Length).Select(FriendId).ToArray(), id);
-                if (k < 0) return null;
-                first = FirstNames[k];
-            }
+            int k = Array.IndexOf(Enumerable.Range(0, FirstNames.Length).Select(FriendId).ToArray(), id);
+            if (k >= 0) first = FirstNames[k];
+            else if (id == StandInUserId || id == DefaultUserId) { var parts = StandInUserName.Split(' '); first = parts[0]; last = parts.Length > 1 ? parts[parts.Length - 1] : ""; }
+            else return null;
             var u = new Dictionary<string, object>();
             u["id"] = id;
             foreach (var f in fields)
@@ -285,7 +291,7 @@ namespace Facebook.Unity
                     int w = FieldArg(f, "width", 50), h = FieldArg(f, "height", 50);
                     u["picture"] = new Dictionary<string, object> { { "data", new Dictionary<string, object> {
                         { "height", h }, { "width", w }, { "is_silhouette", true },
-                        { "url", "https://graph.facebook.com/" + id + "/picture?width=" + w + "&height=" + h } } } };
+                        { "url", "" } } } };
                 }
             }
             return u;
@@ -314,11 +320,6 @@ namespace Facebook.Unity
             if (me && !IsLoggedIn) return ErrorResult("An active access token must be used to query information about the current user.");
             string id = me ? StandInUserId : seg[0];
 
-            if (method == HttpMethod.DELETE && seg.Count == 1)
-            {
-                int removed = incoming.RemoveAll(r => r.id + "_" + StandInUserId == id || r.id == id);
-                return removed > 0 ? new StandInResult(new Dictionary<string, object> { { "success", true } }) : ErrorResult("Unknown object: " + id);
-            }
             if (method != HttpMethod.GET) return ErrorResult("Unsupported " + method + " request: " + query);
 
             if (seg.Count == 1)
@@ -333,23 +334,16 @@ namespace Facebook.Unity
             }
             if (seg.Count == 2 && me && (seg[1] == "friends" || seg[1] == "invitable_friends"))
             {
-                var ids = Enumerable.Range(0, FirstNames.Length).Select(FriendId);
-                ids = seg[1] == "friends" ? ids.Take(PlayingFriends) : ids.Skip(PlayingFriends);
-                var all = ids.Select(f => (object)User(f, fields)).ToList();
+                var ids = seg[1] == "friends" ? Users().Take(1 + PlayingFriends) : Users().Skip(1 + PlayingFriends);
+                var all = ids.Where(f => f != StandInUserId).Select(f => (object)User(f, fields)).ToList();
                 var r = Page(all, path, args);
                 if (seg[1] == "friends") r["summary"] = new Dictionary<string, object> { { "total_count", all.Count } };
                 return new StandInResult(r);
             }
             if (seg.Count == 2 && me && seg[1] == "apprequests")
             {
-                var all = incoming.Select(i => (object)new Dictionary<string, object> {
-                    { "id", i.id + "_" + StandInUserId },
-                    { "application", new Dictionary<string, object> { { "name", "Stand-in App" }, { "id", i.appId ?? AppId } } },
-                    { "created_time", i.created.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "+00:00" },
-                    { "data", i.data },
-                    { "from", new Dictionary<string, object> { { "name", i.fromName }, { "id", i.fromId } } },
-                    { "message", i.message },
-                    { "to", new Dictionary<string, object> { { "name", StandInUserName }, { "id", StandInUserId } } } }).ToList();
+                string mine = Path.Combine(StandInRequestsFolder, StandInUserId);
+                var all = (Directory.Exists(mine) ? Directory.GetFiles(mine, "*.json") : new string[0]).Select(f => Json.Deserialize(File.ReadAllText(f))).ToList();
                 return new StandInResult(Page(all, path, args));
             }
             return ErrorResult("Unsupported get request: " + query);
