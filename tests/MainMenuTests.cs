@@ -188,7 +188,7 @@ namespace RENNETRA.Tests
 			Game.Command("show guiGiftCode");
 			Game.Command("type input GIFT100");
 			Game.Click("BtnSubmit", "guiGiftCode");
-			Game.RunUntil(() => Game.Message() != null, what: "the gift");
+			Game.RunUntil(() => Game.Message() == Game.Text(RENNETRAStringConst.COUPON_SUCCESS), what: "the gift");
 			Game.Click("BtnOk");
 			Game.Click("BtnFacebook", "@ProfilesContent");
 			Game.RunUntil(() => SingletonMono<RENNETRAUserAuthenticator>.instance.ActiveMethod == RENNETRAUserAuthMethod.Facebook
