@@ -217,6 +217,7 @@ namespace RENNETRA.Tests
 				Account friend = LoginWithFacebook("200006");
 				Game.RunUntil(() => friend.Referrer != null, what: "the referrer");
 				Assert.Same(inviter, friend.Referrer);
+				Assert.Single(inviter.ReferralRewards);
 			}
 			finally
 			{
