@@ -239,6 +239,22 @@ namespace RENNETRA.Tests
 		}
 
 		[Fact]
+		public void TheBannersPrizePollStopsOnceBothJackpotFishHaveGone()
+		{
+			EnterFreeMode();
+			BCDXUIMegaprize banner = BCDXUIMegaprize.instance;
+			BCDXUISpinningBar bar = banner.FindChild<BCDXUISpinningBar>("@LargeValue");
+			banner.Show(JackpotType.Large);
+			banner.Show(JackpotType.Large);
+			Game.RunFor(0.5f);
+			banner.Hide(JackpotType.Large);
+			banner.Hide(JackpotType.Large);
+			Game.Configure(s => s.Jackpot = 3456789);
+			Game.RunFor(8f);
+			Assert.NotEqual("3456789", MainMenuTests.Shown(bar));
+		}
+
+		[Fact]
 		public void TheBackButtonAsksThenLeavesTheRoomForTheMainMenu()
 		{
 			EnterFreeMode();

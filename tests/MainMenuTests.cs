@@ -225,12 +225,32 @@ namespace RENNETRA.Tests
 			Game.StartAsGuest();
 			BCDXUISpinningBar bar = Game.Find("@JackpotContent").GetComponentInChildren<BCDXUISpinningBar>();
 			Game.RunUntil(() => Shown(bar) == "2345678", what: "the jackpot value");
+
+			// The next pass rolls up again from just below the prize.
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (clock.Elapsed.TotalSeconds < 8)
+			{
+				Game.RunFor(0.05f);
+				Assert.True(int.Parse(Shown(bar)) > 2345678 - 10000, "the counter shows " + Shown(bar));
+			}
+
+			// A prize past eight digits shows the largest eight-digit value.
+			Game.Configure(s => s.Jackpot = 1234567890);
+			try
+			{
+				Game.RunUntil(() => Shown(bar) == "99999999", what: "the largest value");
+			}
+			finally
+			{
+				Game.Configure(s => s.Jackpot = 2345678);
+			}
 		}
 
-		private static string Shown(BCDXUISpinningBar bar)
+		/// <summary>The digits a counter shows, hidden panel or not.</summary>
+		internal static string Shown(BCDXUISpinningBar bar)
 		{
-			return string.Concat(bar.GetComponentsInChildren<BCDXUISpinningDigit>().Where(d => d.gameObject.activeSelf)
-				.Select(d => d.GetComponentsInChildren<UILabel>()[0].text[0]));
+			return string.Concat(bar.gameObject.GetComponentsInChildren<BCDXUISpinningDigit>(true).Where(d => d.gameObject.activeSelf)
+				.Select(d => d.gameObject.GetComponentsInChildren<UILabel>(true)[0].text[0]));
 		}
 
 		[Fact]

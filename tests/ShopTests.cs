@@ -79,10 +79,33 @@ namespace RENNETRA.Tests
 				Open("@BtnCaOut");
 				Assert.NotNull(Game.Find("Tab0"));
 				Assert.Null(Game.Find("Tab1"));
+
+				// The store's card tab takes that slot on the next opening.
+				Game.Click("BtnClose", "guiShop");
+				Open("@DiamondContent");
+				Game.Click("Tab1", "guiShop");
+				Assert.Equal("+25", Game.Label("@Bonus"));
 			}
 			finally
 			{
 				Game.Configure(s => s.Config.Feature["MoMoCashOut"] = true);
+			}
+		}
+
+		[Fact]
+		public void GooglePlayGoldTabStaysWhileLocalPaymentIsOff()
+		{
+			Game.Configure(s => s.Boot.Lcpm = false);
+			try
+			{
+				Game.StartAsGuest();
+				Open("@BtnAddGold");
+				Assert.Equal(Game.Text(1159), Game.Label("@TitleLabel"));
+				Assert.Equal("iconTab_googlePlay", Game.Find("Tab0").GetComponent<BCDXUIShopTab>().icon.spriteName);
+			}
+			finally
+			{
+				Game.ResetServer();
 			}
 		}
 

@@ -19,6 +19,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 
 	private GameObject _largePanel;
 	private GameObject _miniPanel;
+	private Vector3 _miniPanelPosition;
 	
 	private BCDXUISpinningBar _largeSpinningBar;
 	private BCDXUISpinningBar _miniSpinningBar;
@@ -45,6 +46,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 		_minimizePivot = FindChild ("@MinimizePivot");
 		_largePanel = FindChild ("@LargePanel");
 		_miniPanel = FindChild ("@MiniPanel");
+		_miniPanelPosition = _miniPanel.transform.localPosition;
 		_largeSpinningBar = FindChild<BCDXUISpinningBar> ("@LargeValue");
 		_miniSpinningBar = FindChild<BCDXUISpinningBar> ("@MiniValue");
 		_largeSpinningBar.Init ();
@@ -100,10 +102,11 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 		// The mini strip appears only while both types are active; the longer 2.75s delay waits
 		// for the large panel's 1.5s intro.
 		if (_isLargeJackpotActive && _isMiniJackpotActive) {
-			DOTween.Kill (_miniPanel);
+			DOTween.Kill (_miniPanel.transform);
 			_miniPanel.SetActive (true);
-			// Relative move, so each call slides the strip a further 57 units down from wherever
-			// it sits.
+			// Relative move from the strip's first position, so each call slides it the same 57
+			// units down.
+			_miniPanel.transform.localPosition = _miniPanelPosition;
 			_miniPanel.transform.DOMoveY (-57, 0.5f)
 					.SetRelative (true)
 					.SetDelay (mini ? 0.25f : 2.75f);
@@ -111,8 +114,10 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 			_miniPanel.SetActive (false);
 		}
 
-		// Starts a new poll on every Show; only the latest handle is kept, so Hide stops only that
-		// one.
+		// Restarts the poll on every Show, so only one runs and Hide stops it.
+		if (_pollCoroutine != null) {
+			StopCoroutine (_pollCoroutine);
+		}
 		_pollCoroutine = StartCoroutine (PollUpdateMegaPrize ());
 	}
 

@@ -129,9 +129,8 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 
 		Dictionary <string, object> param = new Dictionary <string, object> ();
 		param ["access_token"] = RENNETRAUserAuthenticator.instance.AccessToken;
-		// The type goes in the query string; the token sits in a dictionary that this call never
-		// receives.
-		BCDXHTTPClient.instance.GetText (BCDXHTTPClient.GetAPIURL ("/api/ranking/vnd/?type=" + rankingType), (code, result) => {
+		// The type and the token go in the query string.
+		BCDXHTTPClient.instance.GetText (BCDXHTTPClient.GetAPIURL ("/api/ranking/vnd/?type=" + rankingType + "&access_token=" + Uri.EscapeDataString ((string) param ["access_token"])), (code, result) => {
 			EnableWaiting (false);
 			if (code != 0) {
 				OnGetRankingDataFailed (BCDXAPIServerErrorCodes.HTTP_ERROR);

@@ -57,6 +57,7 @@ public class BCDXUIRankingItem : MonoBehaviour
 
 		name.text = CorrectColor (name.text);
 		ranking.text = data.ranking.ToString ();
+		ranking.enabled = true;
 		rankingIcon.enabled = false;
 		// Top three show a medal sprite named iconMedal1 to iconMedal3 instead of the number.
 		if (data.ranking <= 3) {

@@ -296,6 +296,10 @@ public class BCDXUIShop : BCDXUIBaseDialogHandler
             {
                 tabControllers[i].gameObject.SetActive(SingletonMono<RENNETRAConfigManager>.instance.featuresEnabled.MmCOut);
             }
+            else
+            {
+                tabControllers[i].gameObject.SetActive(true);
+            }
             // Re-enables the slot in case ResetGUI disabled it on an earlier showing with fewer
             // tabs.
             tabControllers[i].SetEnable(true);

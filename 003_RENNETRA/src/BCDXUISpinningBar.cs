@@ -61,8 +61,9 @@ public class BCDXUISpinningBar : MonoBehaviour
 	{
 		Init ();
 		
-		// Values over eight digits overrun the digit list; negative values give a "-" that
-		// int.Parse rejects.
+		// Values over eight digits show as the largest eight-digit value; negative values give a
+		// "-" that int.Parse rejects.
+		value = Mathf.Min (value, 99999999);
 		int numberDigits = value.ToString ().Length;
 		string valueString = GetValueString (value);
 		for (int i = 0; i < NUMBER_DIGITS; i++) {

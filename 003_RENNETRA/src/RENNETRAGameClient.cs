@@ -4,6 +4,7 @@ using Promises;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities;
 using RENNETRA.Network;
+using RENNETRA.Common;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -241,7 +242,7 @@ public class RENNETRAGameClient : MonoBehaviour
         Promise promise = new Promise();
 
 		// Connects and logs in when disconnected, or only logs in when already connected; in any
-		// other state the promise is returned and never settled.
+		// other state the promise is rejected.
 		if (client.CurrentStatus == NetClientSFS.Status.Disconnected) {
 
 			client.ConnectAndLogin (serverHost, serverPort, type, zoneName, username, password, (ex) => {
@@ -258,8 +259,7 @@ public class RENNETRAGameClient : MonoBehaviour
 			});
 		} else if (client.CurrentStatus == NetClientSFS.Status.Connected) {
 
-			// This path sends an empty password rather than the one passed in.
-			client.Login(zoneName, username, string.Empty, (ex) => {
+			client.Login(zoneName, username, password, (ex) => {
 				mySelf = RENNETRAUser.FromSFSUser (client.MySelf, OnUserPropertyChangedHandler);
 
 				if (ex != null) {
@@ -269,6 +269,8 @@ public class RENNETRAGameClient : MonoBehaviour
 
 				promise.Resolve();
 			});
+		} else {
+			promise.Reject (client.CurrentStatus == NetClientSFS.Status.Busy ? (Exception) new ServiceBusyException () : new UnsuitableStatusException ());
 		}
 
         return promise;

@@ -119,9 +119,10 @@ public class RENNETRAPlayerController : MonoBehaviour {
         case RENNETRAUser.ChangedProperty.Weapon:
             if (user.IsItMe) {
                 // On the first weapon update for the local player, a locally saved gun that
-                // differs from the server's wins and is sent as a change request; afterwards the
-                // server value is stored locally.
-                if (RENNETRAGameController.instance.isMeFirstTimeUpdateGun && SingletonMono<RENNETRAUserData>.instance.CurrentGun != user.Weapon) {
+                // differs from the server's and is in the gun config wins and is sent as a change
+                // request; otherwise the server value is stored locally.
+                if (RENNETRAGameController.instance.isMeFirstTimeUpdateGun && SingletonMono<RENNETRAUserData>.instance.CurrentGun != user.Weapon
+                    && RENNETRAConfigManager.configGun.GetGunByID(SingletonMono<RENNETRAUserData>.instance.CurrentGun) != null) {
                     SetCurrentGun(SingletonMono<RENNETRAUserData>.instance.CurrentGun);
                 } else {
                     SetCurrentGun(user.Weapon, false);

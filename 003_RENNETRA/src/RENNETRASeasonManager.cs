@@ -74,6 +74,11 @@ public class RENNETRASeasonManager : MonoBehaviour
 
     protected virtual void OnStartSeasonEventReceived(NMStartSeason rsModel, System.Exception exception)
     {
+        // An event with an error carries no season to start.
+        if (exception != null) {
+            return;
+        }
+
         // シーズン変化
         Debug.LogError(string.Format("Start season {0} at {1}", rsModel.SeasonId, rsModel.StartTime));
 

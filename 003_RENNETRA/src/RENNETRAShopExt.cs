@@ -53,8 +53,8 @@ public static class RENNETRAShopExt {
     }
 
     /// <summary>
-    /// Returns false only for the listed store tabs. Every other tab, including GoldGooglePlay and
-    /// unknown values, gives true.
+    /// Returns false only for the listed store tabs. Every other tab, including unknown values,
+    /// gives true.
     /// </summary>
     public static bool IsLCPM(this RENNETRAShopTabType tabType) {
         switch (tabType) {
@@ -62,6 +62,7 @@ public static class RENNETRAShopExt {
             case RENNETRAShopTabType.AppleStore:
             case RENNETRAShopTabType.WindowsStore:
             case RENNETRAShopTabType.GoldAppleStore:
+            case RENNETRAShopTabType.GoldGooglePlay:
                 return false;
         }
         return true;

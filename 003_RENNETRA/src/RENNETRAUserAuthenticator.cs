@@ -251,10 +251,11 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
             return;
         
         tokenRefreshing = true;
-        // tokenRefreshing stays true on this path, so later refresh calls only queue and never
-        // send.
+        // Without a profile nothing is sent: the flag is cleared and this caller leaves the queue.
         if (activeProfile == null)
         {
+            tokenRefreshing = false;
+            pendingRefreshTokenRequest.Remove(complete);
             if (complete != null)
                 complete (new RENNETRAServiceException(BCDXAPIServerErrorCodes.INVALID_PARAMETER));
             return;
@@ -291,11 +292,19 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                 }
                 else
                 {
-                    // On failure only this caller hears back; queued callers stay in the list
-                    // until a later success.
+                    // On failure every queued caller hears of it too, and the queue is emptied.
                     var _ex = new RENNETRAServiceException(code);
                     if (complete != null)
                         complete (_ex);
+
+                    var pendingRequestCopy = new List<System.Action<System.Exception>>(pendingRefreshTokenRequest);
+                    foreach (var pendingRequest in pendingRequestCopy)
+                    {
+                        if (pendingRequest != null && pendingRequest != complete)
+                            pendingRequest(_ex);
+                    }
+
+                    pendingRefreshTokenRequest.Clear();
                 }
             });
     }
@@ -330,6 +339,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                                 userProfiles.Save();
                                 activeProfile = profile2;
                                 suggestDisplayName = profile2.suggestDisplayName;
+                                InvokeAllPendingTokenBasedRequests();
 
                                 if (profile2.authMethod == RENNETRAUserAuthMethod.Facebook)
                                 {
@@ -371,7 +381,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
         RefreshToken(delegate (Exception ex) {
             if (ex == null)
             {
-                // Queued token-based actions run only after a successful refresh, before the
+                // Queued token-based actions run after a successful refresh, before the
                 // game-server login.
                 InvokeAllPendingTokenBasedRequests();
                 LoginSmartfox(complete);
@@ -528,8 +538,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
     /// <param name="action">Action.</param>
     public void ExecuteTokenBasedAction(Action action)
     {
-        // Actions wait until a token exists and run after the next successful refresh; they are
-        // not run by a fresh login.
+        // Actions wait until a token exists and run after the next successful refresh or login.
         if (IsAccessTokenValid() == false)
         {
             pendingAccessTokenRequest.Add(action);

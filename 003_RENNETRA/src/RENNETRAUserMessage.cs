@@ -116,7 +116,7 @@ public class RENNETRAUserMessage: SingletonMono<RENNETRAUserMessage>
                 return -1;
             }
             else {
-                return 1;
+                return other.messageType == (int) BCDXAPIMessageType.LOW_BALANCE_REBUY ? 1 : 0;
             }
         }
     }

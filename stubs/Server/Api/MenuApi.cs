@@ -106,9 +106,10 @@ namespace RENNETRA.Server.Api
 			return req.Auth().Messages.RemoveAll(m => m.id == id) == 1 ? ApiReply.Ok(null) : ApiReply.Fail(404, "no such message");
 		}
 
-		/// <summary>Type 1: jackpot prizes won; type 2: cash taken out. The top ten, as a raw array.</summary>
+		/// <summary>Type 1: jackpot prizes won; type 2: cash taken out. The top ten, as a raw array, for a signed-in player.</summary>
 		private static ApiReply Ranking(ApiRequest req)
 		{
+			req.Auth();
 			Func<Account, int> score = req.Int("type", 1) == 2 ? (Func<Account, int>)(a => a.CashedOut) : a => a.JackpotWon;
 			return ApiReply.Json(req.State.Accounts.Values.Where(a => score(a) > 0).OrderByDescending(score).Take(10)
 				.Select(a => new Dictionary<string, object> { { "score", score(a) }, { "name", a.Username }, { "display_name", a.DisplayName }, { "avatar", a.Avatar } }).ToList());

@@ -87,7 +87,8 @@ namespace RENNETRA.Network {
         public void InvokeEventListener(T eventParams, Exception exception) {
             System.Collections.Generic.List<EventListener<T>> unRegisteredListeners = new System.Collections.Generic.List<EventListener<T>>();
             
-            foreach (EventListener<T> evlis in registerdListeners) {
+            // A copy is walked, so a handler may register or unregister listeners.
+            foreach (EventListener<T> evlis in registerdListeners.ToArray()) {
                 if (evlis.listener == null) {
                     // GameObject is destroyed, no need to keep us in the list
                     unRegisteredListeners.Add(evlis);

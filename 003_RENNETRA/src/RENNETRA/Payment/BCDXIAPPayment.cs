@@ -363,9 +363,10 @@ namespace RENNETRA.Payment {
                     // no purchases are available to be restored.
                     Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
 
-                    // The flag follows the restore result. A true result keeps it set, so later
-                    // completions never reach OnRestoreFinished while it stays true.
-                    _isRestoring = result;
+                    // The restore has ended, whatever the result: the flag is cleared and the
+                    // restore promise settled with what has been restored so far.
+                    _isRestoring = false;
+                    OnRestoreFinished();
                 });
 
                 return promiseToNotify;

@@ -208,10 +208,11 @@ namespace RENNETRA.UI
                 });
                 yield return new WaitForSeconds(1);
             }
-            // On failure the waiting indicator is left as it is and the neighbouring pages are not
+            // On failure the waiting indicator is cleared and the neighbouring pages are not
             // filled.
             if (isCanceled)
             {
+                _controller.EnableWaiting(false);
                 _lockSwitchingPage = false;
                 yield break;
             }

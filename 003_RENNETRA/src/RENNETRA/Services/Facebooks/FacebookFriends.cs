@@ -155,8 +155,8 @@ namespace RENNETRA.Services.Facebooks
                     Debug.Log("GetInvitableFriendsCallback");
                     if (result.Error != null)
                     {
-                        // The requesting flag is left set on a failed request, which blocks any
-                        // later page request until ResetData.
+                        // The requesting flag is cleared, so a later page request tries again.
+                        _isInvitableFriendsRequesting = false;
                         Exception error = null;
                         FacebookApiResult fbResult = GetFacebookApiResult(result, out error);
                         Debug.LogError(result.Error);
