@@ -36,8 +36,8 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 	
 	public override void Init ()
 	{
-		// Only the first initialized banner becomes the static instance; OnDestroy clears it
-		// unconditionally.
+		// Only the first initialized banner becomes the static instance, and only it clears it on
+		// destroy.
 		if (instance == null) {
 			instance = this;
 		}
@@ -63,7 +63,9 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 
 	private void OnDestroy ()
 	{
-		instance = null;
+		if (instance == this) {
+			instance = null;
+		}
 	}
 	
 	public void Show (JackpotType jackpotType)
@@ -90,7 +92,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 
 			// Kills any unfinished intro tweens targeting the panel before a new sequence starts.
 			DOTween.Kill (_largePanel);
-			Sequence sequence = DOTween.Sequence ();
+			Sequence sequence = DOTween.Sequence ().SetTarget (_largePanel);
 			// Scales from 1/5 to full while spinning one turn, then moves to the minimize pivot
 			// and shrinks to 0.7.
 			sequence.Append (_largePanel.transform.DOScale (Vector3.one, PANEL_SHOWING_ANIMATION_TIME))

@@ -39,7 +39,9 @@ public class BCDXUIMegaprizeWinner : BCDXUIBaseDialogHandler
 		StopAllCoroutines ();
 		_panel.alpha = 1;
 		container.localScale = normalScale;
-		Sequence sequence = DOTween.Sequence ();
+		// An earlier show's sequence is killed, so its fade and hide do not close this one.
+		DOTween.Kill (container);
+		Sequence sequence = DOTween.Sequence ().SetTarget (container);
 		// Timeline: 0.5s grow, 2s hold, 0.5s fade, so the dialog closes about 3s after showing.
 		sequence.Append (container.DOScale (Vector3.one, 0.5f))
 				.AppendInterval (2)

@@ -166,7 +166,8 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 
 	private void OnGetRankingDataFailed (BCDXAPIServerErrorCodes errorCode)
 	{
-		list.SetActive (true);
+		// The list shows again with no rows, not the previous tab's.
+		RefreshList (null);
 		return;
 	}
 

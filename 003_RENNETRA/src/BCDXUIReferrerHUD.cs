@@ -88,7 +88,7 @@ public class BCDXUIReferrerHUD : MonoBehaviour
             SetEnable(IsActive());
             if (totalWaitingReward > 0)
             {
-                notifyContainer.SetActive(true);
+                notifyContainer.SetActive(IsActive());
                 rewardAmount.text = totalWaitingReward.ToString();
             }
         });

@@ -32,7 +32,10 @@ public class BCDXUIUserProfiles : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 
     private void SetEnableAllProfiles(bool enable)

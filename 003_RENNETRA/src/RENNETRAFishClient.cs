@@ -229,9 +229,9 @@ public class RENNETRAFishClient : MonoBehaviour
             return route.nodes[0];
 
         float floatIndex = liveTime / 0.1f;
-        // Keeps currentIndex + 1 inside the list.
-        floatIndex = Mathf.Clamp(floatIndex, 0, numOfNodes - 2);
-        int currentIndex = (int)floatIndex;
+        // Keeps currentIndex + 1 inside the list; the last segment still runs to its end.
+        floatIndex = Mathf.Clamp(floatIndex, 0, numOfNodes - 1);
+        int currentIndex = Mathf.Min((int)floatIndex, numOfNodes - 2);
         return RENNETRAVector2.Lerp(route.nodes[currentIndex], route.nodes[currentIndex + 1], floatIndex - currentIndex);
     }
 

@@ -69,7 +69,8 @@ public class RENNETRAFishManager : SingletonMono<RENNETRAFishManager>
 
     public void UpdateEx(float seasonTime)
     {
-        for (int i = 0; i < activeFishes.Count; i++)
+        // Backwards, so a fish that despawns during its update does not skip the next one.
+        for (int i = activeFishes.Count - 1; i >= 0; i--)
             activeFishes[i].UpdateEx(seasonTime);        
     }
 

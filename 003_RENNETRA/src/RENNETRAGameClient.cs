@@ -635,8 +635,12 @@ public class RENNETRAGameClient : MonoBehaviour
 
 			eventMyselfLeave.InvokeEventListener(MySelf, null);
 		}else {
-			// Throws if the leaving user was never added as an opponent.
-			RENNETRAUser opponent = userOpponentMap[user.Id];
+			// A user never added as an opponent (a non-player already here when we joined) is
+			// skipped.
+			RENNETRAUser opponent;
+			if (!userOpponentMap.TryGetValue(user.Id, out opponent)) {
+				return;
+			}
 			opponents.Remove(opponent);
 			userOpponentMap.Remove(user.Id);
 

@@ -71,9 +71,10 @@ public class RENNETRAGuestAuthenticator : MonoBehaviour
 				{		 
 					profile.accessToken = data["access_token"];
 					profile.refreshToken = data["refresh_token"];		 
-					complete(null, profile);
+					if (complete != null)
+						complete(null, profile);
 				}
-				else
+				else if (complete != null)
 				{
 					complete(new RENNETRAServiceException(code), null); 
 				}

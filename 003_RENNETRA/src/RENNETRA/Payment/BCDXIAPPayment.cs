@@ -340,9 +340,11 @@ namespace RENNETRA.Payment {
                 return Promise<BCDXIAPPaymentResult>.Rejected(new RENNETRAServiceException(BCDXAPIServerErrorCodes.TOP_UP_IAP_INIT_FAILED_OR_NOT_SUPPORT));
             }
 
-            // Only the product count is reset. Diamond and gold totals carry over from earlier
-            // buys.
+            // Totals are reset per restore, so they reflect only what this restore brings back.
             _totalProductRestored = 0;
+            _totalDiamonds = 0;
+            _totalGold = 0;
+            _totalReferralReward = 0;
 
             // If we are running on an Apple device ... 
             if (Application.platform == RuntimePlatform.IPhonePlayer ||
