@@ -60,6 +60,14 @@ namespace RENNETRA.Tests
 			return player;
 		}
 
+		/// <summary>Leaves the server's RG01 only the routes that keep holds; gives back the full set.</summary>
+		private static Dictionary<int, RENNETRARouteData> KeepRoutes(Func<RENNETRARouteData, bool> keep)
+		{
+			Dictionary<int, RENNETRARouteData> routes = Game.Server.World.RouteGroups["RG01"];
+			Game.Server.World.RouteGroups["RG01"] = routes.Where(r => keep(r.Value)).ToDictionary(r => r.Key, r => r.Value);
+			return routes;
+		}
+
 		private static SFSObject Shot()
 		{
 			SFSObject shot = new SFSObject();
@@ -203,8 +211,7 @@ namespace RENNETRA.Tests
 			Dictionary<int, RENNETRARouteData> routes = null;
 			Game.Configure(s =>
 			{
-				routes = Game.Server.World.RouteGroups["RG01"];
-				Game.Server.World.RouteGroups["RG01"] = routes.Where(r => r.Value.fishId == 17).ToDictionary(r => r.Key, r => r.Value);
+				routes = KeepRoutes(r => r.fishId == 17);
 				s.KillFactor = 100;
 			});
 			try
@@ -241,17 +248,27 @@ namespace RENNETRA.Tests
 		[Fact]
 		public void TheBannersPrizePollStopsOnceBothJackpotFishHaveGone()
 		{
-			EnterFreeMode();
-			BCDXUIMegaprize banner = BCDXUIMegaprize.instance;
-			BCDXUISpinningBar bar = banner.FindChild<BCDXUISpinningBar>("@LargeValue");
-			banner.Show(JackpotType.Large);
-			banner.Show(JackpotType.Large);
-			Game.RunFor(0.5f);
-			banner.Hide(JackpotType.Large);
-			banner.Hide(JackpotType.Large);
-			Game.Configure(s => s.Jackpot = 3456789);
-			Game.RunFor(8f);
-			Assert.NotEqual("3456789", MainMenuTests.Shown(bar));
+			// No jackpot fish of the server's own swims meanwhile.
+			Dictionary<int, RENNETRARouteData> routes = null;
+			Game.Configure(s => routes = KeepRoutes(r => r.fishId != 17));
+			try
+			{
+				EnterFreeMode();
+				BCDXUIMegaprize banner = BCDXUIMegaprize.instance;
+				BCDXUISpinningBar bar = banner.FindChild<BCDXUISpinningBar>("@LargeValue");
+				banner.Show(JackpotType.Large);
+				banner.Show(JackpotType.Large);
+				Game.RunFor(0.5f);
+				banner.Hide(JackpotType.Large);
+				banner.Hide(JackpotType.Large);
+				Game.Configure(s => s.Jackpot = 3456789);
+				Game.RunFor(8f);
+				Assert.NotEqual("3456789", MainMenuTests.Shown(bar));
+			}
+			finally
+			{
+				Game.Configure(s => Game.Server.World.RouteGroups["RG01"] = routes);
+			}
 		}
 
 		[Fact]
