@@ -231,7 +231,8 @@ namespace RENNETRA.Tests
 			while (clock.Elapsed.TotalSeconds < 8)
 			{
 				Game.RunFor(0.05f);
-				Assert.True(int.Parse(Shown(bar)) > 2345678 - 10000, "the counter shows " + Shown(bar));
+				string shown = Shown(bar);
+				Assert.True(int.Parse(shown) > 2345678 - 10000, "the counter shows " + shown);
 			}
 
 			// A prize past eight digits shows the largest eight-digit value.
