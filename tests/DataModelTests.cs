@@ -73,7 +73,7 @@ namespace RENNETRA.Tests
 			Assert.Equal((2.5f, 1f), (quarter.x, quarter.y));
 
 			RENNETRAVector2 v = V(3, 4);
-			Assert.Equal(25, v.SqrtMagnitude());
+			Assert.Equal(25, v.SqrMagnitude());
 			Assert.Equal(5, v.Magnitude());
 			Assert.Same(v, v.Normalize());
 			Assert.Equal((0.6f, 0.8f), (v.x, v.y));

@@ -117,26 +117,26 @@ namespace RENNETRA
 	    	// Skips the square root when the squared length is already exactly 1; only an exact
 	    	// float match takes this path, so near-unit vectors still go through the division
 	    	// below.
-	    	if (SqrtMagnitude() == 1.0f) return this;	// 如果打开速度快，否则不会有影响
+	    	if (SqrMagnitude() == 1.0f) return this;	// 如果打开速度快，否则不会有影响
 	    	// A zero vector is returned unchanged rather than divided by a zero magnitude, which
 	    	// would give NaN components.
 	    	if (x == 0 && y == 0) return this;
 
-	        double num = Magnitude();
-	        x /= (float)num;
-	        y /= (float)num;
+	        float magnitude = Magnitude();
+	        x /= magnitude;
+	        y /= magnitude;
 	        return this;
 	    }
 
 	    public float Magnitude()
 	    {
-	        return (float)System.Math.Sqrt(SqrtMagnitude());
+	        return (float)System.Math.Sqrt(SqrMagnitude());
 	    }
 
 	    /// <summary>
-	    /// Despite the name this is the squared length with no root taken; (3, 4) gives 25.
+	    /// The squared length, with no root taken; (3, 4) gives 25.
 	    /// </summary>
-	    public float SqrtMagnitude()
+	    public float SqrMagnitude()
 	    {
 	        return x * x + y * y;
 	    }
