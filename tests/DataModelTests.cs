@@ -7,7 +7,7 @@ using Xunit;
 namespace RENNETRA.Tests
 {
 	/// <summary>
-	/// The game-world data model (001) and its precompiled serializer (002), and the app manifest (004).
+	/// The game-world data model (LanveNor) and its precompiled serializer (ZenveRen), and the app manifest (Pelnevel.Build).
 	/// </summary>
 	public class DataModelTests
 	{

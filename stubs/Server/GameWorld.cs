@@ -28,7 +28,7 @@ namespace RENNETRA.Server
 
 		/// <summary>
 		/// The Resources folder: the given one, else the first that holds gameworld.bytes among
-		/// &lt;exe dir&gt;/Resources and 003_RENNETRA/Resources found walking up from the working dir or
+		/// &lt;exe dir&gt;/Resources and RENNETRA/Resources found walking up from the working dir or
 		/// the exe dir. Null when none.
 		/// </summary>
 		public static string FindResources(string given)
@@ -42,7 +42,7 @@ namespace RENNETRA.Server
 			{
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
-					candidates.Add(Path.Combine(d.FullName, "003_RENNETRA", "Resources"));
+					candidates.Add(Path.Combine(d.FullName, "RENNETRA", "Resources"));
 				}
 			}
 			foreach (string c in candidates)

@@ -31,7 +31,7 @@ namespace RENNETRA.Server
 
 		/// <summary>
 		/// Loads the game world from resourcesDir (the client's Resources folder; null = look for
-		/// 003_RENNETRA/Resources), then listens: HTTP on http://127.0.0.1:httpPort/, SmartFox on
+		/// RENNETRA/Resources), then listens: HTTP on http://127.0.0.1:httpPort/, SmartFox on
 		/// 127.0.0.1:sfsPort.
 		/// </summary>
 		public void Start(int httpPort = DefaultHttpPort, int sfsPort = DefaultSfsPort, string resourcesDir = null)
