@@ -59,12 +59,12 @@ public class BCDXHTTPClient : SingletonMono<BCDXHTTPClient>
 	/// </summary>
 	public void GetText(string url, Action<int, string> complete)
 	{
-		StartCoroutine(Download(url, null, (code, request) => complete(code, code == 0 ? request.downloadHandler.text : null)));
+		StartCoroutine(Download(url, null, (code, request) => complete(code, code == BCDXHTTPErrorCodes.SUCCESS ? request.downloadHandler.text : null)));
 	}
 
 	public void GetBytesWithProgress(string url, Action<float> progress, Action<int, byte[]> complete)
 	{
-		StartCoroutine(Download(url, progress, (code, request) => complete(code, code == 0 ? request.downloadHandler.data : null)));
+		StartCoroutine(Download(url, progress, (code, request) => complete(code, code == BCDXHTTPErrorCodes.SUCCESS ? request.downloadHandler.data : null)));
 	}
 
 	private IEnumerator Download(string url, Action<float> progress, Action<int, UnityWebRequest> complete)
@@ -79,8 +79,8 @@ public class BCDXHTTPClient : SingletonMono<BCDXHTTPClient>
 			}
 			yield return null;
 		}
-		int code = request.isNetworkError ? 1 : request.isHttpError ? 2 : 0;
-		if (code == 0 && progress != null)
+		int code = request.isNetworkError ? BCDXHTTPErrorCodes.NOT_CONNECT : request.isHttpError ? BCDXHTTPErrorCodes.ERROR : BCDXHTTPErrorCodes.SUCCESS;
+		if (code == BCDXHTTPErrorCodes.SUCCESS && progress != null)
 		{
 			progress(1f);
 		}

@@ -18,7 +18,7 @@ public class BCDXUIBetInviter : BCDXUIBaseDialogHandler
 	public override void OnBeginShow (object parameter)
 	{
         // String 1086 receives the current invite bet rate as {0}.
-        this.message.text = string.Format(RENNETRALocalization.instance.GetString(1086), RENNETRABetInviter.instance.CurrentInviteBetRate);
+        this.message.text = string.Format(RENNETRALocalization.instance.GetString(RENNETRAStringConst.INVITER_MESSAGE), RENNETRABetInviter.instance.CurrentInviteBetRate);
 	}
 
 	public override void OnBeginHide (object parameter)

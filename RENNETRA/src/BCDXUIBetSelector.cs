@@ -77,10 +77,10 @@ public class BCDXUIBetSelector : BCDXUIBaseDialogHandler
 
 		// Only the first entry is compared with the player's coins.
 		if (RENNETRADefines.VS_MODE_BET_ITEMS [0] > RENNETRAGameClient.instance.MySelf.Coins) {
-			help.text = RENNETRALocalization.instance.GetString (1069);
+			help.text = RENNETRALocalization.instance.GetString (RENNETRAStringConst.VS_MODE_NOT_ENOUGH_DIAMONDS);
 		} else {
 			// Commission is shown as a percentage; a rate of 0.05 shows 5.
-			help.text = string.Format (RENNETRALocalization.instance.GetString (1070), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100);
+			help.text = string.Format (RENNETRALocalization.instance.GetString (RENNETRAStringConst.VS_MODE_COMMISSION_RATE), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100);
 		}
 		cancelLabel.text = string.Empty;
 	}
@@ -104,17 +104,17 @@ public class BCDXUIBetSelector : BCDXUIBaseDialogHandler
 			}
             waiting.SetActive(false);
 			buttons.SetActive(false);
-			cancelLabel.text = RENNETRALocalization.instance.GetString(1071);
+			cancelLabel.text = RENNETRALocalization.instance.GetString(RENNETRAStringConst.VS_MODE_CANCEL_BATTLE);
 			// The shown amount is the bet less twice the commission. For example, 1000 at rate
 			// 0.05 shows 900.
-			help.text = string.Format(RENNETRALocalization.instance.GetString(1072), betValue * (1f - 2 * RENNETRADefines.VS_MODE_COMMISSION_RATE));
+			help.text = string.Format(RENNETRALocalization.instance.GetString(RENNETRAStringConst.VS_MODE_WINNER_PRIZE), betValue * (1f - 2 * RENNETRADefines.VS_MODE_COMMISSION_RATE));
 		}
 		else
 		{
 			waiting.SetActive(true);
             buttons.SetActive(true);
 			cancelLabel.text = string.Empty;
-			help.text = string.Format(RENNETRALocalization.instance.GetString(1070), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100);
+			help.text = string.Format(RENNETRALocalization.instance.GetString(RENNETRAStringConst.VS_MODE_COMMISSION_RATE), RENNETRADefines.VS_MODE_COMMISSION_RATE * 100);
 			// All items stay disabled until OnCancelFinished re-enables them.
 			for (int i = 0; i < RENNETRADefines.VS_MODE_BET_ITEMS.Length; i++) {
 				betItems [i].SetEnable (false);

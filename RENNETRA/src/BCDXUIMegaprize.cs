@@ -152,7 +152,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 
 	private void OnWinMegaPrizeEvent (NMWinMegaPrize evt, Exception e)
 	{
-		string message = string.Format (RENNETRALocalization.instance.GetString (1028), evt.WinUserDisplayName, evt.WinCashPrize);
+		string message = string.Format (RENNETRALocalization.instance.GetString (RENNETRAStringConst.MEGAPRIZE_WINNER_PROMOTION), evt.WinUserDisplayName, evt.WinCashPrize);
 
 		// Matches the winner by display name, not by an id.
 		bool isMyself = evt.WinUserDisplayName == client.MySelf.DisplayName;

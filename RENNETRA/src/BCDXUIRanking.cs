@@ -67,7 +67,7 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 		BCDXUIRankingParams param = parameter as BCDXUIRankingParams;
 
 		// Always opens on tab 1, whatever parameter is passed.
-		OnClickTab (1);
+		OnClickTab ((int)BCDXUIRankingTabType.Megaprize);
 	}
 
 	public override void OnBeginHide (object parameter)
@@ -112,9 +112,9 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 	{
 		switch ((BCDXUIRankingTabType)tabIndex) {
 			case BCDXUIRankingTabType.Megaprize:
-				return RENNETRALocalization.instance.GetString (1080);
+				return RENNETRALocalization.instance.GetString (RENNETRAStringConst.RANKING_TITLE_MEGAPRIZE);
 			case BCDXUIRankingTabType.CashOut:
-				return RENNETRALocalization.instance.GetString (1081);
+				return RENNETRALocalization.instance.GetString (RENNETRAStringConst.RANKING_TITLE_CASHOUT);
 		}
 		return string.Empty;
 	}
@@ -132,7 +132,7 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 		// The type and the token go in the query string.
 		BCDXHTTPClient.instance.GetText (BCDXHTTPClient.GetAPIURL ("/api/ranking/vnd/?type=" + rankingType + "&access_token=" + Uri.EscapeDataString ((string) param ["access_token"])), (code, result) => {
 			EnableWaiting (false);
-			if (code != 0) {
+			if (code != BCDXHTTPErrorCodes.SUCCESS) {
 				OnGetRankingDataFailed (BCDXAPIServerErrorCodes.HTTP_ERROR);
 				return;
 			}

@@ -32,7 +32,7 @@ public class BCDXUIRankingItem : MonoBehaviour
 		avatar.enabled = false;
 		if (string.IsNullOrEmpty (data.avatar) || data.avatar.Equals("null")) {
 			// Rows without an avatar show a localized name in place of the display name.
-			name.text = RENNETRALocalization.instance.GetString (1082);
+			name.text = RENNETRALocalization.instance.GetString (RENNETRAStringConst.ANNONYMOUS_LABEL);
 			SetDefaultAvatar ();
 		} else {
 			BCDXUIRankingItemData lastData = data;

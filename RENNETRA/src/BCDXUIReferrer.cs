@@ -79,19 +79,19 @@ public class BCDXUIReferrer : BCDXUIBaseDialogHandler
         {
             case BCDXUIReferrerTabType.Info:
                 info.Setup(this);
-                title.text = cb.instance.GetString(1151);
+                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_INFO_TITLE);
                 break;
             case BCDXUIReferrerTabType.ReferralList:
                 referralList.Setup(this);
-                title.text = cb.instance.GetString(1152);
+                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_LIST_TITLE);
                 break;
             case BCDXUIReferrerTabType.Status:
                 status.Setup(this);
-                title.text = cb.instance.GetString(1153);
+                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_STATUS_TITLE);
                 break;
             case BCDXUIReferrerTabType.Help:
                 help.Setup(this);
-                title.text = cb.instance.GetString(1154);
+                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_HELP_TITLE);
                 break;
         }
     }

@@ -62,7 +62,7 @@ public class BCDXUIReferrerHUD : MonoBehaviour
                 }
                 else
                 {
-                    BCDXGUIMessageDialog.Show((result) => true, cb.instance.GetString(1155), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    BCDXGUIMessageDialog.Show((result) => true, cb.instance.GetString(RENNETRAStringConst.REFERRER_LOGIN_HINT), string.Empty, RENNETRAMessageBoxButtons.OK);
                 }
                 break;
         }

@@ -47,7 +47,7 @@ public class BCDXUIReferrerHelp : MonoBehaviour
     void OnAppConfigDownloadingFinished(int errorCode, string content)
     {
         // A download error leaves the message hidden.
-        if (errorCode != 0)
+        if (errorCode != BCDXHTTPErrorCodes.SUCCESS)
         {
             return;
         }
@@ -88,7 +88,7 @@ public class BCDXUIReferrerHelp : MonoBehaviour
         }
 
         message.gameObject.SetActive(true);
-        message.text = string.Format(cb.instance.GetString(1143), counts[0], rates[0],
+        message.text = string.Format(cb.instance.GetString(RENNETRAStringConst.REFERRER_HELP), counts[0], rates[0],
                                                                         counts[1], rates[1],
                                                                         counts[2], rates[2],
                                                                         counts[3], rates[3]);

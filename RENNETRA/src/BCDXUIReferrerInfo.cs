@@ -178,7 +178,7 @@ public class BCDXUIReferrerInfo : MonoBehaviour
                 codeInput.isSelected = true;
                 return true;
             },
-                cb.instance.GetString(1131),
+                cb.instance.GetString(RENNETRAStringConst.REFERRER_CODE_VALIDATING),
                 string.Empty, 
                 RENNETRAMessageBoxButtons.OK);
             return;
@@ -199,7 +199,7 @@ public class BCDXUIReferrerInfo : MonoBehaviour
                     Refresh();
                 }
                 return true;
-            }, cb.instance.GetString(1145), string.Empty, RENNETRAMessageBoxButtons.OKCancel);
+            }, cb.instance.GetString(RENNETRAStringConst.REFERRER_CHANGE_CODE_CONFIRM), string.Empty, RENNETRAMessageBoxButtons.OKCancel);
         }
         else
         {

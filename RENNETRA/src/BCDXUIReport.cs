@@ -26,8 +26,8 @@ public class BCDXUIReport : BCDXUIBaseDialogHandler
         subject.value = string.Empty;
         content.value = string.Empty;
 
-        subject.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1092);
-        content.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1093);
+        subject.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_SUBJECT);
+        content.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_CONTENT);
     }
 
     public override void OnBeginHide(object parameter)
@@ -75,7 +75,7 @@ public class BCDXUIReport : BCDXUIBaseDialogHandler
             {
                 subject.isSelected = true;
                 return true;
-            }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1112), string.Empty, RENNETRAMessageBoxButtons.OK);
+            }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_SUBJECT_VALIDATING), string.Empty, RENNETRAMessageBoxButtons.OK);
             return;
         }
 
@@ -85,7 +85,7 @@ public class BCDXUIReport : BCDXUIBaseDialogHandler
             {
                 content.isSelected = true;
                 return true;
-            }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1096), string.Empty, RENNETRAMessageBoxButtons.OK);
+            }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_CONTENT_VALIDATING), string.Empty, RENNETRAMessageBoxButtons.OK);
             return;
         }
 
@@ -107,7 +107,7 @@ public class BCDXUIReport : BCDXUIBaseDialogHandler
                     BCDXGUIMessageDialog.Show((result) =>
                     {
                         return true;
-                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1094), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_SEND_FAILED), string.Empty, RENNETRAMessageBoxButtons.OK);
                     return;
                 }
 

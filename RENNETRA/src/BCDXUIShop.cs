@@ -404,52 +404,52 @@ public class BCDXUIShop : BCDXUIBaseDialogHandler
         switch (currentTab)
         {
             case RENNETRAShopTabType.MomoExchange:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1102);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_TITLE);
                 // Exact comparison with an empty string; a null phone number does not show the
                 // hint.
                 if (SingletonMono<RENNETRAUserData>.instance.PhoneNumber == string.Empty)
                 {
-                    hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1103);
+                    hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_NUMBER_HINT);
                 }
                 break;
 
             case RENNETRAShopTabType.CardExchange:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1048);
-                hint.text = string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(1051), RENNETRAUtils.GetFormattedMoneyText(SingletonMono<RENNETRAShop>.instance.CashOutLimit));
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_OUT_TITLE);
+                hint.text = string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_OUT_HINT), RENNETRAUtils.GetFormattedMoneyText(SingletonMono<RENNETRAShop>.instance.CashOutLimit));
                 break;
 
             case RENNETRAShopTabType.History:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1049);
-                hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1052);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_OUT_HISTORY_TITLE);
+                hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_OUT_HISTORY_HINT);
                 break;
 
             case RENNETRAShopTabType.DiamondToCode:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1148);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.DIAMOND_TO_CODE_TITLE);
                 break;
 
             case RENNETRAShopTabType.CodeToDiamond:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1149);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CODE_TO_DIAMOND_TITLE);
                 break;
 
             case RENNETRAShopTabType.CodeHistory:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1150);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CODE_HISTORY_TITLE);
                 break;
 
             case RENNETRAShopTabType.BuyGold:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1159);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_TITLE_BUY_GOLD);
                 break;
             case RENNETRAShopTabType.GoldGooglePlay:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1159);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_TITLE_BUY_GOLD);
                 break;
             case RENNETRAShopTabType.GoldAppleStore:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1159);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_TITLE_BUY_GOLD);
                 break;
 
             default:
-                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1047);
+                this.title.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_IN_TITLE);
                 if (currentTab == RENNETRAShopTabType.GooglePlay)
                 {
-                    hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1053);
+                    hint.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.SHOP_CASH_IN_HINT_GOOGLE_STORE);
                 }
                 break;
         }

@@ -171,7 +171,7 @@ public class BCDXUIShopCardExchange : MonoBehaviour
 						// so the player sees the new entry.
 						shopController.SwitchToTab(RENNETRAShopTabType.History);
 						return true; 
-					}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1032), string.Empty, RENNETRAMessageBoxButtons.OK);
+					}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.EXCHANGE_CARD_SUCCESS), string.Empty, RENNETRAMessageBoxButtons.OK);
 				}
 			}
 		);

@@ -82,7 +82,7 @@ public class BCDXUIShopCodeToDiamond : MonoBehaviour
                         BCDXGUIMessageDialog.Show((result) =>
                         {
                             return true;
-                        }, string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(1116), amount), string.Empty, RENNETRAMessageBoxButtons.OK);
+                        }, string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.TRANSFER_CODE_TO_DIAMOND_SUCCESS), amount), string.Empty, RENNETRAMessageBoxButtons.OK);
                     }
                 });
     }

@@ -28,8 +28,8 @@ public class BCDXUIShopHistoryItem : MonoBehaviour
 
         if (data.type == RENNETRAShopHistoryType.Card)
         {
-            serialLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1030);
-            codeLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1031);
+            serialLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CARD_SERIAL);
+            codeLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CARD_CODE);
             this.serial.text = data.serial;
             this.code.text = data.code;
             this.amount.text = RENNETRAUtils.GetFormattedMoneyText(data.amount, true);
@@ -40,8 +40,8 @@ public class BCDXUIShopHistoryItem : MonoBehaviour
         }
         else if (data.type == RENNETRAShopHistoryType.Momo)
         {
-            serialLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1108);
-            codeLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1107);
+            serialLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.TRANSACTION_ID_LABEL);
+            codeLabel.text = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.PHONE_NUMBER_LABEL);
             // For cash-outs the serial column carries the transaction id or status text, and the
             // code column carries the phone number.
             this.serial.text = data.transactionId;

@@ -25,9 +25,9 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
         this.shopController = shopController;
         this.pack = pack;
         gameObject.SetActive(true);
-        confirmLabel.text = string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(1101), RENNETRAUtils.GetFormattedMoneyTextF(pack.cashValue));
+        confirmLabel.text = string.Format(ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_CONFIRM), RENNETRAUtils.GetFormattedMoneyTextF(pack.cashValue));
 
-        editPhoneNumber.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1111);
+        editPhoneNumber.defaultText = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_PHONE_DEAFAULT_TEXT);
         editPhoneNumber.value = SingletonMono<RENNETRAUserData>.instance.PhoneNumber;
         // The handler is added again on every Setup call, like the code input panel.
         EventDelegate.Add(editPhoneNumber.onChange, this.OnChange);
@@ -63,7 +63,7 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
                         // Refocuses the phone field after the invalid-number dialog closes.
                         editPhoneNumber.isSelected = true;
                         return true;
-                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1105), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_VALIDATING), string.Empty, RENNETRAMessageBoxButtons.OK);
                 }
                 else
                 {
@@ -125,7 +125,7 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
                         {
                             shopController.SwitchToTab(RENNETRAShopTabType.History);
                             return true;
-                        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1104), string.Empty, RENNETRAMessageBoxButtons.OK);
+                        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_SEND_FEEDBACK), string.Empty, RENNETRAMessageBoxButtons.OK);
                     }
                 });
 

@@ -73,7 +73,7 @@ public class BCDXUISupportCode : BCDXUIBaseDialogHandler
 				BCDXGUIMessageDialog.Show(result => 
 				{ 
 					return true; 
-				}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1024));
+				}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.COUPON_SUCCESS));
 			}
 		});
 	}

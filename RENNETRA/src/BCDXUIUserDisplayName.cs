@@ -38,7 +38,7 @@ public class BCDXUIUserDisplayName : BCDXUIBaseDialogHandler {
         // Only an empty value is rejected here. Whitespace-only names still go to the server.
         if (string.IsNullOrEmpty(this.input.value))
         {
-            this.UpdateValidationStatus(RENNETRALocalization.instance.GetString(1015));
+            this.UpdateValidationStatus(RENNETRALocalization.instance.GetString(RENNETRAStringConst.DISPLAY_NAME_VALIDATION));
             return;
         }
 

@@ -107,12 +107,12 @@ public class BCDXUIUserProfiles : MonoBehaviour
                     RENNETRAUserAuthenticator.instance.RemoveProfile(RENNETRAUserAuthMethod.Facebook, delegate(Exception ex)
                     {
                         // 退出游戏重启
-                        RENNETRALoadingDialog.LoadToScene("RENNETRALogin");
+                        RENNETRALoadingDialog.LoadToScene(RENNETRAScene.Login);
                     });
 				}
 
 				return true;
-			}, RENNETRALocalization.instance.GetString(1181), RENNETRALocalization.instance.GetString(1016), RENNETRAMessageBoxButtons.YesNo);
+			}, RENNETRALocalization.instance.GetString(RENNETRAStringConst.LOGOUT_CONFIRM), RENNETRALocalization.instance.GetString(RENNETRAStringConst.AUTHENTICATE_DIALOG_TITLE), RENNETRAMessageBoxButtons.YesNo);
 		}
 		else
 		{
@@ -129,7 +129,7 @@ public class BCDXUIUserProfiles : MonoBehaviour
                         // the message is dismissed.
                         RENNETRAUserAuthenticator.instance.RemoveProfile(RENNETRAUserAuthMethod.Facebook, null);
                         return true;
-                    }, ex.Message, RENNETRALocalization.instance.GetString(1016), RENNETRAMessageBoxButtons.OK);
+                    }, ex.Message, RENNETRALocalization.instance.GetString(RENNETRAStringConst.AUTHENTICATE_DIALOG_TITLE), RENNETRAMessageBoxButtons.OK);
                 }
             });
 		}

@@ -314,7 +314,7 @@ public class BCDXVSModeController : RENNETRAGameController
 		// With no match running, or no confirmation wanted, leave at once.
 		client.RequestLeaveBetRoom();
 		hasGameEnded = true;
-		RENNETRASceneManager.instance.LoadSceneWithLoading("RENNETRAMainMenu");
+		RENNETRASceneManager.instance.LoadSceneWithLoading(RENNETRAScene.MainMenu);
 	}
 
 	public override void OnSeasonStart()

@@ -118,7 +118,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
     void OnAppConfigDownloadingFinished(int errorCode, string content){
 
         // Check error
-        if (errorCode != 0) {
+        if (errorCode != BCDXHTTPErrorCodes.SUCCESS) {
             // On error the list stays empty, so FetchDataConfigs finishes at once and the tables
             // load from the bundled assets.
             this.hasAppConfigDownloadingFinished = true;
@@ -265,12 +265,12 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
     {
         // Code 1 asks the user to retry the same index. Any other nonzero code, or null content,
         // skips the entry, which then loads from the bundled asset.
-        if (errorCode == 1) {
+        if (errorCode == BCDXHTTPErrorCodes.NOT_CONNECT) {
             this.RetryFetchDataConfig();
             return;
         }
 
-        if (errorCode == 0 && content != null) {
+        if (errorCode == BCDXHTTPErrorCodes.SUCCESS && content != null) {
             // Save to cache
             this.dataConfigList[this.currentDataConfigIdx].content = content;
 
@@ -290,7 +290,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
     {
         BCDXGUIMessageDialog.ShowInLoading(()=>{
             this.FetchDataConfig();
-        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1018));
+        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CANNOT_CONNECT_API_SERVER));
     }
 
     /// Read game config from file
@@ -370,7 +370,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
 
         BCDXGUIMessageDialog.ShowInLoading(()=>{
             RENNETRASystem.Exit();
-        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1066));
+        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.READ_CONFIG_DATA_FAILURE));
     }
 
     /// Clean all config file
@@ -453,7 +453,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
     {
         Debug.Log("Get Game World Data from download");
 
-        if (errorCode == 1) {
+        if (errorCode == BCDXHTTPErrorCodes.NOT_CONNECT) {
             this.RetryGetGameWorldData();
             return;
         }
@@ -479,7 +479,7 @@ public class RENNETRAConfigManager : SingletonMono<RENNETRAConfigManager> {
     {
         BCDXGUIMessageDialog.ShowInLoading(()=>{
             this.GetGameWorldData();
-        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1018));
+        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CANNOT_CONNECT_API_SERVER));
     }
 
     /// Load Game World data from downloaded bytes content

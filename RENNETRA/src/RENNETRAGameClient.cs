@@ -771,8 +771,8 @@ public class RENNETRAGameClient : MonoBehaviour
                 {
                     ISFSObject shootObject = shootArray.GetSFSObject(i);
                     // Converted to season-relative seconds, the same scale RequestShoot takes.
-                    float time = (float)(shootObject.GetDouble("T") - beginSeasonTime);
-                    short angle = shootObject.GetShort("A");
+                    float time = (float)(shootObject.GetDouble(EP_SHOOT__TIME) - beginSeasonTime);
+                    short angle = shootObject.GetShort(EP_SHOOT__ANGLE);
                     Vector3 direction = RENNETRAGameClientUtils.AngleToDirection(angle, bcUser.Position > 1);
 					eventShoot.InvokeEventListener(new NMShoot()
 					{
@@ -788,7 +788,7 @@ public class RENNETRAGameClient : MonoBehaviour
 	
 	private void OnEventKillFishHandler(ISFSObject eventParams, Exception exception)
 	{
-		float time = (float)(eventParams.GetDouble ("T") - beginSeasonTime);
+		float time = (float)(eventParams.GetDouble (EP_KILL_FISH__TIME) - beginSeasonTime);
 
 		foreach (User user in client.Users) {
 			string key = user.Id.ToString ();

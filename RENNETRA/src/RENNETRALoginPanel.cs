@@ -102,12 +102,12 @@ public class RENNETRALoginPanel : BCDXUIBaseDialogHandler
                             // attempt starts from scratch.
                             SingletonMono<RENNETRAUserAuthenticator>.instance.RemoveProfile(RENNETRAUserAuthMethod.Facebook, null);
                             return true;
-                        }, ex.Message, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1016));
+                        }, ex.Message, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.AUTHENTICATE_DIALOG_TITLE));
                 }));
                 
                 
             }else{
-                RENNETRALoadingDialog.LoadToScene("RENNETRAMainMenu");
+                RENNETRALoadingDialog.LoadToScene(RENNETRAScene.MainMenu);
             }
         }
         );
@@ -159,9 +159,9 @@ public class RENNETRALoginPanel : BCDXUIBaseDialogHandler
                 BCDXGUIMessageDialog.Show(result =>
                     {
                         return true;
-                    }, ex.Message, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1016));
+                    }, ex.Message, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.AUTHENTICATE_DIALOG_TITLE));
             }else{
-                RENNETRALoadingDialog.LoadToScene("RENNETRAMainMenu");
+                RENNETRALoadingDialog.LoadToScene(RENNETRAScene.MainMenu);
             }
         }
         );

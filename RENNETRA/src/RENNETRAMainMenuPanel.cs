@@ -293,7 +293,7 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
 				RENNETRASystem.Exit();
 			}
 			return false; 
-		}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1079) );
+		}, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.ACCOUNT_USED_ON_ANOTHER_DEVICE) );
 	}
 
 	//Return true if a forced update is required
@@ -308,7 +308,7 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
         }
 		_btnTransferDiamond.SetActive( true );
 		_btnUpdateVersion.SetActive( true );
-		_labelUpdateVersion.text = string.Format( ManualSingletonMono<RENNETRALocalization>.instance.GetString( 1021 ), SingletonMono<RENNETRASystem>.instance.BuildUpdateVersion );
+		_labelUpdateVersion.text = string.Format( ManualSingletonMono<RENNETRALocalization>.instance.GetString( RENNETRAStringConst.BUILD_UPDATE_VERSION ), SingletonMono<RENNETRASystem>.instance.BuildUpdateVersion );
 
 		if ( SingletonMono<RENNETRASystem>.instance.HasForceUpdateBuild )
 		{
@@ -320,7 +320,7 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
 				GoToUpdateBuild();
 				}
 				return false;
-			}, ManualSingletonMono<RENNETRALocalization>.instance.GetString( 1020 ) );
+			}, ManualSingletonMono<RENNETRALocalization>.instance.GetString( RENNETRAStringConst.BUILD_UPDATE_FORCE_UPDATE ) );
 		}
 		else
 		{

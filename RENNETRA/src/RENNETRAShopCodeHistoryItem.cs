@@ -49,9 +49,9 @@ public class RENNETRAShopCodeHistoryItem : IComparable<RENNETRAShopCodeHistoryIt
     {
         if (status != other.status)
         {
-            if (status == 0)
+            if (status == RENNETRAShopTransferCodeStatus.READY)
                 return -1;
-            else if (other.status == 0)
+            else if (other.status == RENNETRAShopTransferCodeStatus.READY)
                 return 1;
         }
         // Negated so later times sort first.

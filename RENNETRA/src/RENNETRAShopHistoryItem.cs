@@ -50,9 +50,9 @@ public class RENNETRAShopHistoryItem : IComparable<RENNETRAShopHistoryItem>
             // server id.
             int status = data["status"].AsInt;
             if (status == 1)
-                transactionId = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1109);
+                transactionId = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_TRANSACTION_PENDING);
             else if (status == 3)
-                transactionId = ManualSingletonMono<RENNETRALocalization>.instance.GetString(1110);
+                transactionId = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.MOMO_TRANSACTION_FALIED);
             amount = data["cash"].AsInt;
             // Same strict day-first format as the card branch; a malformed time throws.
             time = DateTime.ParseExact((string)data["time"], "dd-MM-yyyy HH:mm:ss",

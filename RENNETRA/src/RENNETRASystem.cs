@@ -87,7 +87,7 @@ public class RENNETRASystem : SingletonMono<RENNETRASystem>
 		{
 			if (code != (int)BCDXAPIServerErrorCodes.SUCCESS)
 			{
-				BCDXGUIMessageDialog.ShowInLoading(GetBootstrap, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1018));
+				BCDXGUIMessageDialog.ShowInLoading(GetBootstrap, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.CANNOT_CONNECT_API_SERVER));
 				return;
 			}
 			DefaultGameWorldDataFileName = data["gameworld"];

@@ -452,7 +452,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                         return true;
                     },
                     errorCode.ToLocalizedString(),
-                    ManualSingletonMono<RENNETRALocalization>.instance.GetString(1016),
+                    ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.AUTHENTICATE_DIALOG_TITLE),
                     RENNETRAMessageBoxButtons.OK);
             }
         });

@@ -97,7 +97,7 @@ public class RENNETRAUserBanManager: SingletonMono<RENNETRAUserBanManager>
 
                             return true;
 
-                        }, (string)data["message"] + "\n" + ManualSingletonMono<RENNETRALocalization>.instance.GetString(1097), string.Empty, RENNETRAMessageBoxButtons.YesNo);
+                        }, (string)data["message"] + "\n" + ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.BAN_SEND_REPORT), string.Empty, RENNETRAMessageBoxButtons.YesNo);
                 }
             });
     }
@@ -112,6 +112,6 @@ public class RENNETRAUserBanManager: SingletonMono<RENNETRAUserBanManager>
 
             return false;
 
-        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1095), string.Empty, RENNETRAMessageBoxButtons.OK);
+        }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.REPORT_SEND_SUCCESS_BAN), string.Empty, RENNETRAMessageBoxButtons.OK);
     }
 }

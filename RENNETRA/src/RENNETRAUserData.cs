@@ -8,48 +8,48 @@ public class RENNETRAUserData : SingletonMono<RENNETRAUserData>
 {
     public string AppConfig
     {
-        get { return PlayerPrefs.GetString("appConfig", string.Empty); }
-        set { PlayerPrefs.SetString("appConfig", value); }
+        get { return PlayerPrefs.GetString(RENNETRAUserDataProperty.APP_CONFIG, string.Empty); }
+        set { PlayerPrefs.SetString(RENNETRAUserDataProperty.APP_CONFIG, value); }
     }
 
     public string UserProfiles
     {
-        get { return PlayerPrefs.GetString("userProfiles", string.Empty); }
-        set { PlayerPrefs.SetString("userProfiles", value); }
+        get { return PlayerPrefs.GetString(RENNETRAUserDataProperty.USER_PROFILES, string.Empty); }
+        set { PlayerPrefs.SetString(RENNETRAUserDataProperty.USER_PROFILES, value); }
     }
 
     public bool IsSoundEnable
     {
         // Sound defaults to on: a missing key reads as 1, and any stored value other than 1 counts
         // as off.
-        get { return PlayerPrefs.GetInt("soundEnable", 1) == 1; }
-        set { PlayerPrefs.SetInt("soundEnable", value ? 1 : 0); }
+        get { return PlayerPrefs.GetInt(RENNETRAUserDataProperty.SOUND_ENABLE, 1) == 1; }
+        set { PlayerPrefs.SetInt(RENNETRAUserDataProperty.SOUND_ENABLE, value ? 1 : 0); }
     }
 
     public bool IsMusicEnable
     {
-        get { return PlayerPrefs.GetInt("musicEnable", 1) == 1; }
-        set { PlayerPrefs.SetInt("musicEnable", value ? 1 : 0); }
+        get { return PlayerPrefs.GetInt(RENNETRAUserDataProperty.MUSIC_ENABLE, 1) == 1; }
+        set { PlayerPrefs.SetInt(RENNETRAUserDataProperty.MUSIC_ENABLE, value ? 1 : 0); }
     }
 
     public int CurrentBetRate
     {
         // Bet rate defaults to 1 when nothing is stored; the setter accepts any int without range
         // checks.
-        get { return PlayerPrefs.GetInt("currentBetRate", 1); }
-        set { PlayerPrefs.SetInt("currentBetRate", value); }
+        get { return PlayerPrefs.GetInt(RENNETRAUserDataProperty.CURRENT_BET_RATE, 1); }
+        set { PlayerPrefs.SetInt(RENNETRAUserDataProperty.CURRENT_BET_RATE, value); }
     }
 
     public int CurrentTrialBetRate
     {
-        get { return PlayerPrefs.GetInt("currentTrialBetRate", 1); }
-        set { PlayerPrefs.SetInt("currentTrialBetRate", value); }
+        get { return PlayerPrefs.GetInt(RENNETRAUserDataProperty.CURRENT_TRIAL_BET_RATE, 1); }
+        set { PlayerPrefs.SetInt(RENNETRAUserDataProperty.CURRENT_TRIAL_BET_RATE, value); }
     }
 
     public int CurrentGun
     {
-        get { return PlayerPrefs.GetInt("currentGun", 1); }
-        set { PlayerPrefs.SetInt("currentGun", value); }
+        get { return PlayerPrefs.GetInt(RENNETRAUserDataProperty.CURRENT_GUN, 1); }
+        set { PlayerPrefs.SetInt(RENNETRAUserDataProperty.CURRENT_GUN, value); }
     }
 
     public string PaymentData
@@ -61,20 +61,20 @@ public class RENNETRAUserData : SingletonMono<RENNETRAUserData>
 
     public string PhoneNumber
     {
-        get { return PlayerPrefs.GetString("phoneNumber", string.Empty); }
-        set { PlayerPrefs.SetString("phoneNumber", value); }
+        get { return PlayerPrefs.GetString(RENNETRAUserDataProperty.PHONE_NUMBER, string.Empty); }
+        set { PlayerPrefs.SetString(RENNETRAUserDataProperty.PHONE_NUMBER, value); }
     }
 
     public string ReferrerData
     {
-        get { return PlayerPrefs.GetString("referrerData", string.Empty); }
-        set { PlayerPrefs.SetString("referrerData", value); }
+        get { return PlayerPrefs.GetString(RENNETRAUserDataProperty.REFERRER_DATA, string.Empty); }
+        set { PlayerPrefs.SetString(RENNETRAUserDataProperty.REFERRER_DATA, value); }
     }
 
     public string PlayerInfo
     {
-        get { return PlayerPrefs.GetString("playerInfo", string.Empty); }
-        set { PlayerPrefs.SetString("playerInfo", value); }
+        get { return PlayerPrefs.GetString(RENNETRAUserDataProperty.PLAYER_INFO, string.Empty); }
+        set { PlayerPrefs.SetString(RENNETRAUserDataProperty.PLAYER_INFO, value); }
     }
 
     /// <summary>

@@ -98,7 +98,7 @@ public static class RENNETRAUtils
         if (hasCurrencyUnit) {
             // "n0" uses the current culture's group separator. When currencyUnit is null the unit
             // falls back to localized string 1036.
-            return string.Format("{0:n0} {1}", value, currencyUnit ?? ManualSingletonMono<RENNETRALocalization>.instance.GetString(1036));
+            return string.Format("{0:n0} {1}", value, currencyUnit ?? ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.VIETNAM_DONG_CURRENCY_CODE));
         }
         else {
             return string.Format("{0:n0}", value);
@@ -111,7 +111,7 @@ public static class RENNETRAUtils
         if (hasCurrencyUnit) {
             // "0,0" with the invariant culture rounds and groups by comma, e.g. 1234.6 gives
             // "1,235". It always prints at least two digits, so 5 gives "05".
-            return string.Format("{0} {1}", value.ToString("0,0", CultureInfo.InvariantCulture), currencyUnit ?? ManualSingletonMono<RENNETRALocalization>.instance.GetString(1036));
+            return string.Format("{0} {1}", value.ToString("0,0", CultureInfo.InvariantCulture), currencyUnit ?? ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.VIETNAM_DONG_CURRENCY_CODE));
         }
         else {
             return value.ToString("0,0", CultureInfo.InvariantCulture);

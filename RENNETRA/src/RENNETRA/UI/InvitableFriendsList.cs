@@ -353,12 +353,12 @@ namespace RENNETRA.UI
             // Nothing selected shows a message instead of sending an empty request.
             if (selectedIds == null || selectedIds.Count == 0)
             {
-                BCDXGUIMessageDialog.Show((result) => { return true; }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(1172), string.Empty, RENNETRAMessageBoxButtons.OK);
+                BCDXGUIMessageDialog.Show((result) => { return true; }, ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.FBINVITE_NO_FRIENDS_SELECTED), string.Empty, RENNETRAMessageBoxButtons.OK);
                 return;
             }
             FacebookServices.GameRequests.SendInviteGameRequest(selectedIds, (ex, result) =>
             {
-                FacebookService.ShowResultMessageBox(1168, result, ex);
+                FacebookService.ShowResultMessageBox(RENNETRAStringConst.FB_INVITE_SUCCESS, result, ex);
             });
         }
 
