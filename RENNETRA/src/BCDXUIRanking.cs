@@ -21,9 +21,9 @@ public class BCDXUIRankingItemData
 		this.rankingType = rankingType;
 		this.ranking = ranking;
 		this.score = data ["score"].AsInt;
-		this.name = (string) data ["name"];
-		this.displayName = (string) data ["display_name"];
-		this.avatar = (string) data ["avatar"];
+		this.name = data ["name"];
+		this.displayName = data ["display_name"];
+		this.avatar = data ["avatar"];
 	}
 }
 
@@ -51,7 +51,7 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 		// A fixed pool of ten rows, stacked downward by itemSpacing from y = 0.
 		items = new BCDXUIRankingItem[NUM_ITEMS];
 		for (int i = 0; i < NUM_ITEMS; i++) {
-			GameObject gameObject = (GameObject) Instantiate (itemTemplate);
+			GameObject gameObject = Instantiate (itemTemplate);
 			gameObject.transform.SetParent (list.transform);
 			items [i] = gameObject.GetComponent <BCDXUIRankingItem> ();
 		}

@@ -45,7 +45,7 @@ public class BCDXUIReferralList : ComplexMonobehaviour
 			{
 				if (i == items.Count)
 				{
-					GameObject row = (GameObject)Instantiate(template);
+					GameObject row = Instantiate(template);
 					row.name = "Row" + i;
 					row.transform.SetParent(template.transform.parent, false);
 					items.Add(row.GetComponent<T>());

@@ -17,10 +17,10 @@ public class RENNETRAPlayerInfo
     public RENNETRAPlayerInfo(string data, bool isItMe)
     {
         JSONNode json = JSON.Parse(data);
-        referrerCode = (string)json["referral_code"];
-        name = (string)json["name"];
-        displayName = (string)json["display_name"];
-        avatar = (string)json["avatar"];
+        referrerCode = json["referral_code"];
+        name = json["name"];
+        displayName = json["display_name"];
+        avatar = json["avatar"];
     }
 }
 

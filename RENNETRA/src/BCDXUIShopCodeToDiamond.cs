@@ -23,7 +23,7 @@ public class BCDXUIShopCodeToDiamond : MonoBehaviour
 
         // Each call to Setup adds another handler to onChange, so calling Setup repeatedly
         // registers the upper-casing callback more than once.
-        EventDelegate.Add(codeInput.onChange, new EventDelegate.Callback(this.OnCodeInputValueChange));
+        EventDelegate.Add(codeInput.onChange, OnCodeInputValueChange);
     }
 
     #endregion
@@ -60,7 +60,7 @@ public class BCDXUIShopCodeToDiamond : MonoBehaviour
             .SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, "/api/use-transfer-code/",
                 new System.Collections.Generic.Dictionary<string, object>
                 {
-                    { "code", (object)code }
+                    { "code", code }
                 }, (BCDXAPIServerErrorCodes errorCode, JSONNode data) =>
                 {
                     shopController.EnableLocalWaiting(false);

@@ -86,9 +86,9 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
             .SendRequestAndRefreshAccessTokenIfNeeded(HttpMethod.POST, "/api/cash-out-momo/",
                 new System.Collections.Generic.Dictionary<string, object>
                 {
-                    { "phone_number", (object)SingletonMono<RENNETRAUserData>.instance.PhoneNumber },
-                    { "exchange_item", (object)pack.itemId },
-                    { "device_info", (object)SystemHelper.GetDeviceInfo()}
+                    { "phone_number", SingletonMono<RENNETRAUserData>.instance.PhoneNumber },
+                    { "exchange_item", pack.itemId },
+                    { "device_info", SystemHelper.GetDeviceInfo()}
                 }, (BCDXAPIServerErrorCodes code, JSONNode data) =>
                 {
                     if (code != BCDXAPIServerErrorCodes.OK)
@@ -101,7 +101,7 @@ public class BCDXUIShopMomoExchange : MonoBehaviour
 
                         // A server-provided message takes priority; the localized error text is
                         // used only when it is missing or empty.
-                        string errorMessage = (string)data["message"];
+                        string errorMessage = data["message"];
                         if (string.IsNullOrEmpty(errorMessage))
                         {
                             errorMessage = BCDXAPIServerHelpers.ToLocalizedString(code);

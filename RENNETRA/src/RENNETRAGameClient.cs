@@ -725,13 +725,11 @@ public class RENNETRAGameClient : MonoBehaviour
         // as the times array.
         for(int i = 0; i < scheduleTimes.Length; i++)
         {
-            NMScheduleRoute s = new NMScheduleRoute()
+            scheduleRouteList[i] = new NMScheduleRoute()
             {
                 time = scheduleTimes[i],
                 routes = scheduleRoutes.GetShortArray(i)
             };
-
-            scheduleRouteList[i] = s;
         }
 
         eventStartSeason.InvokeEventListener(new NMStartSeason()

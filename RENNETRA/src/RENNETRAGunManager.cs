@@ -11,7 +11,7 @@ public class RENNETRAGunManager : SingletonMono<RENNETRAGunManager>
 	public RENNETRAGun SpawnGun(RENNETRAConfigGunRecord configGun, RENNETRAPlayerController controller)
 	{
 		GameObject prefab = (GameObject)Resources.Load("RENNETRA/Gun/Gun" + configGun.id, typeof(GameObject));
-		GameObject go = (GameObject)Instantiate(prefab, controller.gunAnchor.transform, false);
+		GameObject go = Instantiate(prefab, controller.gunAnchor.transform, false);
 		RENNETRAGun gun = go.GetComponent<RENNETRAGun>();
 		gun.SetManager(this);
 		gun.Setup(controller, configGun);

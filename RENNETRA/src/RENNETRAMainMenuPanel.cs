@@ -147,7 +147,7 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
         {
             yield return new WaitForSeconds(0.25f);
         }
-        if ((bool)BCDXUIReferrerHUD.instance)
+        if (BCDXUIReferrerHUD.instance)
             BCDXUIReferrerHUD.instance.CheckReward();
 
         yield return new WaitForSeconds(1);

@@ -133,8 +133,7 @@ public class RENNETRAPlayerPanel : ComplexMonobehaviour, IBCDXCollectibleTarget
 
 	public void SpawnSwitchGunEffect()
 	{
-		Transform t = gunEffectPool.Spawn( effSwitchGunPrefab.transform );
-		t.gameObject.GetComponent<RENNETRAEffect_SwitchGun>().Setup( this );
+		gunEffectPool.Spawn( effSwitchGunPrefab.transform ).gameObject.GetComponent<RENNETRAEffect_SwitchGun>().Setup( this );
 	}
 
 	public void DespawnSwitchGunEffect( Transform eff )

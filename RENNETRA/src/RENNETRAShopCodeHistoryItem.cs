@@ -29,10 +29,10 @@ public class RENNETRAShopCodeHistoryItem : IComparable<RENNETRAShopCodeHistoryIt
 
     public RENNETRAShopCodeHistoryItem(JSONNode data)
     {
-        code = (string)data["code"];
+        code = data["code"];
         amount = data["amount"].AsInt;
-        date = (string)data["create_time"];
-        status = (int)data["status"].AsInt;
+        date = data["create_time"];
+        status = data["status"].AsInt;
         label = null;
 
         // Throws FormatException if create_time is missing or not in exactly this day-first form,

@@ -31,10 +31,10 @@ public class RENNETRAShopHistoryItem : IComparable<RENNETRAShopHistoryItem>
         if (type == RENNETRAShopHistoryType.Card)
         {
             JSONNode cardData = data["card"];
-            serial = (string)cardData["serial"];
-            code = (string)cardData["code"];
+            serial = cardData["serial"];
+            code = cardData["code"];
             amount = cardData["amount"].AsInt;
-            expires = (string)cardData["expires"];
+            expires = cardData["expires"];
             cardType = (RENNETRAShopCType)cardData["provider"].AsInt;
             time = DateTime.ParseExact((string)data["time"], "dd-MM-yyyy HH:mm:ss",
                     CultureInfo.InvariantCulture);
@@ -42,9 +42,9 @@ public class RENNETRAShopHistoryItem : IComparable<RENNETRAShopHistoryItem>
         else
         {
             // Raw number is passed through FormatPhoneNumber before display.
-            phoneNumber = (string)data["phone_number"];
+            phoneNumber = data["phone_number"];
             phoneNumber = RENNETRAUtils.FormatPhoneNumber(phoneNumber);
-            transactionId = (string)data["transaction_id"];
+            transactionId = data["transaction_id"];
             // Status 1 and 3 replace the transaction id with localized text 1109 or 1110, so the
             // serial column then shows a status text instead of an id. Any other status keeps the
             // server id.

@@ -84,7 +84,7 @@ namespace RENNETRA.UI
             var items = new InvitableFriendItem[PAGE_SIZE];
             for (int i = 0; i < PAGE_SIZE; i++)
             {
-                var item = GameObject.Instantiate(_itemTemplate) as GameObject;
+                var item = GameObject.Instantiate(_itemTemplate);
                 item.name = "Item " + i;
                 item.transform.SetParent(page.transform, false);
                 item.SetActive(true);

@@ -31,18 +31,16 @@ namespace RENNETRA.Services.Facebooks
         public void SendInviteGameRequest(List<string> friends, Action<Exception, FacebookApiResult> complete)
         {
             RENNETRAPlayerInfo info = new RENNETRAPlayerInfo(SingletonMono<RENNETRAUserData>.instance.PlayerInfo, true);
-            List<string> friendIds = null;
             string msg, title;
             string data = string.Empty;
             msg = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.GAME_REQUEST_MESSAGE);
             title = ManualSingletonMono<RENNETRALocalization>.instance.GetString(RENNETRAStringConst.GAME_REQUEST_TITLE);
-            friendIds = friends;
             InviteGameRequestData inviteData = new InviteGameRequestData();
             inviteData.referral = info.referrerCode;
             data = JsonUtility.ToJson(inviteData);
             FB.AppRequest(
                  msg,
-                 friendIds,
+                 friends,
                  null,
                  null,
                  null,

@@ -33,8 +33,8 @@ namespace RENNETRA.Services.Facebooks
                             {
                                 // Tells a user cancel apart from a plugin error so callers can
                                 // react to each.
-                                int errorCode = fbResult != null && fbResult.Cancelled ? (int)BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_CANCELED : (int)BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_FAILED;
-                                complete(new RENNETRAServiceException((BCDXAPIServerErrorCodes)errorCode), null);
+                                BCDXAPIServerErrorCodes errorCode = fbResult != null && fbResult.Cancelled ? BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_CANCELED : BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_FAILED;
+                                complete(new RENNETRAServiceException(errorCode), null);
                             }
                             return;
                         }
