@@ -8,7 +8,7 @@ public class BCDXUIBetInviter : BCDXUIBaseDialogHandler
 	/// This field is not reset when the panel is shown again, so the checkbox state carries over
 	/// between invitations.
 	/// </summary>
-	private bool option1;
+	private bool denyInviterUntilEndSession;
 
 	public override void OnInit()
 	{
@@ -39,7 +39,7 @@ public class BCDXUIBetInviter : BCDXUIBaseDialogHandler
 			Close();
 			break;
 		case "BtnOption1":
-			option1 = !option1;
+			denyInviterUntilEndSession = !denyInviterUntilEndSession;
 			break;
 		}
 	}
@@ -48,7 +48,7 @@ public class BCDXUIBetInviter : BCDXUIBaseDialogHandler
 	{
 		// A fresh option object is built on every call from the toggle's current state.
 		RENNETRABetInviterOption option = new RENNETRABetInviterOption ();
-		option.denyInviterUntilEndSession = option1;
+		option.denyInviterUntilEndSession = denyInviterUntilEndSession;
 		return option;
 	}
 

@@ -72,7 +72,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 	{
 		// Records whether a jackpot was already active before this call; that picks the mini
 		// strip's delay below.
-		bool mini = _isLargeJackpotActive || _isMiniJackpotActive;
+		bool wasAnyJackpotActive = _isLargeJackpotActive || _isMiniJackpotActive;
 		switch (jackpotType) {
 			case JackpotType.Large:
 				_isLargeJackpotActive = true;
@@ -111,7 +111,7 @@ public class BCDXUIMegaprize : ComplexMonobehaviour
 			_miniPanel.transform.localPosition = _miniPanelPosition;
 			_miniPanel.transform.DOMoveY (-57, 0.5f)
 					.SetRelative (true)
-					.SetDelay (mini ? 0.25f : 2.75f);
+					.SetDelay (wasAnyJackpotActive ? 0.25f : 2.75f);
 		} else {
 			_miniPanel.SetActive (false);
 		}

@@ -13,7 +13,7 @@ public class BCDXUIMegaprizeWinner : BCDXUIBaseDialogHandler
 	public BCDXUISpinningBar labelWinnerPrize;
 
 	private UIPanel _panel;
-	private Vector3 normalScale;
+	private Vector3 popInStartScale;
 
 	private SpawnPool effectPool;
 	private GameObject magicSpoofPrefab;
@@ -23,8 +23,8 @@ public class BCDXUIMegaprizeWinner : BCDXUIBaseDialogHandler
 		base.OnInit ();
 		_panel = GetComponent<UIPanel> ();
 		// Start scale is 1/5, matching the banner intro; it is reapplied on every show.
-		normalScale = Vector3.one / 5;
-		container.localScale = normalScale;
+		popInStartScale = Vector3.one / 5;
+		container.localScale = popInStartScale;
 
 		effectPool = PoolManager.Pools ["effects"];
 		magicSpoofPrefab = (GameObject)Resources.Load ("RENNETRA/Effect/id_eff_magic_spoof_yellow", typeof(GameObject));
@@ -38,7 +38,7 @@ public class BCDXUIMegaprizeWinner : BCDXUIBaseDialogHandler
 		// Stops effect spawning left over from an earlier show so effects do not overlap.
 		StopAllCoroutines ();
 		_panel.alpha = 1;
-		container.localScale = normalScale;
+		container.localScale = popInStartScale;
 		// An earlier show's sequence is killed, so its fade and hide do not close this one.
 		DOTween.Kill (container);
 		Sequence sequence = DOTween.Sequence ().SetTarget (container);

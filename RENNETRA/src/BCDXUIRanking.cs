@@ -51,9 +51,9 @@ public class BCDXUIRanking : BCDXUIBaseDialogHandler
 		// A fixed pool of ten rows, stacked downward by itemSpacing from y = 0.
 		items = new BCDXUIRankingItem[NUM_ITEMS];
 		for (int i = 0; i < NUM_ITEMS; i++) {
-			GameObject gameObject = Instantiate (itemTemplate);
-			gameObject.transform.SetParent (list.transform);
-			items [i] = gameObject.GetComponent <BCDXUIRankingItem> ();
+			GameObject row = Instantiate (itemTemplate);
+			row.transform.SetParent (list.transform);
+			items [i] = row.GetComponent <BCDXUIRankingItem> ();
 		}
 		float y = 0;
 		for (int i = 0; i < items.Length; i++) {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using cb = ManualSingletonMono<RENNETRALocalization>;
+using Localizer = ManualSingletonMono<RENNETRALocalization>;
 using Object = UnityEngine.Object;
 using System.Collections.Generic;
 
@@ -79,19 +79,19 @@ public class BCDXUIReferrer : BCDXUIBaseDialogHandler
         {
             case BCDXUIReferrerTabType.Info:
                 info.Setup(this);
-                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_INFO_TITLE);
+                title.text = Localizer.instance.GetString(RENNETRAStringConst.REFERRAL_INFO_TITLE);
                 break;
             case BCDXUIReferrerTabType.ReferralList:
                 referralList.Setup(this);
-                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_LIST_TITLE);
+                title.text = Localizer.instance.GetString(RENNETRAStringConst.REFERRAL_LIST_TITLE);
                 break;
             case BCDXUIReferrerTabType.Status:
                 status.Setup(this);
-                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_STATUS_TITLE);
+                title.text = Localizer.instance.GetString(RENNETRAStringConst.REFERRAL_STATUS_TITLE);
                 break;
             case BCDXUIReferrerTabType.Help:
                 help.Setup(this);
-                title.text = cb.instance.GetString(RENNETRAStringConst.REFERRAL_HELP_TITLE);
+                title.text = Localizer.instance.GetString(RENNETRAStringConst.REFERRAL_HELP_TITLE);
                 break;
         }
     }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using cb = ManualSingletonMono<RENNETRALocalization>;
+using Localizer = ManualSingletonMono<RENNETRALocalization>;
 
 /// <summary>
 /// Home-screen referral button. It is shown only when the referral feature is on and the client is
@@ -62,7 +62,7 @@ public class BCDXUIReferrerHUD : MonoBehaviour
                 }
                 else
                 {
-                    BCDXGUIMessageDialog.Show((result) => true, cb.instance.GetString(RENNETRAStringConst.REFERRER_LOGIN_HINT), string.Empty, RENNETRAMessageBoxButtons.OK);
+                    BCDXGUIMessageDialog.Show((result) => true, Localizer.instance.GetString(RENNETRAStringConst.REFERRER_LOGIN_HINT), string.Empty, RENNETRAMessageBoxButtons.OK);
                 }
                 break;
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using cb = ManualSingletonMono<RENNETRALocalization>;
+using Localizer = ManualSingletonMono<RENNETRALocalization>;
 using SimpleJSON;
 
 /// <summary>
@@ -41,10 +41,10 @@ public class BCDXUIReferrerHelp : MonoBehaviour
 
         message.gameObject.SetActive(false);
 
-        SingletonMono<BCDXHTTPClient>.instance.GetText(BCDXHTTPClient.GetAPIURL("/api/referral-rewards-config/"), OnAppConfigDownloadingFinished);
+        SingletonMono<BCDXHTTPClient>.instance.GetText(BCDXHTTPClient.GetAPIURL("/api/referral-rewards-config/"), OnRewardsConfigDownloadingFinished);
     }
 
-    void OnAppConfigDownloadingFinished(int errorCode, string content)
+    void OnRewardsConfigDownloadingFinished(int errorCode, string content)
     {
         // A download error leaves the message hidden.
         if (errorCode != BCDXHTTPErrorCodes.SUCCESS)
@@ -88,7 +88,7 @@ public class BCDXUIReferrerHelp : MonoBehaviour
         }
 
         message.gameObject.SetActive(true);
-        message.text = string.Format(cb.instance.GetString(RENNETRAStringConst.REFERRER_HELP), counts[0], rates[0],
+        message.text = string.Format(Localizer.instance.GetString(RENNETRAStringConst.REFERRER_HELP), counts[0], rates[0],
                                                                         counts[1], rates[1],
                                                                         counts[2], rates[2],
                                                                         counts[3], rates[3]);

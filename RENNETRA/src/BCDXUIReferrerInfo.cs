@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using SimpleJSON;
-using cb = ManualSingletonMono<RENNETRALocalization>;
+using Localizer = ManualSingletonMono<RENNETRALocalization>;
 using RENNETRA.UI;
 
 public class RENNETRAPlayerInfo
@@ -173,12 +173,12 @@ public class BCDXUIReferrerInfo : MonoBehaviour
         // Codes shorter than six characters are rejected locally without a request.
         if (!ValidateReferrerCode(codeInput.value))
         {
-            BCDXGUIMessageDialog.Show((result1) =>
+            BCDXGUIMessageDialog.Show((result) =>
             {
                 codeInput.isSelected = true;
                 return true;
             },
-                cb.instance.GetString(RENNETRAStringConst.REFERRER_CODE_VALIDATING),
+                Localizer.instance.GetString(RENNETRAStringConst.REFERRER_CODE_VALIDATING),
                 string.Empty, 
                 RENNETRAMessageBoxButtons.OK);
             return;
@@ -199,7 +199,7 @@ public class BCDXUIReferrerInfo : MonoBehaviour
                     Refresh();
                 }
                 return true;
-            }, cb.instance.GetString(RENNETRAStringConst.REFERRER_CHANGE_CODE_CONFIRM), string.Empty, RENNETRAMessageBoxButtons.OKCancel);
+            }, Localizer.instance.GetString(RENNETRAStringConst.REFERRER_CHANGE_CODE_CONFIRM), string.Empty, RENNETRAMessageBoxButtons.OKCancel);
         }
         else
         {

@@ -508,12 +508,12 @@ public class BCDXUIShop : BCDXUIBaseDialogHandler
             EnableLocalWaiting(false);
             if (ex == null)
             {
-                string platform = "none";
+                string tabName = "none";
                 // The current tab name, lower-cased, is sent as the ref parameter; "none" when
                 // there are no tabs.
                 if (currentTabSelectedID >= 0 && shopTabs.Count > 0)
                 {
-                    platform = shopTabs[currentTabSelectedID].ToString().ToLower();
+                    tabName = shopTabs[currentTabSelectedID].ToString().ToLower();
                 }
 
                 string platformName = "unknown";
@@ -522,7 +522,7 @@ public class BCDXUIShop : BCDXUIBaseDialogHandler
                     + "app_code=" + SingletonMono<RENNETRASystem>.instance.AppCode + "&"
                     + "access_token=" + SingletonMono<RENNETRAUserAuthenticator>.instance.AccessToken + "&"
                     + "platform=" + platformName + "&"
-					+ "ref=" + platform;
+					+ "ref=" + tabName;
                 // Set just before leaving the app so the resume in OnApplicationPause refreshes
                 // the profile once.
                 isOpeningWebsite = true;

@@ -156,7 +156,7 @@ public class BCDXUIShopCardExchange : MonoBehaviour
                         }
                     }
 
-					BCDXGUIMessageDialog.Show((data1) => 
+					BCDXGUIMessageDialog.Show((result) => 
 					{ 
 						return true; 
 					}, message, string.Empty, RENNETRAMessageBoxButtons.OK);
@@ -165,7 +165,7 @@ public class BCDXUIShopCardExchange : MonoBehaviour
 				{
 					shopController.EnableWaiting(false);
 					RENNETRAUtils.RequestRefreshProfile();
-					BCDXGUIMessageDialog.Show((data2) => 
+					BCDXGUIMessageDialog.Show((result) => 
 					{ 
 						// After a successful cash-out, closing the dialog jumps to the History tab
 						// so the player sees the new entry.

@@ -156,18 +156,18 @@ public class BCDXUIUserProfiles : MonoBehaviour
 
     IEnumerator StartTooltipEffect()
     {
-        int count = 0;
-        int number = 100;
+        int pass = 0;
+        int steps = 100;
         // 1.5 s over 100 steps gives 0.015 s per step. Alpha goes 1.5, 1.485 … 0, so it stays at
         // or above 1 for about the first third.
-        float interval = 1.5f / number;
+        float interval = 1.5f / steps;
         // Three fade passes of about 1.5 s each, then the tooltip is hidden.
-        while (count < 3) {
-            for (int i = number; i >= 0; i--) {
+        while (pass < 3) {
+            for (int i = steps; i >= 0; i--) {
                 yield return new WaitForSeconds(interval);
                 this.tooltip.alpha = (interval * i);
             }
-            count++;
+            pass++;
         }
         this.tooltip.gameObject.SetActive(false);
     }

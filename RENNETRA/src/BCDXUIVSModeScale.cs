@@ -22,22 +22,22 @@ public class BCDXUIVSModeScale : MonoBehaviour
 		}
 
 		// Tinh diem diem nga cua ta dua vao coins cua nhan vat. Diem top la MAX_DIFF, diem bottom la -MAX_DIFF
-		float mScale = 0;
+		float angle = 0;
 
 		// Equal or missing players (counted as 0 coins) leave the hand upright.
 		if (myCoins == opponentCoins)
 		{
-			mScale = 0;
+			angle = 0;
 		}
 		else
 		{
 			int diff = Mathf.Clamp(myCoins - opponentCoins, -MAX_DIFF, MAX_DIFF);
 
 			// Tinh phan tram
-			mScale = -diff / MAX_ANGLE * MAX_ANGLE;
+			angle = -diff / MAX_ANGLE * MAX_ANGLE;
 		}
 
-		// Set goc cua MScale
-		handTrans.localEulerAngles = new Vector3(0, 0, mScale);
+		// Set goc cua angle
+		handTrans.localEulerAngles = new Vector3(0, 0, angle);
 	}
 }

@@ -61,8 +61,8 @@ public class FastCollider : MonoBehaviour
 	private static Vector2 Closest(Vector2 a, Vector2 b, Vector2 p)
 	{
 		Vector2 ab = b - a;
-		float length = ab.sqrMagnitude;
-		return length == 0 ? a : a + ab * Mathf.Clamp01(Vector2.Dot(p - a, ab) / length);
+		float sqrLength = ab.sqrMagnitude;
+		return sqrLength == 0 ? a : a + ab * Mathf.Clamp01(Vector2.Dot(p - a, ab) / sqrLength);
 	}
 
 	/// <summary>

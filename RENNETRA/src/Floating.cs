@@ -9,7 +9,7 @@ public class Floating : MonoBehaviour {
 	public float speed; // 上下浮动速度
 	public float noise; // 噪音
 
-	private float tempVal;
+	private float startY;
     private Vector3 tempPos;
 
     private float orgX;
@@ -18,7 +18,7 @@ public class Floating : MonoBehaviour {
         // The start position is captured once. Later moves by other code are overwritten by
         // Update.
         tempPos = transform.position;
-		tempVal = transform.position.y;
+		startY = transform.position.y;
 
         orgX = tempPos.x;
 	}
@@ -26,7 +26,7 @@ public class Floating : MonoBehaviour {
 	void Update () {
         // Y swings between start y minus amplitude and plus amplitude, with a period of 2π/speed
         // seconds.
-        tempPos.y = tempVal + amplitude * Mathf.Sin(speed * Time.time);
+        tempPos.y = startY + amplitude * Mathf.Sin(speed * Time.time);
         // The jitter is a new random offset within ±noise of the start x each frame, not
         // cumulative drift.
         tempPos.x = orgX + Random.Range(-noise, noise);

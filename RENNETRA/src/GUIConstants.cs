@@ -10,6 +10,6 @@ public enum GUIPanelHideAction
 }
 
 public delegate string GetAssetPathDelegate(UnityEngine.Object asset);
-public delegate string GUIDFromPathDelegate(string guid);
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string GUIDFromPathDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);
 public delegate UnityEngine.Object LoadAssetDelegate(string path, Type type);

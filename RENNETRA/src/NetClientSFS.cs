@@ -752,7 +752,7 @@ public class NetClientSFS : MonoBehaviour
 	/// Holds the last three health samples; -1 marks an empty slot, which is left out of the
 	/// average.
 	/// </summary>
-	private float[] pingTimeBuffer = new float[] { -1.0f, -1.0f, -1.0f };
+	private float[] healthSampleBuffer = new float[] { -1.0f, -1.0f, -1.0f };
 	
 	private void SendSyncTimeRequest()
 	{
@@ -782,27 +782,27 @@ public class NetClientSFS : MonoBehaviour
 	{
 		// Server time is stored as it arrives on the first sync; later syncs add the one-way delay
 		// first.
-		var netwokrDelay = timeFromServer;
+		var correctedServerTime = timeFromServer;
 		
 		if(syncNetworkTimeStamp > 0.0)
 		{
 			//Cancel shifting time caused by transferting from server to client
-			netwokrDelay += NetworkTimeShift;
+			correctedServerTime += NetworkTimeShift;
 
 			var smoothAnchor = NetworkTime;
 
 			// A gap over 5 seconds jumps straight to the new time instead of blending.
-			if(Math.Abs(netwokrDelay - smoothAnchor) > 5.0)
+			if(Math.Abs(correctedServerTime - smoothAnchor) > 5.0)
 			{
-				smoothDoneTimeStamp = netwokrDelay;
+				smoothDoneTimeStamp = correctedServerTime;
 				shiftNew = shiftOld = 0.0;
 			}
 			else //Apply smooth time
 			{
 				// Blend ends one second past the later of the two clocks. Example: corrected 100.0
 				// and shown 99.8 give an end of 101.0, shiftNew 1.0 and shiftOld 1.2.
-				smoothDoneTimeStamp = Math.Max(netwokrDelay, smoothAnchor) + SMOOTH_TIME_DURATION;
-				shiftNew = smoothDoneTimeStamp - netwokrDelay;
+				smoothDoneTimeStamp = Math.Max(correctedServerTime, smoothAnchor) + SMOOTH_TIME_DURATION;
+				shiftNew = smoothDoneTimeStamp - correctedServerTime;
 				shiftOld = smoothDoneTimeStamp - smoothAnchor;
 			}
 
@@ -812,48 +812,48 @@ public class NetClientSFS : MonoBehaviour
 		}
 		
 		// Must follow the blend setup, which reads NetworkTime from the previous sync point.
-		syncNetworkTimeStamp = netwokrDelay;
+		syncNetworkTimeStamp = correctedServerTime;
 		syncLocalTimeStamp = realtimeSinceStartup;
 	}
 
 	private void UpdateNetworkHealth()
 	{
-		var networkHealth = 0.0f;
+		var sampleHealth = 0.0f;
 		var timeShift = Mathf.Abs((float)NetworkTimeShift); //Network time include shifting caused by network delay
 
 		//Calculate network health
 		if(timeShift <= BEST_TIME_SHIFT)
 		{
-			networkHealth = 1.0f;
+			sampleHealth = 1.0f;
 		}
 		else if(timeShift >= WORST_TIME_SHIFT)
 		{
-			networkHealth = 0.0f;
+			sampleHealth = 0.0f;
 		}
 		else
 		{
 			// Linear between limits. Example: a delay of 0.175 rates 0.5.
-			networkHealth = 1.0f - (timeShift - BEST_TIME_SHIFT) / (WORST_TIME_SHIFT - BEST_TIME_SHIFT);
+			sampleHealth = 1.0f - (timeShift - BEST_TIME_SHIFT) / (WORST_TIME_SHIFT - BEST_TIME_SHIFT);
 		}
 
 		//Calculate average health of the last buffered samples
 		var networkHealthCount = 1;
-		var networkTotalHealth = networkHealth;
+		var networkTotalHealth = sampleHealth;
 
 		// Averages the new sample with the two newest buffered ones while shifting all left, and
 		// the new sample fills the last slot.
-		for(var i = 1; i < pingTimeBuffer.Length; ++i)
+		for(var i = 1; i < healthSampleBuffer.Length; ++i)
 		{
-			if(pingTimeBuffer[i] >= 0.0f)
+			if(healthSampleBuffer[i] >= 0.0f)
 			{
-				networkTotalHealth += pingTimeBuffer[i];
+				networkTotalHealth += healthSampleBuffer[i];
 				networkHealthCount++;
 			}
 
-			pingTimeBuffer[i - 1] = pingTimeBuffer[i];
+			healthSampleBuffer[i - 1] = healthSampleBuffer[i];
 		}
 
-		pingTimeBuffer[pingTimeBuffer.Length - 1] = networkHealth;
+		healthSampleBuffer[healthSampleBuffer.Length - 1] = sampleHealth;
 		this.networkHealth = networkTotalHealth / networkHealthCount;
 	}
 	#endregion

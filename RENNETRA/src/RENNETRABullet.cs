@@ -69,22 +69,22 @@ public class RENNETRABullet : MonoBehaviour
 
     private void Update()
     {
-        var myShootTime = client.SeasonTime - shootTime;
-        var myElapsedTime = client.SeasonTime - spawnTime;
+        var timeSinceShoot = client.SeasonTime - shootTime;
+        var timeSinceSpawn = client.SeasonTime - spawnTime;
 
         // Before the shoot time the bullet stays where Setup put it.
-        if (myShootTime < 0)
+        if (timeSinceShoot < 0)
             return;
 
         // calculate bullet distance (since time pass)
-        float distance = speed * myShootTime;
+        float distance = speed * timeSinceShoot;
 
         // update position
         _prevPos = _transform.position;
 
         // interpolation on first spawm (before visual shoot)
-        if (!isMyBullet && smoothTime > 0 && myElapsedTime < smoothTime)
-            distance = Mathf.Lerp(0, distance, myElapsedTime / smoothTime);
+        if (!isMyBullet && smoothTime > 0 && timeSinceSpawn < smoothTime)
+            distance = Mathf.Lerp(0, distance, timeSinceSpawn / smoothTime);
 
         // Travel starts at the barrel tip, not the gun anchor.
         _transform.position = gunPosition + _transform.forward * (gun.barrelDistance + distance);

@@ -81,14 +81,13 @@ public class RENNETRAConfigShopPack : ConfigDataTable<RENNETRAConfigShopPackReco
 	}
         
 	/// Get packages by payment method
-	public List<RENNETRAConfigShopPackRecord> GetPacksByPaymentMethod(int paymentMethod)
+	public List<RENNETRAConfigShopPackRecord> GetPacksByPaymentMethod(int tabId)
 	{
 		var result = new List<RENNETRAConfigShopPackRecord>();
 
 		foreach(var record in this.Records) {
-			// Matches on tabId even though the parameter is named paymentMethod. Hidden packs are
-			// left out.
-			if (record.tabId == paymentMethod && !record.hidden) {
+			// Matches on tabId. Hidden packs are left out.
+			if (record.tabId == tabId && !record.hidden) {
 				result.Add(record);
 			}
 		}

@@ -196,10 +196,10 @@ public class RENNETRAFishClient : MonoBehaviour
         if (shadowSpr)
             shadowSpr.PlayAnim("dead");
 
-        var player = RENNETRAGameController.instance.GetPlayerPanel(killer);
-        if (player != null && killedFishData.Price > 0)
+        var killerPanel = RENNETRAGameController.instance.GetPlayerPanel(killer);
+        if (killerPanel != null && killedFishData.Price > 0)
         {
-            RENNETRACollectibleManager.instance.SpawnWorldDiamond(cachedTransform.position, player, killedFishData.Price, Vector3.up, player.PlayerController.User.IsItMe);
+            RENNETRACollectibleManager.instance.SpawnWorldDiamond(cachedTransform.position, killerPanel, killedFishData.Price, Vector3.up, killerPanel.PlayerController.User.IsItMe);
         }
     }
 

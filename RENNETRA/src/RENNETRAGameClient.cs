@@ -369,8 +369,8 @@ public class RENNETRAGameClient : MonoBehaviour
         // Array.Find returns 0 when nothing matches, so a rate not in the configured list falls
         // back to the first configured rate; a configured rate of 0 would also be treated as not
         // found.
-        int ar = System.Array.Find(SingletonMono<RENNETRASystem>.instance.BetRates, (b) => { return b == newBetRate; });
-        if (ar == 0)
+        int matchedRate = System.Array.Find(SingletonMono<RENNETRASystem>.instance.BetRates, (rate) => { return rate == newBetRate; });
+        if (matchedRate == 0)
         {
            newBetRate = SingletonMono<RENNETRASystem>.instance.BetRates.FirstOrDefault();
         }

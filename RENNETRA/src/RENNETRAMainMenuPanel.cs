@@ -236,36 +236,36 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
 		}
 			
 		_jackpotContent.SetActive(true);
-        var p2 = _jackpotContent.transform.localPosition;
-        _jackpotContent.transform.localPosition = new Vector3(800, p2.y, p2.z);
-        _jackpotContent.transform.DOLocalMove(p2, 0.35f);
+        var jackpotPos = _jackpotContent.transform.localPosition;
+        _jackpotContent.transform.localPosition = new Vector3(800, jackpotPos.y, jackpotPos.z);
+        _jackpotContent.transform.DOLocalMove(jackpotPos, 0.35f);
 
         _referrerContent.SetActive(true);
-        var p4 = _referrerContent.transform.localPosition;
+        var referrerPos = _referrerContent.transform.localPosition;
         // Without guest accounts the referrer block is placed at y -38 instead of its layout y.
         if (!ThisAppManifest.Instance.EnableGuestAccount)
         {
-            p4.y = -38;
+            referrerPos.y = -38;
         }
-        _referrerContent.transform.localPosition = new Vector3(800, p4.y, p4.z);
-        _referrerContent.transform.DOLocalMove(p4, 0.35f);
+        _referrerContent.transform.localPosition = new Vector3(800, referrerPos.y, referrerPos.z);
+        _referrerContent.transform.DOLocalMove(referrerPos, 0.35f);
 
         _profilesContent.SetActive(true);
-        var p3 = _profilesContent.transform.localPosition;
-        _profilesContent.transform.localPosition = new Vector3(800, p3.y, p3.z);
-        _profilesContent.transform.DOLocalMove(p3, 0.35f);
+        var profilesPos = _profilesContent.transform.localPosition;
+        _profilesContent.transform.localPosition = new Vector3(800, profilesPos.y, profilesPos.z);
+        _profilesContent.transform.DOLocalMove(profilesPos, 0.35f);
 
         BCDXUIUserProfiles.instance.UpdateStatus();
 
 			_diamondContent.SetActive( true );
-			var p = _diamondContent.transform.localPosition;
-			_diamondContent.transform.localPosition = new Vector3( -240, p.y, p.z );
-			_diamondContent.transform.DOLocalMove( p, 0.35F );
+			var diamondPos = _diamondContent.transform.localPosition;
+			_diamondContent.transform.localPosition = new Vector3( -240, diamondPos.y, diamondPos.z );
+			_diamondContent.transform.DOLocalMove( diamondPos, 0.35F );
 
 			_goldContent.SetActive( true );
-			var p1 = _goldContent.transform.localPosition;
-			_goldContent.transform.localPosition = new Vector3( -240, p1.y, p1.z );
-			_goldContent.transform.DOLocalMove( p1, 0.35F );
+			var goldPos = _goldContent.transform.localPosition;
+			_goldContent.transform.localPosition = new Vector3( -240, goldPos.y, goldPos.z );
+			_goldContent.transform.DOLocalMove( goldPos, 0.35F );
 	}
 
 	/// <summary>
@@ -343,11 +343,11 @@ public class RENNETRAMainMenuPanel : BCDXUIBaseDialogHandler
 	{
 		if ( string.IsNullOrEmpty( SingletonMono<RENNETRASystem>.instance.SingleModeBuildLink ) ) return;
 			
-		string[] oneComand = SingletonMono<RENNETRASystem>.instance.SingleModeBuildLink.Split (new char[]{';'}) ;
-		if (RENNETRAPhoneUtilityBinding.HasPackageInstalled (oneComand [0])) {
-			RENNETRAPhoneUtilityBinding.LaunchApp (oneComand [0]);
+		string[] linkParts = SingletonMono<RENNETRASystem>.instance.SingleModeBuildLink.Split (new char[]{';'}) ;
+		if (RENNETRAPhoneUtilityBinding.HasPackageInstalled (linkParts [0])) {
+			RENNETRAPhoneUtilityBinding.LaunchApp (linkParts [0]);
 		} else {
-			Application.OpenURL (oneComand [1]);
+			Application.OpenURL (linkParts [1]);
 		}
 	}
 

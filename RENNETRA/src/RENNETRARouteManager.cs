@@ -64,12 +64,12 @@ public class RENNETRARouteManager
         routeGroupHash = new Dictionary<string, Dictionary<int, RENNETRARouteData>> ();
         for (int i = 0; i < gameWorldData.routeGroups.Count; i++) {
             var routeGroup = gameWorldData.routeGroups [i];
-            var dic = new Dictionary<int, RENNETRARouteData> ();
+            var routesById = new Dictionary<int, RENNETRARouteData> ();
             for (int j = 0; j < routeGroup.routes.Count; j++) {
                 // Duplicate route IDs in a group overwrite; the last one wins.
-                dic [routeGroup.routes [j].id] = routeGroup.routes [j];
+                routesById [routeGroup.routes [j].id] = routeGroup.routes [j];
             }
-            routeGroupHash [routeGroup.routeGroupName] = dic;
+            routeGroupHash [routeGroup.routeGroupName] = routesById;
         }
 
         // Dictionary<ID, データ>
@@ -164,10 +164,10 @@ public class RENNETRARouteManager
             }
             // Disabled fish are skipped but still advance the index.
             if (fish.Enabled) {
-                var future = SingletonMono<RENNETRAFishManager>.instance.Spawn(fish.FishId);
-                future.Setup(fish.FishId,
+                var spawnedFish = SingletonMono<RENNETRAFishManager>.instance.Spawn(fish.FishId);
+                spawnedFish.Setup(fish.FishId,
                              fish.Id, fish.Polyline, fish.SpawnTime);
-                fish.Fish = future;
+                fish.Fish = spawnedFish;
             }
             spawnIdx++;
         }

@@ -65,13 +65,13 @@ public class RENNETRAScreenManager : SingletonMono<RENNETRAScreenManager>
 			float backgroundWidth = SingletonMono<RENNETRABackground>.instance.background.lossyScale.x;
 			float distance = Camera.main.transform.position.y - SingletonMono<RENNETRABackground>.instance.background.position.y;
 			float frustumHeight = 2 * distance * Mathf.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float frustumWidth = backgroundWidth / Camera.main.aspect;
+			float requiredFrustumHeight = backgroundWidth / Camera.main.aspect;
 			// Vertical extent needed is backgroundWidth / aspect. Example: width 16, aspect 4/3
 			// gives 12; at distance 10, fov = 2*atan(6/10) ≈ 61.9°.
-			fov = 2 * Mathf.Atan((frustumWidth * 0.5f) / distance) * Mathf.Rad2Deg;
+			fov = 2 * Mathf.Atan((requiredFrustumHeight * 0.5f) / distance) * Mathf.Rad2Deg;
 			// Ratio of the new visible height to the one under the current FOV; it scales the UI
 			// camera's orthographic size from its base of 1.
-			size = frustumWidth / frustumHeight;
+			size = requiredFrustumHeight / frustumHeight;
 		}
 		else
 		{

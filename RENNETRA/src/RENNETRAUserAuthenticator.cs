@@ -155,11 +155,11 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
             return false;
 
         //Find active profile
-        var _activeProfile = FindProfile(userProfiles.activeAuthMethod);
-        if (_activeProfile == null)
+        var previousProfile = FindProfile(userProfiles.activeAuthMethod);
+        if (previousProfile == null)
             return false;
 
-        if (_activeProfile.authMethod == RENNETRAUserAuthMethod.Facebook)
+        if (previousProfile.authMethod == RENNETRAUserAuthMethod.Facebook)
             return FB.IsLoggedIn;
 
         return true;
@@ -293,15 +293,15 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                 else
                 {
                     // On failure every queued caller hears of it too, and the queue is emptied.
-                    var _ex = new RENNETRAServiceException(code);
+                    var error = new RENNETRAServiceException(code);
                     if (complete != null)
-                        complete (_ex);
+                        complete (error);
 
                     var pendingRequestCopy = new List<System.Action<System.Exception>>(pendingRefreshTokenRequest);
                     foreach (var pendingRequest in pendingRequestCopy)
                     {
                         if (pendingRequest != null && pendingRequest != complete)
-                            pendingRequest(_ex);
+                            pendingRequest(error);
                     }
 
                     pendingRefreshTokenRequest.Clear();
@@ -324,24 +324,24 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
         
         var profile = FindProfile(preferredMethod);
         var loginCallback = new Action
-            <Exception, RENNETRAUserProfile>((ex, profile2) =>
+            <Exception, RENNETRAUserProfile>((ex, loggedInProfile) =>
                      {                         
                             if (ex == null)
                             {
                                 // A linked account replaces the guest profile, so the guest entry
                                 // is dropped before saving.
-                                if (profile2.isLinked)
+                                if (loggedInProfile.isLinked)
                                 {
                                     userProfiles.RemoveProfile(RENNETRAUserAuthMethod.Guest);
                                 }
                                 
-                                userProfiles.ActiveProfile(profile2);
+                                userProfiles.ActiveProfile(loggedInProfile);
                                 userProfiles.Save();
-                                activeProfile = profile2;
-                                suggestDisplayName = profile2.suggestDisplayName;
+                                activeProfile = loggedInProfile;
+                                suggestDisplayName = loggedInProfile.suggestDisplayName;
                                 InvokeAllPendingTokenBasedRequests();
 
-                                if (profile2.authMethod == RENNETRAUserAuthMethod.Facebook)
+                                if (loggedInProfile.authMethod == RENNETRAUserAuthMethod.Facebook)
                                 {
                                     // Check viral invitation (made from another FB accounts, not yet authenticated)
                                     ReferralService.instance.CheckInviteRequestsForReferral();
@@ -350,7 +350,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                                 // Any earlier game-server session is closed first; the new login
                                 // proceeds even if logout failed.
                                 LogoutSmartfox(
-                                    delegate (Exception ex2)
+                                    delegate (Exception logoutError)
                                     {
                                         LoginSmartfox(complete);
                                     }
@@ -467,9 +467,9 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
     /// Routes by error code: a missing account drops the profile and logs in anew, bad tokens or a
     /// duplicate session log in again, login failures are returned as they are.
     /// </summary>
-    private void ProcessAuthenticateFailed(RENNETRAServiceException _ex, Action<Exception> complete)
+    private void ProcessAuthenticateFailed(RENNETRAServiceException failure, Action<Exception> complete)
     {
-        switch (_ex.ErrorCode)
+        switch (failure.ErrorCode)
         {
             case BCDXAPIServerErrorCodes.AUTH_ACCOUNT_NOT_FOUND:
             RemoveProfile(ActiveMethod, delegate(Exception ex){                         
@@ -493,7 +493,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
             case BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_FAILED:
             case BCDXAPIServerErrorCodes.FACEBOOK_LOGIN_CANCELED:
             if (complete != null)
-                complete(_ex);
+                complete(failure);
             break;
             default:
                 // Other errors count as success if the game client is already logged in anyway.
@@ -504,7 +504,7 @@ public class RENNETRAUserAuthenticator : SingletonMono<RENNETRAUserAuthenticator
                     complete(null);
             }
                 else if (complete != null)
-                complete(_ex);
+                complete(failure);
             break;
         }
     }

@@ -52,13 +52,13 @@ public class RENNETRAUserMessage: SingletonMono<RENNETRAUserMessage>
 
                     Debug.Log(data);
                     for (int i = 0; i < messages.Count; i++) {
-                        JSONNode m = messages[i];
+                        JSONNode messageData = messages[i];
 
                         this.processMessageList.Add(new MessageItem
                         {
-                            messageType = m["type"].AsInt,
-                            messageId = m["id"].AsInt,
-                            message = m["message"]
+                            messageType = messageData["type"].AsInt,
+                            messageId = messageData["id"].AsInt,
+                            message = messageData["message"]
                         });
                     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using RENNETRA.Services.Facebooks;
-using cb = ManualSingletonMono<RENNETRALocalization>;
+using Localizer = ManualSingletonMono<RENNETRALocalization>;
 using UnityEngine.Events;
 
 namespace RENNETRA.UI

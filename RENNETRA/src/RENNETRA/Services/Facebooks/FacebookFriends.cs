@@ -78,10 +78,10 @@ namespace RENNETRA.Services.Facebooks
                 return;
             }
 
-            object temp;
-            if (result.ResultDictionary.TryGetValue("data", out temp))
+            object data;
+            if (result.ResultDictionary.TryGetValue("data", out data))
             {
-                List<object> dataList = (List<object>)temp;
+                List<object> dataList = (List<object>)data;
                 CacheFriends(ref _friends, dataList);
             }
         }
@@ -132,11 +132,11 @@ namespace RENNETRA.Services.Facebooks
             }
             else
             {
-                object temp;
+                object paging;
                 // TryGetValue
-                if(_lastGetInvitableFriendResult.ResultDictionary.TryGetValue("paging", out temp))
+                if(_lastGetInvitableFriendResult.ResultDictionary.TryGetValue("paging", out paging))
                 {
-                    Facebook.Unity.Utilities.TryGetValue<string>(temp as Dictionary<string, object>, "next", out queryStr);
+                    Facebook.Unity.Utilities.TryGetValue<string>(paging as Dictionary<string, object>, "next", out queryStr);
                 }
                 // If not found, return
                 if (string.IsNullOrEmpty(queryStr))
@@ -167,10 +167,10 @@ namespace RENNETRA.Services.Facebooks
                         return;
                     }
 
-                    object temp;
-                    if (result.ResultDictionary.TryGetValue("data", out temp))
+                    object data;
+                    if (result.ResultDictionary.TryGetValue("data", out data))
                     {
-                        List<object> dataList = (List<object>)temp;
+                        List<object> dataList = (List<object>)data;
                         CacheFriends(ref _invitableFriends, dataList);
                     }
                     _lastGetInvitableFriendResult = result;

@@ -79,17 +79,17 @@ namespace RENNETRA.Services.Facebooks
                 }
                 Debug.Log(result.RawResult);
                 List<InviteGameRequest> requestResults = new List<InviteGameRequest>();
-                object temp;
-                if (result.ResultDictionary.TryGetValue("data", out temp))
+                object rawRequests;
+                if (result.ResultDictionary.TryGetValue("data", out rawRequests))
                 {
-                    List<object> dataList = (List<object>)temp;
+                    List<object> dataList = (List<object>)rawRequests;
                     foreach (object data in dataList)
                     {
                         Dictionary<string, object> dataDict = (Dictionary<string, object>)data;
-                        object temp1;
-                        if (dataDict.TryGetValue("application", out temp1))
+                        object application;
+                        if (dataDict.TryGetValue("application", out application))
                         {
-                            string appId = ((Dictionary<string, object>)temp1)["id"].ToString();
+                            string appId = ((Dictionary<string, object>)application)["id"].ToString();
                             if (appId != FB.AppId)
                             {
                                 continue;
@@ -101,25 +101,25 @@ namespace RENNETRA.Services.Facebooks
                             // other apps.
                             continue;
                         }
-                        object temp2, temp3, temp4;
-                        dataDict.TryGetValue("created_time", out temp2);
-                        dataDict.TryGetValue("data", out temp3);
-                        dataDict.TryGetValue("from", out temp4);
-                        if (temp3 != null && temp4 != null && temp2 != null)
+                        object createdTime, requestData, sender;
+                        dataDict.TryGetValue("created_time", out createdTime);
+                        dataDict.TryGetValue("data", out requestData);
+                        dataDict.TryGetValue("from", out sender);
+                        if (requestData != null && sender != null && createdTime != null)
                         {
                             InviteGameRequest request = new InviteGameRequest();
-                            request.CreateTime = DateTime.Parse(temp2.ToString());
+                            request.CreateTime = DateTime.Parse(createdTime.ToString());
                             // A request whose data is not valid JSON for the invite payload is
                             // skipped, and the rest of the list is still read.
                             try
                             {
-                                request.Data = JsonUtility.FromJson<InviteGameRequestData>(temp3.ToString());
+                                request.Data = JsonUtility.FromJson<InviteGameRequestData>(requestData.ToString());
                             }
                             catch (Exception)
                             {
                                 continue;
                             }
-                            request.From = ((Dictionary<string, object>)temp4)["name"].ToString();
+                            request.From = ((Dictionary<string, object>)sender)["name"].ToString();
                             requestResults.Add(request);
                         }
                     }

@@ -26,8 +26,8 @@ namespace RENNETRA.Services.Facebooks
                 return FacebookApiResult.Failed;
             }
 
-            object temp;
-            if (result.ResultDictionary.TryGetValue("cancelled", out temp))
+            object cancelledValue;
+            if (result.ResultDictionary.TryGetValue("cancelled", out cancelledValue))
             {
                 Debug.Log("Request cancelled");
                 error = new Exception(result.Error);
@@ -97,16 +97,16 @@ namespace RENNETRA.Services.Facebooks
                                              string type = null, bool onlyURL = false)
         {
             string query = string.Format("/{0}/picture", facebookID);
-            string widthString = width.HasValue ? "&width=" + width.ToString() : string.Empty;
-            widthString += height.HasValue ? "&height=" + height.ToString() : string.Empty;
-            widthString += type != null ? "&type=" + type : string.Empty;
+            string optionsString = width.HasValue ? "&width=" + width.ToString() : string.Empty;
+            optionsString += height.HasValue ? "&height=" + height.ToString() : string.Empty;
+            optionsString += type != null ? "&type=" + type : string.Empty;
             if (onlyURL)
             {
-                widthString += "&redirect=false";
+                optionsString += "&redirect=false";
             }
-            if(widthString != string.Empty)
+            if(optionsString != string.Empty)
             {
-                query += "?g" + widthString;
+                query += "?g" + optionsString;
             }
             return query;
         }
@@ -117,12 +117,12 @@ namespace RENNETRA.Services.Facebooks
         /// </summary>
         public static string DeserializePictureURL(object userObject)
         {
-            Dictionary<string, object> json = userObject as Dictionary<string, object>;
-            object dictionary;
-            if (json.TryGetValue("picture", out dictionary))
+            Dictionary<string, object> user = userObject as Dictionary<string, object>;
+            object pictureValue;
+            if (user.TryGetValue("picture", out pictureValue))
             {
-                Dictionary<string, object> picture = (Dictionary<string, object>)((Dictionary<string, object>)dictionary)["data"];
-                return (string)picture["url"];
+                Dictionary<string, object> pictureData = (Dictionary<string, object>)((Dictionary<string, object>)pictureValue)["data"];
+                return (string)pictureData["url"];
             }
             return null;
         }
